@@ -1,0 +1,10 @@
+namespace C1.LiveLinq
+{
+    /// <summary>
+    /// Supplies the property path this object stands for.
+    /// </summary>
+    internal interface IPropertyPathProvider
+    {
+        PropertyPath GetPath();
+    }
+}
