@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Fiskalizacija.Data;
 using ZaltaRio.Data;
 using ZaltaRio.EscPos.DataModel;
 using Dapper;

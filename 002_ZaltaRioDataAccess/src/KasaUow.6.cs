@@ -1,3 +1,4 @@
+using DataModel = ZaltaRio.EscPos.DataModel;
 using ZaltaRio.Data;
 using Fiskalizacija.Models;
 using System;
@@ -108,7 +109,7 @@ namespace ZaltaRio.DataAccess
             {
                 // Receipts with Placanje Vaucer put their cash and Porudzba amounts into the order
                 // bucket only. They are skipped for every other payment total.
-                if (fp.Placanje == (int)PlacanjeKasa.Vaucer)
+                if (fp.Placanje == (int)PlacanjeKasa.Porudzba)
                 {
                     porudzba += (fp.Gotovina ?? 0) + (fp.Porudzba ?? 0);
                     continue;
@@ -125,9 +126,9 @@ namespace ZaltaRio.DataAccess
                 new DataModel.PaymentReport(){ Payment = PlacanjeKasa.Gotovina.ToPaymentType().ToString(), Amount = gotovina, Cash = true, PaymentInt = PlacanjeKasa.Gotovina.PlacanjeToPaymentType() },
                 new DataModel.PaymentReport(){ Payment = PlacanjeKasa.Kartica.ToPaymentType().ToString(), Amount = kartica, Cash = true , PaymentInt = PlacanjeKasa.Kartica.PlacanjeToPaymentType() },
                 new DataModel.PaymentReport(){ Payment = PlacanjeKasa.Racun.ToPaymentType().ToString(), Amount = racun, Cash = false , PaymentInt = PlacanjeKasa.Racun.PlacanjeToPaymentType() },
-                new DataModel.PaymentReport(){ Payment = PlacanjeKasa.Kredit.ToPaymentType().ToString(), Amount = kredit, Cash = false , PaymentInt = PlacanjeKasa.Kredit.PlacanjeToPaymentType() },
+                new DataModel.PaymentReport(){ Payment = PlacanjeKasa.BusinessCard.ToPaymentType().ToString(), Amount = kredit, Cash = false , PaymentInt = PlacanjeKasa.BusinessCard.PlacanjeToPaymentType() },
                 new DataModel.PaymentReport(){ Payment = PlacanjeKasa.Avans.ToPaymentType().ToString(), Amount = avans, Cash = false , PaymentInt = PlacanjeKasa.Avans.PlacanjeToPaymentType() },
-                new DataModel.PaymentReport(){ Payment = PlacanjeKasa.Vaucer.ToPaymentType().ToString(), Amount = porudzba, Cash = true , PaymentInt = PlacanjeKasa.Vaucer.PlacanjeToPaymentType() }
+                new DataModel.PaymentReport(){ Payment = PlacanjeKasa.Porudzba.ToPaymentType().ToString(), Amount = porudzba, Cash = true , PaymentInt = PlacanjeKasa.Porudzba.PlacanjeToPaymentType() }
             };
 
             List<DataModel.PaymentReport> payment = new List<DataModel.PaymentReport>();
@@ -189,11 +190,11 @@ namespace ZaltaRio.DataAccess
                         paymrntReport.Amount = paytn.Amount;
                 }
 
-                if (fiskMethod == PaymentFiskMethodType.Vaucer)
+                if (fiskMethod == PaymentFiskMethodType.Porudzbina)
                 {
                     paymrntReport.Payment = "Porudzba (" + paymrntReport.Payment + ")";
 
-                    var paytn = paymentCount.FirstOrDefault(x => x.PaymentInt == (int)PaymentFiskMethodType.Vaucer);
+                    var paytn = paymentCount.FirstOrDefault(x => x.PaymentInt == (int)PaymentFiskMethodType.Porudzbina);
                     if (paytn != null)
                         paymrntReport.Amount = paytn.Amount;
                 }
@@ -252,9 +253,9 @@ namespace ZaltaRio.DataAccess
             report.OffLineTotal = kasaFps.Where(x => x.Jikr == null).Sum(x => x.Iznos);
             report.OffLineTax = kasaFps.Where(x => x.Jikr == null).Sum(x => x.IznosPdv);
 
-            report.AvansCount = kasaFps.Where(x => x.InvoiceFiskType == InvoiceFiskTypes.Avansni).Count();
-            report.AvansTotal = kasaFps.Where(x => x.InvoiceFiskType == InvoiceFiskTypes.Avansni).Sum(x => x.Iznos);
-            report.AvansTax = kasaFps.Where(x => x.InvoiceFiskType == InvoiceFiskTypes.Avansni).Sum(x => x.IznosPdv);
+            report.AvansCount = kasaFps.Where(x => x.InvoiceFiskType == InvoiceFiskType.AdvanceInvoice).Count();
+            report.AvansTotal = kasaFps.Where(x => x.InvoiceFiskType == InvoiceFiskType.AdvanceInvoice).Sum(x => x.Iznos);
+            report.AvansTax = kasaFps.Where(x => x.InvoiceFiskType == InvoiceFiskType.AdvanceInvoice).Sum(x => x.IznosPdv);
 
             return report;
         }

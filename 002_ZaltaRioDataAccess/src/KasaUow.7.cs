@@ -7,7 +7,7 @@ using Fiskalizacija.Models;
 
 namespace ZaltaRio.DataAccess
 {
-    using DataModel;
+    using ZaltaRio.EscPos.DataModel;
 
     /// <summary>
     /// Unit of work koji je veca od repositotija
@@ -150,7 +150,7 @@ namespace ZaltaRio.DataAccess
             {
                 // ISPLATA invoices count only their cash column as a payout. They are left out of
                 // every other payment total, so sales totals do not include them.
-                if (item.Placanje==(int)PlacanjeKasa.ISPLATA)
+                if (item.Placanje==(int)PlacanjeKasa.Porudzba)
                 {
                     isplata += item.Gotovina.GetValueOrDefault();
                     continue;
@@ -167,12 +167,12 @@ namespace ZaltaRio.DataAccess
 
             var basicreport = new List<PaymentReport>()
             {
-                new PaymentReport(){Payment=PlacanjeKasa.GOTOVINA.ToPaymentType().ToString(), Amount= gotovina,Cash=true, PaymentInt=PlacanjeKasa.GOTOVINA.PlacanjeToPaymentType() },
-                new PaymentReport(){Payment=PlacanjeKasa.KARTICAVISA.ToPaymentType().ToString(), Amount= kartica,Cash=true, PaymentInt=PlacanjeKasa.KARTICAVISA.PlacanjeToPaymentType() },
-                new PaymentReport(){Payment=PlacanjeKasa.RACUN.ToPaymentType().ToString(), Amount= racun, Cash=false, PaymentInt=PlacanjeKasa.RACUN.PlacanjeToPaymentType()},
-                new PaymentReport(){Payment=PlacanjeKasa.KREDIT.ToPaymentType().ToString(), Amount = kredit, Cash = false, PaymentInt=PlacanjeKasa.AVANS.PlacanjeToPaymentType() },
-                new PaymentReport(){Payment=PlacanjeKasa.ISPLATA.ToPaymentType().ToString(), Amount = isplata, Cash = true, PaymentInt=PlacanjeKasa.ISPLATA.PlacanjeToPaymentType() },
-                 new PaymentReport(){Payment=PlacanjeKasa.AVANS.ToPaymentType().ToString(), Amount = avans, Cash = false, PaymentInt=PlacanjeKasa.ISPLATA.PlacanjeToPaymentType() }
+                new PaymentReport(){Payment=PlacanjeKasa.Gotovina.ToPaymentType().ToString(), Amount= gotovina,Cash=true, PaymentInt=PlacanjeKasa.Gotovina.PlacanjeToPaymentType() },
+                new PaymentReport(){Payment=PlacanjeKasa.Kartica.ToPaymentType().ToString(), Amount= kartica,Cash=true, PaymentInt=PlacanjeKasa.Kartica.PlacanjeToPaymentType() },
+                new PaymentReport(){Payment=PlacanjeKasa.Racun.ToPaymentType().ToString(), Amount= racun, Cash=false, PaymentInt=PlacanjeKasa.Racun.PlacanjeToPaymentType()},
+                new PaymentReport(){Payment=PlacanjeKasa.BusinessCard.ToPaymentType().ToString(), Amount = kredit, Cash = false, PaymentInt=PlacanjeKasa.BusinessCard.PlacanjeToPaymentType() },
+                new PaymentReport(){Payment=PlacanjeKasa.Porudzba.ToPaymentType().ToString(), Amount = isplata, Cash = true, PaymentInt=PlacanjeKasa.Porudzba.PlacanjeToPaymentType() },
+                 new PaymentReport(){Payment=PlacanjeKasa.Avans.ToPaymentType().ToString(), Amount = avans, Cash = false, PaymentInt=PlacanjeKasa.Avans.PlacanjeToPaymentType() }
             };
 
 
@@ -300,9 +300,9 @@ namespace ZaltaRio.DataAccess
             zReport.OffLineTotal = invoices.Where(x => x.Jikr == null).Sum(x => x.Iznos);
             zReport.OffLineTax = invoices.Where(x => x.Jikr == null).Sum(x => x.IznosPdv);
 
-            zReport.AvansCount = invoices.Where(x => (int)x.InvoiceFiskType == (int)InvoiceTypeFisk.Avansni).Count();
-            zReport.AvansTotal = invoices.Where(x => (int)x.InvoiceFiskType == (int)InvoiceTypeFisk.Avansni).Sum(x => x.Iznos);
-            zReport.AvansTax = invoices.Where(x => (int)x.InvoiceFiskType == (int)InvoiceTypeFisk.Avansni).Sum(x => x.IznosPdv);
+            zReport.AvansCount = invoices.Where(x => (int)x.InvoiceFiskType == (int)InvoiceFiskType.AdvanceInvoice).Count();
+            zReport.AvansTotal = invoices.Where(x => (int)x.InvoiceFiskType == (int)InvoiceFiskType.AdvanceInvoice).Sum(x => x.Iznos);
+            zReport.AvansTax = invoices.Where(x => (int)x.InvoiceFiskType == (int)InvoiceFiskType.AdvanceInvoice).Sum(x => x.IznosPdv);
 
             return zReport;
         }

@@ -1,4 +1,3 @@
-using DataModel;
 using ZaltaRio.Data;
 using ZaltaRio.Data.Models;
 using ZaltaRio.DataAccess.Context;

@@ -1,6 +1,4 @@
 using ZaltaRio.Data;
-using ZaltaRio.Fiskalizacija_API;
-using ZaltaRio.Stranice_v2.KasaLib;
 using ZaltaRio.DataAccess.Context;
 using System;
 using System.Collections.Generic;

@@ -4,6 +4,10 @@ namespace ZaltaRio.DataAccess.Migrations
     
     public partial class initial : DbMigration
     {
+        public override void Up()
+        {
+        }
+
         public override void Down()
         {
             // Foreign keys go first so PL_PosTerminali, KasaFP and Izlaz0 can be dropped whatever

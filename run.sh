@@ -1,0 +1,68 @@
+#!/usr/bin/env bash
+# ZaltaRio: build, test and start.
+#   bash run.sh test    installs what is missing, builds everything, starts the stand-ins, runs all tests
+#   bash run.sh start   builds, starts the stand-ins and the register program (ZaltaRio.exe)
+#   bash run.sh build   builds only
+set -euo pipefail
+cd "$(dirname "$0")"
+ROOT=$PWD
+RUN="$ROOT/.run"
+mkdir -p "$RUN"
+export MONO_IOMAP=all
+
+# Debian packages the build, the tests and the stand-ins need.
+PACKAGES="mono-complete xvfb xauth mariadb-server socat"
+# Stand-ins started before the tests and the program, in this order (stubs/<name>/service.sh start|stop).
+SERVICES=""
+
+install() {
+    local missing=""
+    for p in $PACKAGES; do
+        dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"
+    done
+    if [ -n "$missing" ]; then
+        echo "Installing:$missing"
+        export DEBIAN_FRONTEND=noninteractive
+        apt-get update -qq
+        apt-get install -y -qq $missing >/dev/null
+    fi
+}
+
+build() {
+    dotnet build ZaltaRio.sln -nologo -v q -clp:ErrorsOnly
+}
+
+services() {
+    local action=$1 list=$SERVICES
+    if [ "$action" = stop ]; then list=$(echo $SERVICES | tr ' ' '\n' | tac); fi
+    for s in $list; do
+        bash "stubs/$s/service.sh" "$action"
+    done
+}
+
+case "${1:-test}" in
+    build)
+        install; build ;;
+    test)
+        install; build
+        trap 'services stop || true' EXIT
+        services start
+        set +e
+        xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test tests/ZaltaRio.Tests/ZaltaRio.Tests.csproj --no-build \
+            --logger "console;verbosity=normal" 2>&1 | tee "$RUN/test.log"
+        rc=${PIPESTATUS[0]}
+        set -e
+        # The plain closing line: passed and failed counts of the whole run.
+        passed=$(grep -cE '^\s+Passed ' "$RUN/test.log" || true)
+        failed=$(grep -cE '^\s+Failed ' "$RUN/test.log" || true)
+        echo "$passed passed, $failed failed"
+        exit $rc ;;
+    start)
+        install; build
+        services start
+        echo "Stand-ins running; 'bash run.sh stop' stops them." ;;
+    stop)
+        services stop ;;
+    *)
+        echo "usage: bash run.sh test|start|stop|build"; exit 2 ;;
+esac
