@@ -374,7 +374,7 @@ namespace ZaltaRio.FP
 				    System.Threading.Thread.Sleep( 120 );
 				    _fpVerzijaBiosa="";
 
-				    string strOdgovor=KomandaFP( KodFp550.DijagnostickaInfo ,"1");
+				    string strOdgovor=KomandaFP( KodFp550.Diaginform ,"1");
 				    if( string.IsNullOrEmpty( strOdgovor ) || (strOdgovor == StatusLos) )
 				    {
 					    SpremiPort=false;
@@ -989,7 +989,7 @@ namespace ZaltaRio.FP
             {
                 if (_comPort.IsOpen)
                 {
-                    KomandaFP(KodFp550.BrisiDispl, "", false);
+                    KomandaFP(KodFp550.BrisiDisplej, "", false);
                     System.Threading.Thread.Sleep(35);
                     BrisiDisplej = 1;
                 }
@@ -1017,7 +1017,7 @@ namespace ZaltaRio.FP
                     {
                         tekst=tekst.Substring( 0, 20 );
                     }
-                    KomandaFP( KodFp550.DislejDole, tekst, false );
+                    KomandaFP( KodFp550.DispDole, tekst, false );
                     DisplejDole=1;
                 }
                 else
@@ -1044,7 +1044,7 @@ namespace ZaltaRio.FP
                     {
                         tekst=tekst.Substring( 0, 20 );
                     }
-                    KomandaFP( KodFp550.DislejGore , tekst, false );
+                    KomandaFP( KodFp550.DispGore , tekst, false );
                     System.Threading.Thread.Sleep( 70);
                     DisplejGore=1;
                 }
@@ -1067,7 +1067,7 @@ namespace ZaltaRio.FP
             {
                 if( _comPort.IsOpen )
                 {
-                    KomandaFP( KodFp550.PokaziVremeNaPrikazu, "", false );
+                    KomandaFP( KodFp550.DispVreme, "", false );
                     DisplejVreme=1;
                 }
                 else
@@ -1092,7 +1092,7 @@ namespace ZaltaRio.FP
                 {
                     tekst=tekst.Substring( 0, 40 );
                 }
-                KomandaFP( KodFp550.TransparentniDispl, tekst, false );
+                KomandaFP( KodFp550.DispCeo, tekst, false );
                 CeoDisplej=1;
             }
             return CeoDisplej;
@@ -1104,7 +1104,7 @@ namespace ZaltaRio.FP
             if(_comPort.IsOpen)
             {
                 System.Threading.Thread.Sleep(100);
-                KomandaFP( KodFp550.Beep, "", false );
+                KomandaFP( KodFp550.Uzbuna, "", false );
                 Beep=0;
             }
             else
@@ -1144,7 +1144,7 @@ namespace ZaltaRio.FP
                 {
                     strStavi=Dld.Util.DldStr.RTrim( sRed ) + sTekst;
                 }
-                strStavi=KomandaFP ( KodFp550.HeaderTekst, strStavi );
+                strStavi=KomandaFP ( KodFp550.PostaviHederFuter, strStavi );
                 if( bProcitaj )
                 {
                     sTekst=strStavi;
@@ -1170,7 +1170,7 @@ namespace ZaltaRio.FP
 		    {
 			    if (_comPort.IsOpen)
 			    {
-				    strSat = KomandaFP(KodFp550.ZahtevZaSatom);
+				    strSat = KomandaFP(KodFp550.Uzmivreme);
 			    }
 
 			    if (strSat.Length > 0)
@@ -1452,9 +1452,9 @@ namespace ZaltaRio.FP
                     iZaPopust=0;
                     decimal.TryParse( sPopust, out iZaPopust );
                     if (iZaPopust != 0)
-                        sOdgovor= KomandaFP( KodFp550.Subtotal, sPrikazi + "," + double.Parse(sPopust).ToString("0.00")  );
+                        sOdgovor= KomandaFP( KodFp550.MedjuZbir, sPrikazi + "," + double.Parse(sPopust).ToString("0.00")  );
                     else
-                        sOdgovor = KomandaFP(KodFp550.Subtotal, sPrikazi);
+                        sOdgovor = KomandaFP(KodFp550.MedjuZbir, sPrikazi);
                     return new SubTotal( sOdgovor.Split( new char[] { ',' } ) );
                 }
                 catch( Exception)
@@ -1576,7 +1576,7 @@ namespace ZaltaRio.FP
 				{
 					System.Threading.Thread.Sleep(1500);
 					PorukaGreska("Nije dobro pročitan Dnevni izveštaj, preuzimam ZadnjiDnevni", 225, KodFp550.DnevniIzvestaj);
-					Odgovor = KomandaFP(KodFp550.DajDnevni241);
+					Odgovor = KomandaFP(KodFp550.Zadnjidnevni);
 				}
 
 				if (Odgovor.StartsWith("P")) Odgovor = Odgovor.Substring(1);
@@ -1735,7 +1735,7 @@ namespace ZaltaRio.FP
                 if( _comPort.IsOpen )
                 {
                     parCmd=newHour.ToString( "dd-MM-yy HH:mm" );
-                    KomandaFP( KodFp550.UnesiDatumISat,parCmd, false );
+                    KomandaFP( KodFp550.ZadajVreme,parCmd, false );
                     return 1;
                 }
                 else
@@ -1754,7 +1754,7 @@ namespace ZaltaRio.FP
             if( _comPort.IsOpen )
             {
 			    parCmd=System.DateTime.Now.ToString( "dd-MM-yy hh:mm:ss");
-			    KomandaFP(KodFp550.UnesiDatumISat , parCmd, false );
+			    KomandaFP(KodFp550.ZadajVreme , parCmd, false );
 			    SinhronizujSat=0;
 		    }
 		    else
@@ -1771,7 +1771,7 @@ namespace ZaltaRio.FP
             {
                 try
                 {
-                    KomandaFP(KodFp550.PregledSvihArtikala , tipispisa, false );
+                    KomandaFP(KodFp550.IspisSvihArtikala , tipispisa, false );
                     iret=0;
                 }
                 catch (Exception)
@@ -1799,14 +1799,14 @@ namespace ZaltaRio.FP
                 {
                     sOdDatuma=DatumOD.ToString( "ddMMyy" );
                     sDoDatuma=DatumDO.ToString( "ddMMyy" );
-                    KomandaFP( KodFp550.PerFiskalni, sOdDatuma + "," + sDoDatuma, false );
+                    KomandaFP( KodFp550.ProdajaPoDatumuDetaljni, sOdDatuma + "," + sDoDatuma, false );
                     iret=1;
                 }
             }
             catch (Exception  ex)
             {
                 iret=-1;
-                FPError err=new FPError( ex, KodFp550.PerFiskalni, StatusFpStr );
+                FPError err=new FPError( ex, KodFp550.ProdajaPoDatumuDetaljni, StatusFpStr );
                 OnReportError( err );
                 EventLog.Add( Dld.Util.DldEventType.ErrorEvent, err.KodKomande.ToString(), err.ToString() );
             }
@@ -1878,7 +1878,7 @@ namespace ZaltaRio.FP
             int IzvestajPoOperaterima=0;
             if( _comPort.IsOpen )
             {
-                KomandaFP( KodFp550.StampajSveOperatere, "", false );
+                KomandaFP( KodFp550.IzvestajKasira, "", false );
                 IzvestajPoOperaterima=1;
             }
             else
@@ -1949,7 +1949,7 @@ namespace ZaltaRio.FP
                     {
                         return ProdajaPoDatumuDetaljni;
                     }
-                    KomandaFP( KodFp550.PerFiskalni, sOdDatuma + "," + sDoDatuma, false );
+                    KomandaFP( KodFp550.ProdajaPoDatumuDetaljni, sOdDatuma + "," + sDoDatuma, false );
                     ProdajaPoDatumuDetaljni=1;
                 }
             }
@@ -1974,7 +1974,7 @@ namespace ZaltaRio.FP
                     {
                         return ProdajaPoBroju;
                     }
-                    KomandaFP( KodFp550.PerFiskalniPoBroju, Dld.Util.DldStr.LTrim( lOdBroja.ToString() ) + "," + Dld.Util.DldStr.LTrim( Dld.Util.DldStr.Str( lDoBroja ) ), false);
+                    KomandaFP( KodFp550.ProdajaPoBrojuDetaljni, Dld.Util.DldStr.LTrim( lOdBroja.ToString() ) + "," + Dld.Util.DldStr.LTrim( Dld.Util.DldStr.Str( lDoBroja ) ), false);
                     ProdajaPoBroju=1;
                 }
             }
@@ -1997,7 +1997,7 @@ namespace ZaltaRio.FP
                     {
                         return ProdajaPoBroju;
                     }
-                    KomandaFP( KodFp550.PerFiskalniPoBroju, Dld.Util.DldStr.LTrim( Dld.Util.DldStr.Str( lBrOd ) ) + "," + Dld.Util.DldStr.LTrim( Dld.Util.DldStr.Str( lBrOd ) ),false);
+                    KomandaFP( KodFp550.ProdajaPoBrojuDetaljni, Dld.Util.DldStr.LTrim( Dld.Util.DldStr.Str( lBrOd ) ) + "," + Dld.Util.DldStr.LTrim( Dld.Util.DldStr.Str( lBrOd ) ),false);
                     ProdajaPoBroju=1;
                 }
             }
@@ -2024,7 +2024,7 @@ namespace ZaltaRio.FP
                     {
                         return ProdajaPoDatumuZbirni;
                     }
-                    KomandaFP( KodFp550.PerFiskalniZbirni, sOdDatuma + "," + sDoDatuma, false);
+                    KomandaFP( KodFp550.ProdajaPoDatumuZbirni, sOdDatuma + "," + sDoDatuma, false);
                     ProdajaPoDatumuZbirni=1;
                 }
             }
@@ -2046,7 +2046,7 @@ namespace ZaltaRio.FP
             {
                 if (string.IsNullOrEmpty(opCode) | opCode == "0")
                 {
-                    IzvestajKasira = KomandaFP(KodFp550.StampajSveOperatere);
+                    IzvestajKasira = KomandaFP(KodFp550.IzvestajKasira);
                 }
                 else
                 {
@@ -2133,7 +2133,7 @@ namespace ZaltaRio.FP
             string ZadnjiDokument="";
             if( _comPort.IsOpen )
             {
-                ZadnjiDokument=KomandaFP(KodFp550.PosStatusKomunikacije);
+                ZadnjiDokument=KomandaFP(KodFp550.ZadnjiDokument);
                 if( !ZadnjiDokument.StartsWith( "GRESKAO" ) )
                 {
                     if( ZadnjiDokument.StartsWith( "GRESKA" ))
@@ -2256,7 +2256,7 @@ namespace ZaltaRio.FP
             int ZatvNefisk=0;
             if( _comPort.IsOpen )
             {
-                KomandaFP( KodFp550.ZatvoriNefiskalni, "", false );
+                KomandaFP( KodFp550.ZatvNefisk, "", false );
                 ZatvNefisk=1;
             }
             else
@@ -2272,7 +2272,7 @@ namespace ZaltaRio.FP
             {
                 try
                 {
-                    KomandaFP( KodFp550.NefiskalniTekst, tekst, false );
+                    KomandaFP( KodFp550.StampaSlobodnogTeksta, tekst, false );
                     System.Threading.Thread.Sleep( 35 );
                 }
                 catch (Exception)
@@ -2287,7 +2287,7 @@ namespace ZaltaRio.FP
             {
                 try
                 {
-                    KomandaFP( KodFp550.FiskalniTekst, tekst, false );
+                    KomandaFP( KodFp550.StampaSlobodnogFiskalnogTeksta, tekst, false );
                 }
                 catch (Exception)
                 {
@@ -2301,7 +2301,7 @@ namespace ZaltaRio.FP
             string sOdgovor= string.Empty;
             if( _comPort.IsOpen )
             {
-                sOdgovor = KomandaFP( KodFp550.BrojZakljucenihDana );
+                sOdgovor = KomandaFP( KodFp550.JosDnevnih );
             }
 		    Jos_dnevnih=new JosDnevnih();
 		    string[] lokalPodaci=null;
@@ -2322,7 +2322,7 @@ namespace ZaltaRio.FP
             {
 			    if( _comPort.IsOpen) 
 			    {
-				    pok="" + KomandaFP(KodFp550.FpStatus, "W");
+				    pok="" + KomandaFP(KodFp550.UzmiStatus, "W");
 			    }
 			    if( pok.StartsWith("GRESKA") ) 
 			    {
@@ -2369,10 +2369,10 @@ namespace ZaltaRio.FP
             Status_fisk_transakcije=new StatusFiskTrans();
             if( _comPort.IsOpen )
             {
-                sOdgovor=KomandaFP( KodFp550.FpStatus1, "T" );
+                sOdgovor=KomandaFP( KodFp550.StatFiskTrans, "T" );
                 if( string.IsNullOrEmpty(sOdgovor ) )
                 {
-                    sOdgovor=KomandaFP( KodFp550.FpStatus1, "T" );
+                    sOdgovor=KomandaFP( KodFp550.StatFiskTrans, "T" );
                 }
                 string[] lokalPodaci=null;
                 lokalPodaci=sOdgovor.Split(new char[] { ',' });
@@ -2404,7 +2404,7 @@ namespace ZaltaRio.FP
             {
                 try
                 {
-                    KomandaFP( KodFp550.PriterDiagnostika, "", false );
+                    KomandaFP( KodFp550.StampajDiajgnostiku, "", false );
                     StampajDijagnostiku=0;
                 }
                 catch (Exception)
@@ -2425,7 +2425,7 @@ namespace ZaltaRio.FP
             string sOdgovor=string.Empty;
             if( _comPort.IsOpen )
             {
-                sOdgovor = KomandaFP(KodFp550.DijagnostickaInfo , "1");
+                sOdgovor = KomandaFP(KodFp550.Diaginform , "1");
             }
 		    Diag_Inform=new DiagInform();
             string[] podaci=null;
@@ -2453,7 +2453,7 @@ namespace ZaltaRio.FP
             int SeciPapir=0;
             if( _comPort.IsOpen )
             {
-                KomandaFP( KodFp550.AutomatskoSecenje, "", false );
+                KomandaFP( KodFp550.SeciPapir, "", false );
                 SeciPapir=1;
             }
             return SeciPapir;
@@ -2496,7 +2496,7 @@ namespace ZaltaRio.FP
 		    {
 			    if (_comPort.IsOpen)
 			    {
-				    int iSub=KomandaFP(KodFp550.DajPoreskeStope).Split(new char[] {','}).Length;
+				    int iSub=KomandaFP(KodFp550.TrenPorez).Split(new char[] {','}).Length;
 				    sOdgovor = "";
 				    sOdgovor +=DldStr.FormatZaFP(clsNoveStope.TaxA) + ",";
 				    sOdgovor +=DldStr.FormatZaFP(clsNoveStope.TaxB) + ",";
@@ -2507,7 +2507,7 @@ namespace ZaltaRio.FP
 				    if (iSub>6)  sOdgovor+= ",00.00";
 				    if (iSub>7) sOdgovor += ",00.00";
 
-                    PostaviStope = KomandaFP(KodFp550.PodesiPoreskeStope, sOdgovor) == "P";
+                    PostaviStope = KomandaFP(KodFp550.PostaviPorezStope, sOdgovor) == "P";
 			    }
 		    }
 		    catch (Exception)
@@ -2523,7 +2523,7 @@ namespace ZaltaRio.FP
             int StampajProdanoUDanu=0;
             if( _comPort.IsOpen)
             {
-                KomandaFP( KodFp550.PregledSvihArtikala, Tip, false );
+                KomandaFP( KodFp550.IspisSvihArtikala, Tip, false );
                 StampajProdanoUDanu=1;
             }
             return StampajProdanoUDanu;
@@ -2538,7 +2538,7 @@ namespace ZaltaRio.FP
             {
                 sOdDatuma=ODDatuma.ToString( "ddMMyy");
                 sDoDatuma=DODatuma.ToString( "ddMMyy" );
-                KomandaFP( KodFp550.PerFiskalni, sOdDatuma + "," + sDoDatuma, false );
+                KomandaFP( KodFp550.ProdajaPoDatumuDetaljni, sOdDatuma + "," + sDoDatuma, false );
                 iret=1;
             }
             return iret;
@@ -2553,7 +2553,7 @@ namespace ZaltaRio.FP
             {
                 sOdDatuma=ODDatuma.ToString( "ddMMyy");
                 sDoDatuma=DODatuma.ToString( "ddMMyy" );
-                sOdgovor=KomandaFP( KodFp550.IzvestajPoreskihStopa, sOdDatuma + "," + sDoDatuma );
+                sOdgovor=KomandaFP( KodFp550.Porstope, sOdDatuma + "," + sDoDatuma );
                 iret=1;
             }
             return iret;
@@ -2565,7 +2565,7 @@ namespace ZaltaRio.FP
 		    int iUvucenPIB=0;
             if( _comPort.IsOpen )
             {
-                PIBUzmi=KomandaFP(KodFp550.ProcitajPIB,"");
+                PIBUzmi=KomandaFP(KodFp550.PibUzmi,"");
             }
             iUvucenPIB=Dld.Util.DldStr.InStr( 1,PIBUzmi,"," );
             PIBUzmi=Dld.Util.DldStr.Left( PIBUzmi, iUvucenPIB - 1 );
@@ -2577,7 +2577,7 @@ namespace ZaltaRio.FP
             int PIBZadaj=0;
             if( _comPort.IsOpen )
             {
-                if( KomandaFP( KodFp550.FiskalnaMemorijaPIB, sPib + "," ) == "P")
+                if( KomandaFP( KodFp550.PibZadaj, sPib + "," ) == "P")
                 {
                     PIBZadaj=1;
                 }
@@ -2595,7 +2595,7 @@ namespace ZaltaRio.FP
             string sOdgovor="";
             if( _comPort.IsOpen )
             {
-                sOdgovor=KomandaFP(KodFp550.TekuciBon,"");
+                sOdgovor=KomandaFP(KodFp550.TekuciIsecak,"");
             }
             TekuciBon=new TekuciIsecak();
             string[] lokalPodaci=null;
@@ -2655,7 +2655,7 @@ namespace ZaltaRio.FP
             string sOdgovor="";
             if( _comPort.IsOpen )
             {
-                sOdgovor=KomandaFP(KodFp550.NaplateUDanu);
+                sOdgovor=KomandaFP(KodFp550.NaplateUdanu);
             }
             Naplate_u_danu=new NaplateUDanu();
             string[] part=null;
@@ -2677,7 +2677,7 @@ namespace ZaltaRio.FP
             string sOdgovor="";
             if( _comPort.IsOpen)
             {
-                sOdgovor=KomandaFP(KodFp550.PorUkupno);
+                sOdgovor=KomandaFP(KodFp550.PoreziuDanu);
             }
             Porezi_u_danu=new PoreziUDanu();
             string[] idel=null;
@@ -2698,11 +2698,11 @@ namespace ZaltaRio.FP
             if( _comPort.IsOpen )
             {
                 System.Threading.Thread.Sleep(35);
-                sOdgovor=KomandaFP(KodFp550.DajDnevni241,"",true);
+                sOdgovor=KomandaFP(KodFp550.Zadnjidnevni,"",true);
 
                 if( sOdgovor.StartsWith( "GRESKA" ))
                 {
-                    PorukaGreska("Greška ",0, KodFp550.DajDnevni241);
+                    PorukaGreska("Greška ",0, KodFp550.Zadnjidnevni);
                     return null;
                 }
 
@@ -2913,7 +2913,7 @@ namespace ZaltaRio.FP
 
 				    sOdgovor=NazivKasa( sOdgovor );
 				    sOdgovor=sOdgovor + VrsnaPlacanja + DldStr.FormatZaFP( dIznos );
-                    sOdgovor=KomandaFP( KodFp550.Plaćanje, sOdgovor );
+                    sOdgovor=KomandaFP( KodFp550.Placanje, sOdgovor );
                     VrsnaPlacanja="";
 				    if( !string.IsNullOrEmpty(sOdgovor) && sOdgovor.Length>=9 && DldStr.Left( sOdgovor, 9 ) == "GRESKAS $")
 				    {
@@ -2940,7 +2940,7 @@ namespace ZaltaRio.FP
                         if (Math.Abs(kusur-0)>double.Epsilon)
                         {
 	                        sOdgovor="\tP"+ kusur.ToString("0.00").Replace(",",".");
-	                        sOdgovor=KomandaFP(KodFp550.Plaćanje, sOdgovor );
+	                        sOdgovor=KomandaFP(KodFp550.Placanje, sOdgovor );
 	                        tPlacanje.Kes += kusur;
                         }
 				    }
@@ -2960,25 +2960,25 @@ namespace ZaltaRio.FP
 				    {
 					    log.Info( String.Format("Plaćanje na račun {0}", tPlacanje.PaidCek));
 					    sOdgovor=sOdgovor + tPlacanje.PaidCek + DldStr.FormatZaFP( tPlacanje.Cek );
-					    bafer=KomandaFP( KodFp550.Plaćanje, sOdgovor );
+					    bafer=KomandaFP( KodFp550.Placanje, sOdgovor );
 					    sOdgovor="\t";
 				    }
 				    if( tPlacanje.Kartica > 0 )
 				    {
 					    sOdgovor=sOdgovor + tPlacanje.PaidKartica + DldStr.FormatZaFP( tPlacanje.Kartica );
-					    bafer=KomandaFP( KodFp550.Plaćanje, sOdgovor );
+					    bafer=KomandaFP( KodFp550.Placanje, sOdgovor );
 					    sOdgovor="\t";
 				    }
 				    if( tPlacanje.Kredit > 0 )
 				    {
 					    sOdgovor=sOdgovor + tPlacanje.PaidKredit + DldStr.FormatZaFP( tPlacanje.Kredit );
-					    bafer=KomandaFP( KodFp550.Plaćanje, sOdgovor );
+					    bafer=KomandaFP( KodFp550.Placanje, sOdgovor );
 					    sOdgovor="\t";
 				    }
 				    if( tPlacanje.Kes > 0 )
 				    {
 					    sOdgovor=sOdgovor + tPlacanje.PaidKes + DldStr.FormatZaFP( tPlacanje.Kes );
-					    bafer=KomandaFP( KodFp550.Plaćanje, sOdgovor );
+					    bafer=KomandaFP( KodFp550.Placanje, sOdgovor );
 					    sOdgovor="\t";
 				    }
 				    sOdgovor=bafer;
@@ -3019,7 +3019,7 @@ namespace ZaltaRio.FP
 							    sOdgovor="\tP" + DldStr.FormatZaFP( kes);
 							    tPlacanje.Kes += kes;
 						    }
-						    sOdgovor=KomandaFP( KodFp550.Plaćanje, sOdgovor );
+						    sOdgovor=KomandaFP( KodFp550.Placanje, sOdgovor );
 					    }
 				    }
 			    }
@@ -3028,9 +3028,9 @@ namespace ZaltaRio.FP
                 {
                     kes = fisk_trans.Amount - tPlacanje.Ukupno;
                     sOdgovor = "\tP" + DldStr.FormatZaFP(kes);
-                    sOdgovor=KomandaFP( KodFp550.Plaćanje, sOdgovor );
+                    sOdgovor=KomandaFP( KodFp550.Placanje, sOdgovor );
                 }
-                sOdgovor=KomandaFP(KodFp550.ZatvaranjeRačuna);
+                sOdgovor=KomandaFP(KodFp550.ZatvoriRacun);
 			    string[] ngo=null;
 			    if( sOdgovor.Length > 1 )
 			    {
@@ -3056,6 +3056,17 @@ namespace ZaltaRio.FP
             return ZatvoriRacunSaPlacanjem;
 	    }
 
+        /// <summary>
+        /// The items go to this printer one by one (KasaBlokFP); the whole receipt is closed here with
+        /// the block's payments.
+        /// </summary>
+        public bool ZatvoriRacunSaPlacanjem(double dIznos, KasaBlokFP kasaBlokFP)
+        {
+            Placanje placanje = new Placanje { Kes = (double)kasaBlokFP.Gotovina, Cek = (double)kasaBlokFP.Racun,
+                Kartica = (double)kasaBlokFP.Kartica, Kredit = (double)kasaBlokFP.Kredit };
+            return ZatvoriRacunSaPlacanjem(dIznos, ref placanje) >= 0;
+        }
+
 	    public int ProdajaPoBrojuZbirni()
 	    {
             int ProdajaPoBrojuZbirni=0;
@@ -3070,7 +3081,7 @@ namespace ZaltaRio.FP
                     {
                         return ProdajaPoBrojuZbirni;
                     }
-                    KomandaFP(KodFp550.PerFiskalniPoBrojuZbirni ,  Dld.Util.DldStr.LTrim( Dld.Util.DldStr.Str(lOdBroja)) +  "," + Dld.Util.DldStr.LTrim( Dld.Util.DldStr.Str(lDoBroja)), false );
+                    KomandaFP(KodFp550.ProdajaPoBrojuZbirni ,  Dld.Util.DldStr.LTrim( Dld.Util.DldStr.Str(lOdBroja)) +  "," + Dld.Util.DldStr.LTrim( Dld.Util.DldStr.Str(lDoBroja)), false );
                     if( _statusFp.KomandaNijeDozvoljenauFiskModu | _statusFp.OpstaGreska ) 
 	                {
                         ProdajaPoBrojuZbirni=0;
@@ -3120,7 +3131,7 @@ namespace ZaltaRio.FP
             {
 			    if (!SpremiPort1())
 			    {
-				    PorukaGreska("Štampac nije priključen ili nije spreman za rad",1,KodFp550.PrijavaOperatera);
+				    PorukaGreska("Štampac nije priključen ili nije spreman za rad",1,KodFp550.OtvoriRacun);
 				    return OtvoriRacun;
 			    }
 			    Uzmi_status();
@@ -3178,7 +3189,7 @@ namespace ZaltaRio.FP
 					    opCode=Opcije.OperaterDefaultInt.ToString(CultureInfo.InvariantCulture);
 
                 opPwd = "0000";
-                _posOdgovor = KomandaFP(KodFp550.PrijavaOperatera, opCode + "," + opPwd + "," + tillNmb);
+                _posOdgovor = KomandaFP(KodFp550.OtvoriRacun, opCode + "," + opPwd + "," + tillNmb);
 
                 if (string.IsNullOrEmpty(_posOdgovor))
                 {
@@ -3214,7 +3225,7 @@ namespace ZaltaRio.FP
             int StorniraniRacun=0;
             if( _comPort.IsOpen)
             {
-                KomandaFP(KodFp550.StornirajRacun, "", false);
+                KomandaFP(KodFp550.StornoRacuna, "", false);
                 StorniraniRacun=1;
             }
             return StorniraniRacun;
@@ -3940,7 +3951,7 @@ namespace ZaltaRio.FP
             if( _comPort.IsOpen)
             {
                 status=dDatum.ToString("dd-MM-yy hh:mm:ss");
-                KomandaFP( KodFp550.UnesiDatumISat, status, false );
+                KomandaFP( KodFp550.ZadajVreme, status, false );
                 ZadajVreme=1;
             }
             return ZadajVreme;
@@ -3952,7 +3963,7 @@ namespace ZaltaRio.FP
             string parCmd;
             if (!SpremiPort1())
             {
-                PorukaGreska( "Nemoguce otvoriti komunikaciju sa stampacem", 1, KodFp550.ImeOperatera);
+                PorukaGreska( "Nemoguce otvoriti komunikaciju sa stampacem", 1, KodFp550.PostaviOperatera);
                 PostaviOperatera=0;
                 _operaterPrijavljen=false;
                 return PostaviOperatera;
@@ -3977,7 +3988,7 @@ namespace ZaltaRio.FP
                     sPwd="0000";
                 }
                 parCmd=sCode + "," + sPwd + "," + Dld.Util.DldStr.Left( sName, 24 );
-                parCmd=KomandaFP(KodFp550.ImeOperatera , parCmd);
+                parCmd=KomandaFP(KodFp550.PostaviOperatera , parCmd);
                 if (Dld.Util.DldStr.Left(parCmd, 6)=="GRESKA")
                 {
                     PostaviOperatera=0;
@@ -4006,7 +4017,7 @@ namespace ZaltaRio.FP
 				    sPwd = Opcije.OperaterPass;
                 }
                 sKomanda = sCode + "," + sPwd;
-                KomandaFP(KodFp550.PonistavanjeOperatera ,sKomanda , false );
+                KomandaFP(KodFp550.NulirajOperatera ,sKomanda , false );
                 NulirajOperatera=1;
             }
             return NulirajOperatera;
@@ -4017,7 +4028,7 @@ namespace ZaltaRio.FP
             int PromeniLozinku=0;
             if( _comPort.IsOpen )
             {
-                KomandaFP(KodFp550.PromenaLozinke, sCode + "," + sOldPwd + "," + sNewPwd , false );
+                KomandaFP(KodFp550.PromeniLozinku, sCode + "," + sOldPwd + "," + sNewPwd , false );
                 PromeniLozinku=1;
             }
             return PromeniLozinku;
@@ -4032,7 +4043,7 @@ namespace ZaltaRio.FP
             {
                 if( _comPort.IsOpen )
                 {
-                    poruka=KomandaFP( KodFp550.DajPoreskeStope ,"",true );
+                    poruka=KomandaFP( KodFp550.TrenPorez ,"",true );
                 }
                 string[] delovi=null;
                 delovi=poruka.Split( new char[] { ',' } );

@@ -7,9 +7,6 @@ using System.Windows.Forms;
 using System.Threading;
 using Norvovik.Util.Forme;
 using Norvovik.Util;
-using Norvovik.Util.DicRecords;
-using Norvovik.Util.NORVOVIKData;
-using Norvovik.Util.Fin;
 
 namespace ZaltaRio.FP
 {

@@ -7,7 +7,7 @@ using System.Linq;
 using log4net;
 
 using ZaltaRio.FP.Best;
-using ZaltaRio.FP.Best.Cmd;
+using static ZaltaRio.FP.Best.Cmd;
 
 namespace ZaltaRio.FP
 {

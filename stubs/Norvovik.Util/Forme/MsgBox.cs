@@ -1,0 +1,60 @@
+// Stand-in for the maker's Norvovik.Util.Forme.MsgBox (not available): a modal message box whose text
+// may hold simple HTML (<br>, <b>, <font>) and whose buttons can carry their own captions.
+using System.Drawing;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+
+namespace Norvovik.Util.Forme
+{
+    public static class MsgBox
+    {
+        public static DialogResult Show(string text)
+        {
+            return Show(text, "", MessageBoxButtons.OK, MessageBoxIcon.Information, null);
+        }
+
+        public static DialogResult Greska(string text)
+        {
+            return Show(text, "Greška", MessageBoxButtons.OK, MessageBoxIcon.Error, null);
+        }
+
+        /// <summary>
+        /// buttonCaptions name the buttons in the order of the MessageBoxButtons choice (an empty caption
+        /// keeps the usual one).
+        /// </summary>
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, string[] buttonCaptions)
+        {
+            DialogResult[] results;
+            switch (buttons)
+            {
+                case MessageBoxButtons.OKCancel: results = new[] { DialogResult.OK, DialogResult.Cancel }; break;
+                case MessageBoxButtons.YesNo: results = new[] { DialogResult.Yes, DialogResult.No }; break;
+                case MessageBoxButtons.YesNoCancel: results = new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel }; break;
+                case MessageBoxButtons.RetryCancel: results = new[] { DialogResult.Retry, DialogResult.Cancel }; break;
+                case MessageBoxButtons.AbortRetryIgnore: results = new[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore }; break;
+                default: results = new[] { DialogResult.OK }; break;
+            }
+            string plain = Regex.Replace(Regex.Replace(text ?? "", "<br\\s*/?>", "\n", RegexOptions.IgnoreCase), "<[^>]+>", "");
+            using (var form = new Form { Text = caption, StartPosition = FormStartPosition.CenterScreen, FormBorderStyle = FormBorderStyle.FixedDialog,
+                       MinimizeBox = false, MaximizeBox = false, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink })
+            {
+                var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Padding = new Padding(12) };
+                panel.Controls.Add(new Label { Text = plain, AutoSize = true, MaximumSize = new Size(500, 0) });
+                var row = new FlowLayoutPanel { AutoSize = true };
+                // The captions are read from the end, so a list longer than the buttons names the last ones.
+                int skip = buttonCaptions == null ? 0 : System.Math.Max(0, buttonCaptions.Length - results.Length);
+                for (int i = 0; i < results.Length; i++)
+                {
+                    string own = buttonCaptions != null && i + skip < buttonCaptions.Length ? buttonCaptions[i + skip] : null;
+                    var b = new Button { Text = string.IsNullOrEmpty(own) ? results[i].ToString() : own, DialogResult = results[i], AutoSize = true };
+                    row.Controls.Add(b);
+                    if (i == 0) form.AcceptButton = b;
+                    if (results[i] == DialogResult.Cancel || results.Length == 1) form.CancelButton = b;
+                }
+                panel.Controls.Add(row);
+                form.Controls.Add(panel);
+                return form.ShowDialog();
+            }
+        }
+    }
+}
