@@ -754,12 +754,12 @@ namespace ZaltaRio.Prenos
                         art.Cena = artPrenos2.Cena;
                         promena = true;
                     }
-                    if ((art.Decimale ?? 0) != (artPrenos2.Decimale ?? 0))
+                    if ((art.Decimale ?? false) != (artPrenos2.Decimale ?? false))
                     {
                         art.Decimale = artPrenos2.Decimale;
                         promena = true;
                     }
-                    if ((art.SlobodnaCena ?? 0) != (artPrenos2.SlobodnaCena ?? 0))
+                    if ((art.SlobodnaCena ?? false) != (artPrenos2.SlobodnaCena ?? false))
                     {
                         art.SlobodnaCena = artPrenos2.SlobodnaCena;
                         promena = true;

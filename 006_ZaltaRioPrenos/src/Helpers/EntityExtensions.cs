@@ -11,7 +11,7 @@ namespace ZaltaRio.Prenos.Helpers
         /// <summary>
         /// Kloniranje Izlaz0 zajedno sa stavkama
         /// </summary>
-        public static Izlaz0 Izlaz0Clone(Izlaz0 izlaz0)
+        public static Izlaz0 Izlaz0Clone(this Izlaz0 izlaz0)
         {
             // A null input yields null instead of throwing.
             if (izlaz0 == null)
