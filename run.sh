@@ -13,7 +13,7 @@ export MONO_IOMAP=all
 # Debian packages the build, the tests and the stand-ins need.
 PACKAGES="mono-complete xvfb xauth mariadb-server socat"
 # Stand-ins started before the tests and the program, in this order (stubs/<name>/service.sh start|stop).
-SERVICES=""
+SERVICES="LimoExpress"
 
 install() {
     local missing=""

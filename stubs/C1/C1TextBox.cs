@@ -6,8 +6,17 @@ using System.Windows.Forms;
 
 namespace C1.Win.C1Input
 {
-    public class C1TextBox : TextBox
+    public class C1TextBox : TextBox, ISupportInitialize
     {
+        public bool DateTimeInput { get; set; } = true;
+        public NumericInputKeyFlags NumericInputKeys { get; set; }
+        public FormatTypeEnum FormatType { get; set; }
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public ErrorInfo ErrorInfo { get; } = new ErrorInfo();
+
+        public void BeginInit() { }
+        public void EndInit() { }
+
         /// <summary>Type of Value; string by default.</summary>
         public Type DataType { get; set; } = typeof(string);
 

@@ -1,10 +1,59 @@
 // Stand-in for the vendor's C1.Win.C1TrueDBGrid.C1TrueDBGrid: a DataGridView with the grid's Row and Rebind.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace C1.Win.C1TrueDBGrid
 {
     public class C1TrueDBGrid : DataGridView
     {
+        bool _rowChanged;
+
+        public C1TrueDBGrid()
+        {
+            // The grid's own defaults: no adding or deleting rows unless allowed.
+            AllowUserToAddRows = false;
+            AllowUserToDeleteRows = false;
+        }
+
+        /// <summary>Raised when an edited row has been written to the data source.</summary>
+        public event EventHandler AfterUpdate;
+
+        public bool AllowAddNew { get { return AllowUserToAddRows; } set { AllowUserToAddRows = value; } }
+        public bool AllowDelete { get { return AllowUserToDeleteRows; } set { AllowUserToDeleteRows = value; } }
+        public bool AllowUpdate { get { return !ReadOnly; } set { ReadOnly = !value; } }
+        public bool AlternatingRows
+        {
+            get { return !AlternatingRowsDefaultCellStyle.BackColor.IsEmpty; }
+            set { AlternatingRowsDefaultCellStyle.BackColor = value ? Color.AliceBlue : Color.Empty; }
+        }
+        public int CaptionHeight { get { return ColumnHeadersHeight; } set { ColumnHeadersHeight = value; } }
+        public int RowHeight { get { return RowTemplate.Height; } set { RowTemplate.Height = value; } }
+        public string GroupByCaption { get; set; }
+        public bool UseCompatibleTextRendering { get; set; }
+        public List<Image> Images { get; } = new List<Image>();
+        public PreviewInfo PreviewInfo { get; } = new PreviewInfo();
+        public PrintInfo PrintInfo { get; } = new PrintInfo();
+        /// <summary>The saved column layout; the columns here come from the data source.</summary>
+        public string PropBag { get; set; }
+
+        protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+        {
+            base.OnCellValueChanged(e);
+            if (e.RowIndex >= 0) _rowChanged = true;
+        }
+
+        protected override void OnRowValidated(DataGridViewCellEventArgs e)
+        {
+            base.OnRowValidated(e);
+            if (!_rowChanged) return;
+            _rowChanged = false;
+            if (DataSource is BindingSource bs) bs.EndEdit();
+            else if (DataSource != null) BindingContext[DataSource].EndCurrentEdit();
+            AfterUpdate?.Invoke(this, EventArgs.Empty);
+        }
+
         /// <summary>The current row; setting it moves the current cell to that row.</summary>
         public int Row
         {

@@ -237,7 +237,7 @@ namespace ZaltaRio.LimoExpress
                 PoslatNaFp = false
             };
             PlacanjeKasa placanje = PlacanjeKasa.Racun;
-            PromeneKasaEnum promena = PromeneKasaEnum.RacunGotovina;
+            PromeneKasaEnum promena = PromeneKasaEnum.Racun;
             // Looking up the partner only sets the local value here; it reaches the receipt when
             // it is assigned after the switch, and cash or card payments replace it with "0000".
             if (pr != null)
@@ -251,27 +251,27 @@ namespace ZaltaRio.LimoExpress
                 case "Faktura":
                     {
                         placanje = PlacanjeKasa.Racun;
-                        promena = PromeneKasaEnum.RacunGotovina;
+                        promena = PromeneKasaEnum.Racun;
                         break;
                     }
                 case "Cash - Gotovina":
                     {
                         placanje = PlacanjeKasa.Gotovina;
-                        promena = PromeneKasaEnum.GotovinskaUplata;
+                        promena = PromeneKasaEnum.Gotovina;
                         partner = "0000";
                         break;
                     }
                 case "Card - Kartica":
                     {
                         placanje = PlacanjeKasa.Kartica;
-                        promena = PromeneKasaEnum.UplataKarticom;
+                        promena = PromeneKasaEnum.Kartica;
                         partner = "0000";
                         break;
                     }
                 default:
                     {
                         placanje = PlacanjeKasa.Racun;
-                        promena = PromeneKasaEnum.RacunGotovina;
+                        promena = PromeneKasaEnum.Racun;
                         break;
                     }
             }

@@ -18,6 +18,11 @@ namespace Norvovik.Util.Forme
             return Show(text, "Greška", MessageBoxButtons.OK, MessageBoxIcon.Error, null);
         }
 
+        public static DialogResult Greska(string text, System.Exception ex)
+        {
+            return Greska(text + "<br>" + ex.Message);
+        }
+
         /// <summary>
         /// buttonCaptions name the buttons in the order of the MessageBoxButtons choice (an empty caption
         /// keeps the usual one).
