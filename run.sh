@@ -11,9 +11,9 @@ mkdir -p "$RUN"
 export MONO_IOMAP=all
 
 # Debian packages the build, the tests and the stand-ins need.
-PACKAGES="mono-complete xvfb xauth mariadb-server socat"
+PACKAGES="mono-complete xvfb xauth mariadb-server socat python3-pymysql"
 # Stand-ins started before the tests and the program, in this order (stubs/<name>/service.sh start|stop).
-SERVICES="LimoExpress"
+SERVICES="SqlServer LimoExpress"
 
 install() {
     local missing=""
