@@ -1,6 +1,5 @@
 using ZaltaRio.Data;
 using ZaltaRio.Data.ViewModel;
-using Microsoft.AppCenter.Crashes;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
@@ -15,12 +14,8 @@ using Norvovik.Util.Forme;
 using ZaltaRio.FP;
 using ZaltaRio.EscPos;
 using ZaltaRio.DataAccess;
-using C1.DataCollection;
-using ZaltaRio.Models;
 using System.Text.Json;
-using Fiskalizacija.Data.Sql;
 using Fiskalizacija.Models;
-using Fiskalizacija.Services;
 using Microsoft.Extensions.Options;
 using Serilog;
 using System.Runtime.InteropServices;
@@ -96,7 +91,7 @@ namespace ZaltaRio
 
 			// An empty article code while the payment button is enabled only ends the call and
 			// adds nothing.
-			if (sSifraArtikla.Length == 0 && btnGotovina.Enabled) // tek sada je pritisnuto dugme za naplatu i mogu se iscrtati
+			if (sSifraArtikla.Length == 0 && cmdGotovina.Enabled) // tek sada je pritisnuto dugme za naplatu i mogu se iscrtati
 			{
 				_zabraniUnos = false;
 				return;
@@ -522,8 +517,8 @@ namespace ZaltaRio
 					Objekat = ZaltaRio.DataAccess.OpcijeDataLib.Objekat,
 					Operater = Convert.ToInt16(ZaltaRio.DataAccess.OpcijeDataLib.Operater),
 					OperaterCode = OpcijeDataLib.OperaterCode,
-					Placanje = (int)Placanje.Gotovina,
-					Promena = (int)Promena.Prodaja,
+					Placanje = (int)PlacanjeKasa.Gotovina,
+					Promena = (int)PromeneKasaEnum.Gotovina,
 					Stavke = new()
 				};
 				hasChanges = true;
@@ -538,8 +533,8 @@ namespace ZaltaRio
 				RedKasaFp.OperaterCode = OpcijeDataLib.OperaterCode;
 				RedKasaFp.Objekat = Properties.Settings.Default.Objekat;
 				RedKasaFp.Kasa = Properties.Settings.Default.Kasa;
-				RedKasaFp.Placanje = (int)Placanje.Gotovina;
-				RedKasaFp.Promena = (int)Promena.Prodaja;
+				RedKasaFp.Placanje = (int)PlacanjeKasa.Gotovina;
+				RedKasaFp.Promena = (int)PromeneKasaEnum.Gotovina;
 			}
 		
 
