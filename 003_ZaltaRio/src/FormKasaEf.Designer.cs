@@ -55,6 +55,10 @@ namespace ZaltaRio
 			this.timerUnos.Interval = 200;
 			this.timerUnos.Tick += new System.EventHandler(this.timerUnos_Tick);
 			// 
+			// dvStavke
+			// 
+			this.dvStavke.DataSource = typeof(ZaltaRio.Data.ViewModel.KasaFpStavkaViewModel);
+			// 
 			// lblNaziv
 			// 
 			this.lblNaziv.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Bold);

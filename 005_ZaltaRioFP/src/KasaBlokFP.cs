@@ -100,6 +100,21 @@ namespace ZaltaRio.FP
             ee = new KasaBlokCancelEventArgs();
         }
 
+        /// <summary>A receipt's block with its header values; the lines are added to Stavke.</summary>
+        public KasaBlokFP(int broj, string dokument, string partner, int promena, int placanje, string partnerPopust, decimal popustNaRacun, decimal kredit, int brojRata, bool zamena) : this()
+        {
+            _broj = broj;
+            _dokument = dokument;
+            _partner = partner;
+            _promena = promena;
+            _placanje = placanje;
+            _partnerPopust = partnerPopust;
+            _popustNaRacun = popustNaRacun;
+            _kredit = kredit;
+            _brojRata = brojRata;
+            _zamena = zamena;
+        }
+
         #endregion
 
         /// <summary>

@@ -13,6 +13,17 @@ namespace Norvovik.Util.Forme
             return Show(text, "", MessageBoxButtons.OK, MessageBoxIcon.Information, null);
         }
 
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return Show(text, caption, buttons, icon, null);
+        }
+
+        /// <summary>As the overload with captions; the first button is the one Enter takes.</summary>
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, string[] buttonCaptions)
+        {
+            return Show(text, caption, buttons, icon, buttonCaptions);
+        }
+
         public static DialogResult Greska(string text)
         {
             return Show(text, "Greška", MessageBoxButtons.OK, MessageBoxIcon.Error, null);
