@@ -60,7 +60,16 @@ case "${1:-test}" in
     start)
         install; build
         services start
-        echo "Stand-ins running; 'bash run.sh stop' stops them." ;;
+        # a few articles for the register, once (plain SQL, into the database behind the SQL Server stand-in)
+        mariadb --no-defaults -h127.0.0.1 -P3307 -uroot KasaDb < 003_ZaltaRio/sql/Artikli.sql
+        echo "Stand-ins running; 'bash run.sh stop' stops them."
+        # the register program, on the display (a virtual one on :99 when there is none)
+        if [ -z "${DISPLAY:-}" ]; then
+            export DISPLAY=:99
+            [ -e /tmp/.X11-unix/X99 ] || { Xvfb :99 -screen 0 1280x1024x24 >"$RUN/xvfb.log" 2>&1 & sleep 1; }
+        fi
+        echo "ZaltaRio.exe on DISPLAY=$DISPLAY (working folder .run/)"
+        cd "$RUN" && mono "$ROOT/003_ZaltaRio/bin/Debug/ZaltaRio.exe" ;;
     stop)
         services stop ;;
     *)
