@@ -8,12 +8,15 @@ cd "$(dirname "$0")"
 ROOT=$PWD
 RUN="$ROOT/.run"
 mkdir -p "$RUN"
-export MONO_IOMAP=all
+# No MONO_IOMAP: Mono 6.8 maps only some file calls with it (open and copy, not exists, move or delete),
+# which breaks KasaBest's file exchange in c:\HCP\. Without it those names are plain file names in the
+# working folder, the folder stubs/Hcp watches (HCP_DIR, default the tests' working folder).
+unset MONO_IOMAP
 
 # Debian packages the build, the tests and the stand-ins need.
 PACKAGES="mono-complete xvfb xauth mariadb-server socat python3-pymysql"
 # Stand-ins started before the tests and the program, in this order (stubs/<name>/service.sh start|stop).
-SERVICES="SqlServer LimoExpress"
+SERVICES="SqlServer LimoExpress Hcp"
 
 install() {
     local missing=""

@@ -1,0 +1,95 @@
+using System.IO;
+using Xunit;
+using ZaltaRio.FP;
+using ZaltaRio.FP.Best;
+
+namespace ZaltaRio.Tests.FP
+{
+    /// <summary>
+    /// F6: KasaTest, the driver with no device (offline mode, so nothing asks the device for files either):
+    /// the same calls as F5, answered the way its code answers them.
+    /// </summary>
+    [Collection("FiscalPrinter")]
+    public class KasaTestTests
+    {
+        public KasaTestTests()
+        {
+            Opcije.TipFp = Opcije.TipFpEnum.Test;
+            Opcije.OffLineMod = true;
+            Opcije.OtvoriArtikalKodUnosaStavkeBest = false;
+            ArtikliXml.Reset();
+            File.Delete(KasaTest.FROMFP + "articles.xml");
+        }
+
+        [Fact]
+        public void Receipt_is_accepted_and_counted_in_the_local_day()
+        {
+            var kasa = new KasaTest();
+            int broj = PareUDanu.FromXml().Broj;
+            var blok = BestTests.Blok(kasa, 40m);
+
+            Assert.True(kasa.ZatvoriRacunSaPlacanjem(blok.Total, blok));
+
+            var pare = PareUDanu.FromXml();
+            Assert.Equal(broj + 1, pare.Broj);
+            Assert.Equal(40, pare.Kes, 2);
+            Assert.Equal(pare.BrojSledecegRacuna, new KasaTest().ZadnjiDokument());
+        }
+
+        [Fact]
+        public void X_report_succeeds_and_Z_report_is_empty_and_starts_a_new_local_day()
+        {
+            var kasa = new KasaTest();
+            string poruka = null;
+            kasa.Poruka += p => poruka = p;
+
+            Assert.Equal(0, kasa.X_Izvjestaj("2"));
+            var z = kasa.Z_Izvjestaj();
+
+            Assert.Null(z.Closure);
+            Assert.Equal(0, z.Total);
+            Assert.Equal("Ne postoji dnevni izveštaj", poruka);
+            Assert.Equal("0000", PareUDanu.FromXml().BrojSledecegRacuna);
+        }
+
+        [Fact]
+        public void Cash_in_adds_to_the_local_deposit_and_cash_out_is_only_reported()
+        {
+            var kasa = new KasaTest();
+            decimal polog = PareUDanu.FromXml().Depozit;
+
+            Assert.Equal((double)polog + 50, kasa.UnosGotovine(50).CashIn, 2);
+            Assert.Equal(20, kasa.IznosGotovine(20).Izlaz, 2);
+            Assert.Equal(polog + 50, PareUDanu.FromXml().Depozit);
+        }
+
+        [Fact]
+        public void Articles_are_kept_in_memory_without_a_device()
+        {
+            var kasa = new KasaTest();
+            var artikli = new[]
+            {
+                new Artikal { Sifra = 9301, Naziv = "Voda", Stopa = "A", Cena = 0.90, Zaliha = 24, JM = "kom" },
+                new Artikal { Sifra = 9302, Naziv = "Kesa", Stopa = "A", Cena = 0.10, Zaliha = 0, JM = "kom" },
+            };
+
+            Assert.Equal(1, kasa.ArtikalDefin(artikli));
+            Assert.Equal(0.90, kasa.OArtiklu("9301").Cena, 2);
+            Assert.Equal(2, kasa.ArtikliBrojDefinisanih().BrojArt);
+        }
+
+        [Fact]
+        public void Tax_rates_fall_back_and_status_is_always_ready()
+        {
+            var kasa = new KasaTest();
+            File.Delete(KasaTest.FROMFP + "vats.xml");
+
+            var stope = kasa.TrenPorez();
+            Assert.Equal(21, stope.TaxA, 2);
+            Assert.Equal(7, stope.TaxB, 2);
+            Assert.True(kasa.SpremiPort());
+            Assert.False(kasa.IsOpen());
+            Assert.True(kasa.StatusFP.StampacJeUFiskalnomRadu);
+        }
+    }
+}
