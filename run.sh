@@ -62,6 +62,7 @@ case "${1:-test}" in
         exit $rc ;;
     start)
         install; build
+        export HCP_DIR="$RUN"  # stubs/Hcp watches the register's working folder
         services start
         # a few articles for the register, once (plain SQL, into the database behind the SQL Server stand-in)
         mariadb --no-defaults -h127.0.0.1 -P3307 -uroot KasaDb < 003_ZaltaRio/sql/Artikli.sql
