@@ -16,7 +16,7 @@ unset MONO_IOMAP
 # Debian packages the build, the tests and the stand-ins need.
 PACKAGES="mono-complete xvfb xauth mariadb-server socat python3-pymysql"
 # Stand-ins started before the tests and the program, in this order (stubs/<name>/service.sh start|stop).
-SERVICES="SqlServer LimoExpress Hcp"
+SERVICES="SqlServer PrenosServer LimoExpress Hcp"
 
 install() {
     local missing=""

@@ -1406,9 +1406,7 @@ namespace ZaltaRio.Prenos
                     OnPoruka("Nema dokumenata za slanje");
                     return false;
                 }
-                // Loaded without tracking, so changes to these objects are not saved by the
-                // SaveChanges below.
-                var send = izlazCetkom.AsNoTracking().ToList();
+                var send = izlazCetkom.ToList();
                 PrenosProgressCancelEventArgs arg = new PrenosProgressCancelEventArgs(ProgresAkcija.Azuriranje) { Max = send.Count, Value = 0 };
                 foreach (Izlaz0 dokLok in send)
                 {
@@ -1468,12 +1466,7 @@ namespace ZaltaRio.Prenos
                                     }
 
                                     if (wcfServis.PosaljiProdaju(tranSka) && tranSka.SadrzajBinPaketPoslat)
-                                    {
-                                        // In the chunked path only the clone is marked and ok
-                                        // stays false, so the tracked document is not marked sent.
-                                        izl.Prenet = 5;
-                                        izl.StatusD = 1;
-                                    }
+                                        ok = true;
                                 }
                             }
                         }
@@ -1484,7 +1477,6 @@ namespace ZaltaRio.Prenos
                         }
                         wcfServis.Close();
 
-                        // Only the single-packet path sets ok.
                         if (ok)
                         {
                             dokLok.Prenet = 5;
