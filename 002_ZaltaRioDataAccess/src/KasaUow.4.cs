@@ -168,7 +168,7 @@ namespace ZaltaRio.DataAccess
 
                 // Reloaded so the returned receipt reflects the lines deleted by raw SQL, which
                 // the tracked collection would still contain.
-                kasaFp = _context.KasaFps.Include(s => s.KasaFpSts).FirstOrDefault(f => f.Broj == kasaFp.Broj);
+                kasaFp = _context.KasaFps.AsNoTracking().Include(s => s.KasaFpSts).FirstOrDefault(f => f.Broj == kasaFp.Broj);
                 return kasaFp;
             }
             return null;

@@ -6,6 +6,7 @@
 #   tdsserver.py load DATABASE SCRIPT.sql       (creates DATABASE if missing and runs the T-SQL script in it)
 import datetime, decimal, os, socket, struct, sys, threading, traceback, uuid
 import pymysql
+import pymysql.constants.CLIENT
 import tsql
 
 HERE = os.path.dirname(os.path.abspath(__file__))
@@ -25,7 +26,9 @@ def log(cid, msg):
 
 
 def mariadb(db=None):
-    c = pymysql.connect(**MARIADB, charset='utf8mb4', autocommit=True, database=db)
+    # FOUND_ROWS: UPDATE counts the rows it matched, as SQL Server does, not only the rows it changed
+    c = pymysql.connect(**MARIADB, charset='utf8mb4', autocommit=True, database=db,
+                        client_flag=pymysql.constants.CLIENT.FOUND_ROWS)
     with c.cursor() as cur:
         cur.execute("SET SESSION sql_mode='%s', SESSION time_zone='SYSTEM'" % SQL_MODE)
     return c

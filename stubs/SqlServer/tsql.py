@@ -573,6 +573,9 @@ def translate_statement(st, ctx):
         return [exec_proc(st)]
     if w0 == 'IF' or w0 == 'WHILE' or w0 == 'MERGE':
         raise Untranslatable('%s is not translated' % w0)
+    if w0 == 'DELETE' and w1 != 'FROM' and (len(words) < 3 or words[2] != 'FROM'):
+        k = next_sig(st, -1)
+        st = st[:k + 1] + [T(' FROM')] + st[k + 1:]
     st = flatten_derived(st)
     st = top_to_limit(st)
     st = rewrite(st)

@@ -1,0 +1,51 @@
+using System;
+using System.Configuration;
+using System.Data.SqlClient;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+using ZaltaRio.DataAccess;
+
+namespace ZaltaRio.Tests.DataAccess
+{
+    /// <summary>
+    /// A new database built from 002's KasaDb.sql on the server the KasaDb setting names (the SQL Server
+    /// stand-in), dropped at the end; OpcijeDataLib.Konekcija points at it, as the program's start sets it.
+    /// </summary>
+    public class KasaDbFixture : IDisposable
+    {
+        public string Name { get; } = "KasaDbTest" + System.Diagnostics.Process.GetCurrentProcess().Id;
+        private readonly SqlConnectionStringBuilder _cs;
+
+        public KasaDbFixture()
+        {
+            _cs = new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["KasaDb"].ConnectionString);
+            Exec("master", $"DROP DATABASE IF EXISTS [{Name}]", $"CREATE DATABASE [{Name}]");
+            var schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KasaDb.sql"));
+            Exec(Name, Regex.Split(schema, @"^\s*GO\s*$", RegexOptions.Multiline));
+            OpcijeDataLib.Konekcija = new SqlConnectionStringBuilder(_cs.ConnectionString) { InitialCatalog = Name }.ConnectionString;
+        }
+
+        public void Exec(string database, params string[] batches)
+        {
+            using (var con = new SqlConnection(new SqlConnectionStringBuilder(_cs.ConnectionString) { InitialCatalog = database }.ConnectionString))
+            {
+                con.Open();
+                foreach (var sql in batches)
+                {
+                    if (string.IsNullOrWhiteSpace(sql)) continue;
+                    using (var cmd = new SqlCommand(sql, con)) cmd.ExecuteNonQuery();
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            SqlConnection.ClearAllPools();
+            Exec("master", $"DROP DATABASE IF EXISTS [{Name}]");
+        }
+    }
+
+    [CollectionDefinition("KasaDb")]
+    public class KasaDbCollection : ICollectionFixture<KasaDbFixture> { }
+}
