@@ -170,7 +170,7 @@ CREATE TABLE dbo.Izlaz (
     Opis nvarchar(50) NULL,
     Protokol int NULL,
     Knjizeno bit NOT NULL,
-    Porez bit NOT NULL,
+    Porez bit NULL,
     Stopa decimal(10, 4) NULL,
     Operater int NULL,
     NabCena decimal(10, 4) NULL,
@@ -598,6 +598,9 @@ CREATE TABLE dbo.Placanje (
 )
 GO
 
+INSERT INTO dbo.Placanje (Placanje, VrstaPlacanja) VALUES (1, N'Račun'), (2, N'Gotovina'), (3, N'Kartica'), (4, N'Biznis Kartica'), (5, N'Porudžba'), (6, N'Avans')
+GO
+
 CREATE TABLE dbo.PrenosLog (
     Id int NOT NULL IDENTITY(1,1),
     Dokument nvarchar(50) NULL,
@@ -638,5 +641,52 @@ CREATE TABLE dbo.Racun (
     Stopa decimal(10, 4) NULL,
     CONSTRAINT PK_Racun PRIMARY KEY (Broj, RedBroj),
     CONSTRAINT FK_Racun_Racun0 FOREIGN KEY (Broj) REFERENCES dbo.Racun0 (Broj) ON DELETE CASCADE
+)
+GO
+
+CREATE TABLE dbo.VrstePromena (
+    Promena int NOT NULL,
+    Naziv nvarchar(50) NULL,
+    Prefiks nvarchar(7) NULL,
+    CONSTRAINT PK_VrstePromena PRIMARY KEY (Promena)
+)
+GO
+
+INSERT INTO dbo.VrstePromena (Promena, Naziv) VALUES (211, N'Račun'), (212, N'Gotovina'), (213, N'Kartica'), (214, N'Biznis Kartica'), (215, N'Porudžba'), (216, N'Avans')
+GO
+
+CREATE TABLE dbo.RekDanKase (
+    IDPaz int NOT NULL IDENTITY(1,1),
+    Datum datetime NULL,
+    Objekat nvarchar(6) NULL,
+    Kasa nvarchar(3) NULL,
+    Partner nvarchar(8) NULL,
+    Dokument nvarchar(50) NULL,
+    Placanje smallint NULL,
+    VrstaPlacanja nvarchar(30) NULL,
+    Kartica nvarchar(50) NULL,
+    IznosA decimal(19, 4) NULL,
+    PorezA decimal(19, 4) NULL,
+    PopustA decimal(19, 4) NULL,
+    IznosB decimal(19, 4) NULL,
+    PorezB decimal(19, 4) NULL,
+    PopustB decimal(19, 4) NULL,
+    IznosC decimal(19, 4) NULL,
+    PorezC decimal(19, 4) NULL,
+    PopustC decimal(19, 4) NULL,
+    IznosD decimal(19, 4) NULL,
+    PorezD decimal(19, 4) NULL,
+    PopustD decimal(19, 4) NULL,
+    IznosE decimal(19, 4) NULL,
+    PorezE decimal(19, 4) NULL,
+    PopustE decimal(19, 4) NULL,
+    Svega decimal(19, 4) NULL,
+    Iznos2 decimal(19, 4) NULL,
+    IznosTr decimal(19, 4) NULL,
+    Avans decimal(19, 4) NULL,
+    Broj int NULL,
+    OtpremnicaRacun bit NOT NULL DEFAULT (0),
+    InvoiceFiskType int NOT NULL DEFAULT (0),
+    CONSTRAINT PK_RekDanKase PRIMARY KEY (IDPaz)
 )
 GO

@@ -15,6 +15,14 @@ wait_port() {
     echo "SqlServer: port $1 did not open (see $RUN/$2)" >&2; return 1
 }
 
+# KasaDb from 002's schema and then its procedure scripts.
+load_kasadb() {
+    local f
+    for f in "$ROOT/002_ZaltaRioDataAccess/sql/KasaDb.sql" "$ROOT"/002_ZaltaRioDataAccess/sql/pos*.sql; do
+        /usr/bin/python3 "$HERE/tdsserver.py" load KasaDb "$f"
+    done
+}
+
 start() {
     if ! answers 3307; then
         if [ ! -d "$DATA/mysql" ]; then
@@ -33,7 +41,7 @@ start() {
             "CREATE USER IF NOT EXISTS 'root'@'127.0.0.1'; GRANT ALL ON *.* TO 'root'@'127.0.0.1' WITH GRANT OPTION;"
     fi
     if ! mariadb --no-defaults -h127.0.0.1 -P3307 -uroot -N -e "SHOW DATABASES LIKE 'kasadb'" | grep -q .; then
-        /usr/bin/python3 "$HERE/tdsserver.py" load KasaDb "$ROOT/002_ZaltaRioDataAccess/sql/KasaDb.sql"
+        load_kasadb
     fi
     if ! answers 14330; then
         nohup /usr/bin/python3 "$HERE/tdsserver.py" serve 14330 "$RUN/sqlserver.log" >>"$RUN/sqlserver.out" 2>&1 &
@@ -59,7 +67,7 @@ case "${1:-}" in
     recreate)
         start
         mariadb --no-defaults -h127.0.0.1 -P3307 -uroot -e "DROP DATABASE IF EXISTS KasaDb"
-        /usr/bin/python3 "$HERE/tdsserver.py" load KasaDb "$ROOT/002_ZaltaRioDataAccess/sql/KasaDb.sql" ;;
+        load_kasadb ;;
     stop) stop ;;
     *) echo "usage: $0 start|stop|recreate"; exit 2 ;;
 esac

@@ -71,6 +71,8 @@ def split_statements(toks):
     first = [name_of(t) for t in s if t.kind != 'ws'][:3]
     if first[:1] in (['CREATE'], ['ALTER']) and len(first) > 1 and first[1] in ('FUNCTION', 'PROCEDURE', 'PROC', 'VIEW', 'TRIGGER'):
         return [s]
+    if first[:3] == ['CREATE', 'OR', 'ALTER']:
+        return [s]
     stmts, cur, depth, kind, seen, prev = [], [], 0, None, set(), None
     for t in s:
         u = name_of(t) if t.kind == 'word' else t.text
@@ -565,6 +567,8 @@ def translate_statement(st, ctx):
         return ['CREATE DATABASE `%s`' % ctx['created_db']]
     if w0 == 'CREATE' and w1 == 'FUNCTION':
         return [create_function(st)]
+    if (w0 in ('CREATE', 'ALTER') and w1 in ('PROCEDURE', 'PROC')) or (words[:3] == ['CREATE', 'OR', 'ALTER'] and words[3:] in (['PROCEDURE'], ['PROC'])):
+        return [create_procedure(st, ctx)]
     if w0 == 'CREATE' and w1 in ('PROCEDURE', 'PROC', 'TRIGGER'):
         raise Untranslatable('CREATE %s is not translated yet' % w1)
     if w0 == 'ALTER' and w1 == 'TABLE':
@@ -800,6 +804,42 @@ def create_function(st):
     for p in params:
         e = re.sub(r'@(%s)\b' % re.escape(p.split()[0]), r'\1', e, flags=re.I)
     return 'CREATE FUNCTION `%s`(%s) RETURNS %s DETERMINISTIC RETURN %s' % (name, ', '.join(params), map_type(tn, targs), e)
+
+
+def create_procedure(st, ctx):
+    """CREATE [OR ALTER] / ALTER PROCEDURE [dbo].[P] @a type [= default], ... AS [BEGIN] statements [END]
+    -> a MariaDB procedure (CREATE OR REPLACE when the T-SQL alters); parameters become p_a, the
+    statements are translated one by one."""
+    s = [t for t in st if t.kind != 'ws']
+    k = next(i for i, t in enumerate(s) if name_of(t) in ('PROCEDURE', 'PROC'))
+    name = s[k + 1].text.strip('`')
+    replace = name_of(s[0]) == 'ALTER' or name_of(s[1]) == 'OR'
+    a = next(i for i, t in enumerate(s) if i > k and t.kind == 'word' and t.text.upper() == 'AS')
+    plist = s[k + 2:a]
+    if plist and plist[0].text == '(' and find_close(plist, 0) == len(plist) - 1:
+        plist = plist[1:-1]
+    params, names = [], {}
+    for ps in split_args(plist):
+        if not ps:
+            continue
+        eq = next((i for i, t in enumerate(ps) if t.text == '='), len(ps))
+        tps = [t for t in ps[1:eq] if not (t.kind == 'word' and t.text.upper() in ('OUTPUT', 'OUT', 'READONLY', 'AS'))]
+        targs = [render(x) for x in split_args(tps[2:-1])] if len(tps) > 1 else []
+        mt = map_type(tps[0].text, targs)
+        if mt is None:
+            raise Untranslatable('parameter type %s' % tps[0].text)
+        out = any(t.kind == 'word' and t.text.upper() in ('OUTPUT', 'OUT') for t in ps)
+        names[ps[0].text.lower()] = 'p_' + ps[0].text.lstrip('@')
+        params.append('%s%s %s' % ('INOUT ' if out else '', names[ps[0].text.lower()], mt))
+    body = st[st.index(s[a]) + 1:]
+    body = [Tok('word', names[t.text.lower()]) if t.kind == 'word' and t.text.lower() in names else t for t in body]
+    bs = [t for t in body if t.kind != 'ws']
+    if bs and name_of(bs[0]) == 'BEGIN' and name_of(bs[-1]) == 'END':
+        body = body[body.index(bs[0]) + 1:len(body) - body[::-1].index(bs[-1]) - 1]
+    inner = dict(ctx)
+    stmts = [q for part in split_statements(body) for q in translate_statement(part, inner)]
+    return '%s PROCEDURE `%s`(%s)\nBEGIN\n%s;\nEND' % ('CREATE OR REPLACE' if replace else 'CREATE', name, ', '.join(params),
+                                                     ';\n'.join(stmts) if stmts else 'DO 0')
 
 
 def translate_batch(sql, ctx, params=None):

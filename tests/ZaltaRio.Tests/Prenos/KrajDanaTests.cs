@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Dapper;
+using Xunit;
+using ZaltaRio.Data;
+using ZaltaRio.DataAccess;
+using ZaltaRio.Prenos;
+
+namespace ZaltaRio.Tests.Prenos
+{
+    /// <summary>The end of day tests run alone: the settings they set are static.</summary>
+    [CollectionDefinition("KrajDana", DisableParallelization = true)]
+    public class KrajDanaKolekcija { }
+
+    /// <summary>End of day (T4) and the procedure scripts it runs on.</summary>
+    [Collection("KrajDana")]
+    public class KrajDanaTests
+    {
+        /// <summary>A new database on the SQL Server stand-in, made from the schema (KasaDb.sql) and, when asked, the procedure scripts.</summary>
+        sealed class NovaBaza : IDisposable
+        {
+            readonly string _server = ConfigurationManager.ConnectionStrings["KasaDb"].ConnectionString;
+            readonly string _ime = "T4" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            readonly string _ranije = OpcijeDataLib.Konekcija;
+            public readonly string Konekcija;
+
+            public NovaBaza(bool saProcedurama)
+            {
+                using (var c = new SqlConnection(_server))
+                    c.Execute("CREATE DATABASE " + _ime);
+                Konekcija = new SqlConnectionStringBuilder(_server) { InitialCatalog = _ime }.ConnectionString;
+                var folder = AppDomain.CurrentDomain.BaseDirectory;
+                var skripte = Regex.Split(File.ReadAllText(Path.Combine(folder, "KasaDb.sql")), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase).ToList();
+                if (saProcedurama)
+                    skripte.AddRange(Directory.GetFiles(folder, "pos*.sql").Select(File.ReadAllText));
+                using (var c = new SqlConnection(Konekcija))
+                    foreach (var s in skripte.Where(s => s.Trim().Length > 0))
+                        c.Execute(s);
+            }
+
+            public void Dispose()
+            {
+                OpcijeDataLib.Konekcija = _ranije;
+                SqlConnection.ClearAllPools();
+                using (var c = new SqlConnection(_server))
+                    c.Execute("DROP DATABASE " + _ime);
+            }
+        }
+
+        static readonly DateTime Dan = new DateTime(2030, 5, 6);
+
+        /// <summary>One receipt sold on register 9 of store T4; lines are (article, quantity, price, discount, tax group, rate).</summary>
+        static void Prodaj(KasaUow uow, int sat, int placanje, bool fiskalizovan, string dokument, params (int, decimal, decimal, decimal, string, decimal)[] stavke)
+        {
+            var racun = new KasaFp { Datum = Dan.AddHours(sat), Objekat = "T4", Kasa = "9", Placanje = placanje, Dokument = dokument, PoslatNaFp = fiskalizovan };
+            foreach (var (sifra, kolicina, cena, rabat, tarifa, stopa) in stavke)
+                racun.KasaFpSts.Add(new KasaFpSt { Sifra = sifra, Kolicina = kolicina, Cena = cena, Rabat = rabat, TarifaA = tarifa, Stopa = stopa, Kasa = "9" });
+            uow.InserOrUpdate(racun, true);
+        }
+
+        [Fact]
+        public void KrajDanaZakljucujeDanSaGotovinomIKarticom()
+        {
+            using (var baza = new NovaBaza(true))
+            {
+                OpcijeDataLib.Konekcija = Opcije.Konekcija = baza.Konekcija;
+                KasaUow.Kasa = "9";
+                KasaUow.Objekat = Opcije.Objekat = "T4";
+                using (var c = new SqlConnection(baza.Konekcija))
+                {
+                    c.Execute("INSERT INTO ArtikliFP (Sifra, NazivArtikla, Tarifa, Cena, Zalihe, Marker, SlobodnaCena, Decimale) VALUES (@Sifra, @Naziv, @Tarifa, @Cena, 10, 0, 0, 0)",
+                        new[] { new { Sifra = 1, Naziv = "Hleb", Tarifa = "P1", Cena = 5m }, new { Sifra = 2, Naziv = "Mleko", Tarifa = "P2", Cena = 2.1m } });
+                    c.Execute("INSERT INTO Stanje (Objekat, Sifra, Zalihe) VALUES (@Objekat, @Sifra, 10)", new[] { new { Objekat = "T4", Sifra = 1 }, new { Objekat = "T4", Sifra = 2 } });
+                }
+                var uow = new KasaUow();
+                Prodaj(uow, 9, 2, true, "1", (1, 2m, 5m, 0m, "A", 21m), (2, 1m, 2.1m, 0m, "B", 7m));    // cash 12.10
+                Prodaj(uow, 10, 3, true, "2", (2, 2m, 2.1m, 10m, "B", 7m), (1, 1m, 1.57m, 0m, "A", 21m)); // card 5.35
+                Prodaj(uow, 12, 2, false, "", (1, 1m, 5m, 0m, "A", 21m));                                 // not fiscalised
+                uow.ZakljucenjaInsert(new Zakljucenja { Objekat = "T4", Kasa = "9", Datum = Dan, Total = 17.45m, Gotovina = 12.10m, Kartice = 5.35m });
+
+                var kraj = new KrajDana { Konekcija = baza.Konekcija, Objekat = "T4", Datum = Dan };
+                var greske = new List<Exception>();
+                kraj.Greska += (s, e) => greske.Add(e);
+                kraj.NapuniTabele(false);
+                Assert.Empty(greske);
+                Assert.Equal(17.45m, kraj.ZbirRekDanKase.Svega);
+                Assert.Equal(12.10m, kraj.Gotovina);
+                Assert.Equal(5.35m, kraj.RekapPlacanja.Single(r => r.Placanje == 3).Svega);
+                Assert.Equal(5.88m, kraj.ZbirRekDanKase.IznosB);
+                Assert.True(kraj.Ispravan);
+
+                Assert.True(kraj.Zakljuci());
+                Assert.Empty(greske);
+                using (var c = new SqlConnection(baza.Konekcija))
+                {
+                    var dok = c.Query("SELECT Broj, Dokument, Promena, Iznos, Knjizeno FROM Izlaz0 ORDER BY Promena").ToList();
+                    Assert.Equal(new[] { "T4-0506-G", "T4-0506-C" }, dok.Select(d => (string)d.Dokument));
+                    Assert.Equal(new[] { 12.10m, 5.35m }, dok.Select(d => (decimal)d.Iznos));
+                    Assert.All(dok, d => Assert.True((bool)d.Knjizeno));
+                    var gotovina = c.Query("SELECT Sifra, Kolicina, Iznos FROM Izlaz WHERE Broj = @Broj ORDER BY Sifra", new { Broj = (int)dok[0].Broj }).ToList();
+                    Assert.Equal(new[] { 2m, 1m }, gotovina.Select(s => (decimal)s.Kolicina));
+                    Assert.Equal(12.10m, gotovina.Sum(s => (decimal)s.Iznos));
+                    Assert.Equal(new[] { 7m, 7m }, c.Query<decimal>("SELECT Zalihe FROM Stanje ORDER BY Sifra"));
+                    Assert.Equal(new[] { 7m, 7m }, c.Query<decimal>("SELECT Zalihe FROM ArtikliFP ORDER BY Sifra"));
+                }
+
+                // A second closing of the same day finds its documents and posts nothing again.
+                kraj.NapuniTabele(true);
+                using (var c = new SqlConnection(baza.Konekcija))
+                {
+                    Assert.Equal(2, c.ExecuteScalar<int>("SELECT COUNT(*) FROM Izlaz0"));
+                    Assert.Equal(7m, c.ExecuteScalar<decimal>("SELECT Zalihe FROM Stanje WHERE Sifra = 1"));
+                }
+            }
+        }
+
+        [Fact]
+        public void ProveriStrukturuInstaliraSkripteNaNovuBazu()
+        {
+            using (var baza = new NovaBaza(false))
+            {
+                OpcijeDataLib.Konekcija = baza.Konekcija;
+                Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+                new KasaUow().ProveriStrukturu();
+                using (var c = new SqlConnection(baza.Konekcija))
+                {
+                    Assert.Equal(2.34m, c.ExecuteScalar<decimal>("SELECT dbo.BankersRound(2.345, 2)"));
+                    Assert.Equal(2.36m, c.ExecuteScalar<decimal>("SELECT dbo.BankersRound(2.355, 2)"));
+                    Assert.NotNull(c.ExecuteScalar<long?>("SELECT OBJECT_ID('dbo.pos25_PazarDan')"));
+                    Assert.NotNull(c.ExecuteScalar<long?>("SELECT OBJECT_ID('dbo.pos25_NapraviRacun')"));
+                }
+            }
+        }
+    }
+}
