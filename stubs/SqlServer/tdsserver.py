@@ -566,11 +566,13 @@ class Session:
                     name = q.split('`')[1]
                     out += envchange(1, bv(name), bv(''))
                 if cur.description:
-                    rows = cur.fetchall()
-                    fields = cur._result.fields
-                    kinds = column_kinds(fields, rows)
-                    out += resultset([d[0] for d in cur.description], kinds, rows, tok)
-                    rowcount = len(rows)
+                    while cur.description:  # a procedure may return several result sets
+                        rows = cur.fetchall()
+                        kinds = column_kinds(cur._result.fields, rows)
+                        out += resultset([d[0] for d in cur.description], kinds, rows, tok)
+                        rowcount = len(rows)
+                        if not cur.nextset():
+                            break
                 else:
                     rowcount = max(cur.rowcount, 0)
                     verb = q.lstrip()[:6].upper()

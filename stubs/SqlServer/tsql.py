@@ -546,6 +546,7 @@ def translate_statement(st, ctx):
         return ['SAVEPOINT %s' % s[2].text]
     if w0 == 'USE':
         return ['USE `%s`' % s[1].text.strip('`')]
+    st = drop_schema(st)
     if w0 == 'DECLARE':
         # local variables are MariaDB user variables; DECLARE only sets them to NULL (or their initial value)
         out = []
@@ -559,7 +560,6 @@ def translate_statement(st, ctx):
             val = render(rewrite(part[eq + 1:])) if eq is not None else 'NULL'
             out.append('SET %s = %s' % (ps[0].text, val))
         return out
-    st = drop_schema(st)
     if w0 == 'CREATE' and w1 == 'TABLE':
         return [create_table(st)]
     if w0 == 'CREATE' and w1 == 'DATABASE':
