@@ -4,7 +4,7 @@
 # by tsql.py; what cannot be translated or fails comes back as a TDS ERROR and is logged.
 #   tdsserver.py serve PORT LOGFILE             (MariaDB at 127.0.0.1:3307)
 #   tdsserver.py load DATABASE SCRIPT.sql       (creates DATABASE if missing and runs the T-SQL script in it)
-import datetime, decimal, os, socket, struct, sys, threading, traceback, uuid
+import datetime, decimal, json, os, socket, struct, sys, threading, traceback, uuid
 import pymysql
 import pymysql.constants.CLIENT
 import tsql
@@ -422,8 +422,25 @@ class Session:
         self.sock, self.cid = sock, cid
         self.db = None
         self.pkt = 4096
-        self.ctx = {'nocount': False}
+        self.ctx = {'nocount': False, 'proc_params': self.proc_params}
         self.tx = 0
+
+    def proc_params(self, name):
+        """(parameter names, defaults) of a procedure made by tsql.create_procedure, or None."""
+        with self.db.cursor() as cur:
+            cur.execute("SELECT ROUTINE_COMMENT FROM information_schema.ROUTINES WHERE ROUTINE_SCHEMA = DATABASE()"
+                        " AND ROUTINE_NAME = %s AND ROUTINE_TYPE = 'PROCEDURE'", (name,))
+            row = cur.fetchone()
+            if not row:
+                return None
+            cur.execute("SELECT PARAMETER_NAME FROM information_schema.PARAMETERS WHERE SPECIFIC_SCHEMA = DATABASE()"
+                        " AND SPECIFIC_NAME = %s ORDER BY ORDINAL_POSITION", (name,))
+            names = [r[0][2:] if r[0].startswith('p_') else r[0] for r in cur.fetchall()]
+        try:
+            defaults = json.loads(row[0]) if row[0] else {}
+        except ValueError:
+            defaults = {}
+        return names, defaults
 
     def run(self):
         try:
@@ -433,7 +450,7 @@ class Session:
                 if status & 0x08 and self.db:  # RESETCONNECTION: as sp_reset_connection
                     if self.tx:
                         self.db.rollback(); self.tx = 0
-                    self.ctx = {'nocount': False}
+                    self.ctx = {'nocount': False, 'proc_params': self.proc_params}
                     pre = envchange(18, b'\x00', b'\x00')
                 if typ == 18:
                     send_message(self.sock, prelogin_response(), 4096)
@@ -522,8 +539,8 @@ class Session:
                 body += self.batch(sql, values, True)
             elif name in ('sp_prepexec', 'sp_execute', 'sp_prepare', 'sp_unprepare'):
                 body += error_token(50000, '%s is not supported' % name) + done(0xFF, 0x0002, 0, 0)
-            else:
-                args = ', '.join(literal(v) for pn, v, out in params)
+            else:  # a procedure called by name (CommandType.StoredProcedure)
+                args = ', '.join(('%s = %s' % (pn, literal(v))) if pn else literal(v) for pn, v, out in params)
                 body += self.batch('EXEC %s %s' % (name, args), None, True)
             body += b'\x79' + struct.pack('<i', 0) + done(0xFE, 0x0001, 0xE0, 0)
         if body.endswith(done(0xFE, 0x0001, 0xE0, 0)):

@@ -1,6 +1,7 @@
 # Stand-in for SQL Server's T-SQL dialect: translates the T-SQL the program sends (EF6's generated SQL,
 # the SQL written in the code, the schema and procedure scripts) into MariaDB SQL.
 # Statements it cannot translate raise Untranslatable, which the server returns as a TDS error.
+import json
 import re
 
 class Untranslatable(Exception):
@@ -62,47 +63,172 @@ def name_of(t):
 
 # ---------------------------------------------------------------- statements
 STARTERS = {'SELECT', 'INSERT', 'UPDATE', 'DELETE', 'DECLARE', 'SET', 'EXEC', 'EXECUTE', 'CREATE', 'ALTER',
-            'DROP', 'TRUNCATE', 'USE', 'BEGIN', 'COMMIT', 'ROLLBACK', 'PRINT', 'MERGE', 'SAVE', 'RETURN'}
+            'DROP', 'TRUNCATE', 'USE', 'BEGIN', 'COMMIT', 'ROLLBACK', 'PRINT', 'MERGE', 'SAVE', 'RETURN',
+            'RAISERROR', 'THROW'}
 
 
-def split_statements(toks):
-    """T-SQL needs no semicolons: a statement ends where the next statement keyword starts at depth 0."""
-    s = [t for t in toks]
-    first = [name_of(t) for t in s if t.kind != 'ws'][:3]
-    if first[:1] in (['CREATE'], ['ALTER']) and len(first) > 1 and first[1] in ('FUNCTION', 'PROCEDURE', 'PROC', 'VIEW', 'TRIGGER'):
-        return [s]
-    if first[:3] == ['CREATE', 'OR', 'ALTER']:
-        return [s]
-    stmts, cur, depth, kind, seen, prev = [], [], 0, None, set(), None
-    for t in s:
+CONTROL = {'IF', 'ELSE', 'WHILE', 'END', 'BREAK', 'CONTINUE', 'RETURN'}
+
+
+def statement_end(toks, i, control=False):
+    """Index just past the statement that starts at toks[i] (a significant token). T-SQL needs no
+    semicolons: a statement ends where the next statement keyword starts at depth 0 (or, inside
+    procedure code, a control keyword: IF, ELSE, WHILE, BEGIN, an END that closes no CASE...)."""
+    depth, case, kind, seen, prev = 0, 0, None, set(), None
+    j = i
+    while j < len(toks):
+        t = toks[j]
         u = name_of(t) if t.kind == 'word' else t.text
         if t.kind == 'op' and t.text == ';' and depth == 0:
-            stmts.append(cur); cur, kind, seen, prev = [], None, set(), None
-            continue
-        if t.kind == 'word' and depth == 0 and u in STARTERS and cur and kind is not None:
-            cont = (prev in ('ON', 'UNION', 'ALL', 'EXCEPT', 'INTERSECT', '(') or
-                    (kind == 'INSERT' and u == 'SELECT' and 'VALUES' not in seen and 'SELECT' not in seen) or
-                    (kind == 'UPDATE' and u == 'SET' and 'SET' not in seen) or
-                    (kind == 'ALTER' and u in ('ADD', 'DROP', 'ALTER', 'SET')) or
-                    (kind == 'CREATE' and u == 'SELECT' and 'VIEW' in seen) or
-                    (kind == 'BEGIN' and u in ('TRAN', 'TRANSACTION')) or
-                    (kind in ('COMMIT', 'ROLLBACK') and u in ('TRAN', 'TRANSACTION', 'WORK')))
-            if not cont:
-                stmts.append(cur); cur, kind, seen = [], None, set()
+            return j
+        if t.kind == 'word' and depth == 0 and kind is not None:
+            if control and case == 0 and ((u in CONTROL and not (u == 'IF' and if_exists(toks, j))) or (u == 'BEGIN' and not begin_tran(toks, j))):
+                return j
+            if u in STARTERS:
+                cont = (prev in ('ON', 'UNION', 'ALL', 'EXCEPT', 'INTERSECT', '(') or
+                        (kind == 'INSERT' and u == 'SELECT' and 'VALUES' not in seen and 'SELECT' not in seen) or
+                        (kind == 'UPDATE' and u == 'SET' and 'SET' not in seen) or
+                        (kind == 'ALTER' and u in ('ADD', 'DROP', 'ALTER', 'SET')) or
+                        (kind == 'CREATE' and u == 'SELECT' and 'VIEW' in seen) or
+                        (kind == 'BEGIN' and u in ('TRAN', 'TRANSACTION')) or
+                        (kind in ('COMMIT', 'ROLLBACK') and u in ('TRAN', 'TRANSACTION', 'WORK')))
+                if not cont:
+                    return j
         if t.kind == 'op' and t.text == '(':
             depth += 1
         elif t.kind == 'op' and t.text == ')':
             depth -= 1
+        elif t.kind == 'word' and u == 'CASE':
+            case += 1
+        elif t.kind == 'word' and u == 'END' and case:
+            case -= 1
         if t.kind != 'ws':
             if kind is None:
                 kind = u
             if depth == 0 and t.kind == 'word':
                 seen.add(u)
             prev = u
-        cur.append(t)
-    if cur:
-        stmts.append(cur)
-    return [st for st in stmts if any(t.kind != 'ws' for t in st)]
+        j += 1
+    return j
+
+
+def if_exists(toks, j):
+    """IF [NOT] EXISTS after DROP TABLE / CREATE DATABASE ... is part of that statement, not control flow."""
+    p = prev_sig(toks, j)
+    return p >= 0 and name_of(toks[p]) in ('DATABASE', 'TABLE', 'PROCEDURE', 'PROC', 'FUNCTION', 'VIEW', 'INDEX',
+                                            'TRIGGER', 'SCHEMA', 'COLUMN', 'CONSTRAINT', 'TEMPORARY', 'USER')
+
+
+def begin_tran(toks, j):
+    k = next_sig(toks, j)
+    return k < len(toks) and name_of(toks[k]) in ('TRAN', 'TRANSACTION', 'DISTRIBUTED')
+
+
+def split_statements(toks):
+    out, i = [], 0
+    while True:
+        while i < len(toks) and (toks[i].kind == 'ws' or toks[i].text == ';'):
+            i += 1
+        if i >= len(toks):
+            return out
+        j = statement_end(toks, i)
+        out.append(toks[i:j])
+        i = j
+
+
+def has_control(toks):
+    depth = 0
+    for j, t in enumerate(toks):
+        if t.text == '(' and t.kind == 'op':
+            depth += 1
+        elif t.text == ')' and t.kind == 'op':
+            depth -= 1
+        elif depth == 0 and t.kind == 'word' and ((name_of(t) in ('IF', 'WHILE') and not if_exists(toks, j)) or (name_of(t) == 'BEGIN' and not begin_tran(toks, j))):
+            return True
+    return False
+
+
+def match_end(toks, i):
+    """toks[i] is BEGIN; index of its END (CASE ... END pairs inside are skipped)."""
+    level = 0
+    for j in range(i, len(toks)):
+        u = name_of(toks[j]) if toks[j].kind == 'word' else ''
+        if (u == 'BEGIN' and not begin_tran(toks, j)) or u == 'CASE':
+            level += 1
+        elif u == 'END':
+            level -= 1
+            if level == 0:
+                return j
+    raise Untranslatable('BEGIN without END')
+
+
+def compound(toks, ctx, loops=None):
+    """Procedure code (IF/ELSE, WHILE, BEGIN...END blocks, statements) -> MariaDB compound statements."""
+    loops = loops if loops is not None else []
+    out, i = [], 0
+    while True:
+        while i < len(toks) and (toks[i].kind == 'ws' or toks[i].text == ';'):
+            i += 1
+        if i >= len(toks):
+            return out
+        stmts, i = control_statement(toks, i, ctx, loops)
+        out += stmts
+
+
+def control_statement(toks, i, ctx, loops):
+    u = name_of(toks[i])
+    if u == 'BEGIN' and not begin_tran(toks, i):
+        j = match_end(toks, i)
+        k = next_sig(toks, i)
+        if name_of(toks[k]) in ('TRY', 'CATCH'):
+            inner = toks[k + 1:j]
+            end = next_sig(toks, j)  # END TRY / END CATCH
+            if name_of(toks[k]) == 'CATCH':  # errors are not caught here: they reach the caller
+                return [], end + 1
+            return compound(inner, ctx, loops), end + 1
+        inner = compound(toks[i + 1:j], ctx, loops)
+        return ['BEGIN %s END' % ''.join(x + '; ' for x in inner)], j + 1
+    if u in ('IF', 'WHILE'):
+        k = i + 1
+        depth = 0
+        while k < len(toks):
+            t = toks[k]
+            if t.text == '(' and t.kind == 'op':
+                depth += 1
+            elif t.text == ')' and t.kind == 'op':
+                depth -= 1
+            elif depth == 0 and t.kind == 'word' and (name_of(t) in STARTERS or name_of(t) in CONTROL) and name_of(t) not in ('END', 'ELSE'):
+                break
+            k += 1
+        cond = expression(toks[i + 1:k], ctx)
+        if u == 'WHILE':
+            label = 'w%d' % (len(loops) + 1)
+            body, j = control_statement(toks, k, ctx, loops + [label])
+            return ['%s: WHILE %s DO %s END WHILE %s' % (label, cond, ''.join(x + '; ' for x in body), label)], j
+        body, j = control_statement(toks, k, ctx, loops)
+        e = next_sig(toks, j - 1) if j < len(toks) else j
+        while e < len(toks) and toks[e].text == ';':
+            e = next_sig(toks, e)
+        text = 'IF %s THEN %s' % (cond, ''.join(x + '; ' for x in body) or 'DO 0; ')
+        if e < len(toks) and name_of(toks[e]) == 'ELSE':
+            ebody, j = control_statement(toks, next_sig(toks, e), ctx, loops)
+            text += 'ELSE %s' % ''.join(x + '; ' for x in ebody)
+        return [text + 'END IF'], j
+    if u in ('BREAK', 'CONTINUE'):
+        if not loops:
+            raise Untranslatable('%s outside a loop' % u)
+        return ['%s %s' % ('LEAVE' if u == 'BREAK' else 'ITERATE', loops[-1])], i + 1
+    if u == 'RETURN':
+        j = statement_end(toks, i, True)
+        if 'proc' not in ctx:
+            raise Untranslatable('RETURN outside a procedure')
+        return ['LEAVE proc'], j
+    j = statement_end(toks, i, True)
+    return translate_statement(toks[i:j], ctx), j
+
+
+def expression(toks, ctx):
+    return render(rewrite(top_to_limit(flatten_derived(drop_schema(toks)))))
 
 
 # ---------------------------------------------------------------- types
@@ -546,7 +672,8 @@ def translate_statement(st, ctx):
         return ['SAVEPOINT %s' % s[2].text]
     if w0 == 'USE':
         return ['USE `%s`' % s[1].text.strip('`')]
-    st = drop_schema(st)
+    temp = any(t.kind == 'word' and t.text.startswith('#') for t in s)
+    st = drop_schema(temp_tables(st))
     if w0 == 'DECLARE':
         # local variables are MariaDB user variables; DECLARE only sets them to NULL (or their initial value)
         out = []
@@ -557,26 +684,32 @@ def translate_statement(st, ctx):
             if len(ps) > 1 and ps[1].kind == 'word' and ps[1].text.upper() == 'TABLE':
                 raise Untranslatable('table variables')
             eq = next((k for k, t in enumerate(part) if t.kind == 'op' and t.text == '='), None)
+            if eq is None and not ps[0].text.startswith('@'):
+                continue  # a procedure's local variable, declared at the top
             val = render(rewrite(part[eq + 1:])) if eq is not None else 'NULL'
             out.append('SET %s = %s' % (ps[0].text, val))
         return out
     if w0 == 'CREATE' and w1 == 'TABLE':
-        return [create_table(st)]
+        t = create_table(st)
+        return [t.replace('CREATE TABLE', 'CREATE OR REPLACE TEMPORARY TABLE', 1) if temp else t]
     if w0 == 'CREATE' and w1 == 'DATABASE':
         ctx['created_db'] = s[2].text.strip('`')
         return ['CREATE DATABASE `%s`' % ctx['created_db']]
     if w0 == 'CREATE' and w1 == 'FUNCTION':
         return [create_function(st)]
-    if (w0 in ('CREATE', 'ALTER') and w1 in ('PROCEDURE', 'PROC')) or (words[:3] == ['CREATE', 'OR', 'ALTER'] and words[3:] in (['PROCEDURE'], ['PROC'])):
-        return [create_procedure(st, ctx)]
     if w0 == 'CREATE' and w1 in ('PROCEDURE', 'PROC', 'TRIGGER'):
         raise Untranslatable('CREATE %s is not translated yet' % w1)
     if w0 == 'ALTER' and w1 == 'TABLE':
         return [alter_table(st)]
     if w0 in ('EXEC', 'EXECUTE'):
-        return [exec_proc(st)]
-    if w0 == 'IF' or w0 == 'WHILE' or w0 == 'MERGE':
+        return [exec_proc(st, ctx)]
+    if w0 == 'MERGE':
         raise Untranslatable('%s is not translated' % w0)
+    if w0 in ('RAISERROR', 'THROW'):
+        args = split_args(st[st.index(s[1]) + (1 if s[1].text == '(' else 0):])
+        msg = render(rewrite(args[1 if w0 == 'THROW' else 0])).rstrip(')')
+        return ["SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = %s" % msg]
+    st = assignments(st, ctx)
     if w0 == 'DELETE' and w1 != 'FROM' and (len(words) < 3 or words[2] != 'FROM'):
         k = next_sig(st, -1)
         st = st[:k + 1] + [T(' FROM')] + st[k + 1:]
@@ -587,19 +720,33 @@ def translate_statement(st, ctx):
     return [render(st)]
 
 
-def exec_proc(st):
+def exec_proc(st, ctx):
+    """EXEC name args: positional or @name = value; the procedure's own parameter list (from ctx's
+    'proc_params' lookup) orders named arguments and fills left-out ones with their defaults."""
     s = [t for t in st if t.kind != 'ws']
-    name = s[1].text
+    name = s[1].text.strip('`')
     rest = st[st.index(s[1]) + 1:]
-    args = []
+    pos, named = [], {}
     for part in split_args(rest):
         ps = [t for t in part if t.kind != 'ws']
         if not ps:
             continue
-        if len(ps) > 2 and ps[1].text == '=':
-            part = part[part.index(ps[1]) + 1:]
-        args.append(render(rewrite([t for t in part if not (t.kind == 'word' and t.text.upper() in ('OUTPUT', 'OUT'))])))
-    return 'CALL %s(%s)' % (name, ', '.join(args))
+        part = [t for t in part if not (t.kind == 'word' and t.text.upper() in ('OUTPUT', 'OUT'))]
+        if len(ps) > 2 and ps[0].text.startswith('@') and ps[1].text == '=':
+            named[ps[0].text.lstrip('@').lower()] = render(rewrite(part[part.index(ps[1]) + 1:]))
+        else:
+            pos.append(render(rewrite(part)))
+    sig = ctx.get('proc_params', lambda n: None)(name)
+    if sig is None:
+        return 'CALL `%s`(%s)' % (name, ', '.join(pos + list(named.values())))
+    names, defaults = sig
+    args = []
+    for k, pn in enumerate(names):
+        if k < len(pos):
+            args.append(pos[k])
+        else:
+            args.append(named.get(pn.lower(), defaults.get(pn.lower(), 'NULL')))
+    return 'CALL `%s`(%s)' % (name, ', '.join(args))
 
 
 def column_def(part, identity_cols):
@@ -806,40 +953,127 @@ def create_function(st):
     return 'CREATE FUNCTION `%s`(%s) RETURNS %s DETERMINISTIC RETURN %s' % (name, ', '.join(params), map_type(tn, targs), e)
 
 
-def create_procedure(st, ctx):
-    """CREATE [OR ALTER] / ALTER PROCEDURE [dbo].[P] @a type [= default], ... AS [BEGIN] statements [END]
-    -> a MariaDB procedure (CREATE OR REPLACE when the T-SQL alters); parameters become p_a, the
-    statements are translated one by one."""
-    s = [t for t in st if t.kind != 'ws']
-    k = next(i for i, t in enumerate(s) if name_of(t) in ('PROCEDURE', 'PROC'))
-    name = s[k + 1].text.strip('`')
+def create_procedure(toks, ctx):
+    """CREATE [OR ALTER] / ALTER PROCEDURE [dbo].[P] [(]@p type [= default] [OUTPUT], ...[)] AS body
+    -> a MariaDB procedure (CREATE OR REPLACE when the T-SQL alters). Parameters become p_p, local
+    variables (DECLARE, anywhere in the body) v_x declared at the top; their defaults ride in the
+    procedure's comment, for EXEC and RPC calls that leave them out."""
+    s = [t for t in toks if t.kind != 'ws']
+    kp = next(i for i, t in enumerate(s) if name_of(t) in ('PROCEDURE', 'PROC'))
+    name = s[kp + 1].text.strip('`')
     replace = name_of(s[0]) == 'ALTER' or name_of(s[1]) == 'OR'
-    a = next(i for i, t in enumerate(s) if i > k and t.kind == 'word' and t.text.upper() == 'AS')
-    plist = s[k + 2:a]
-    if plist and plist[0].text == '(' and find_close(plist, 0) == len(plist) - 1:
-        plist = plist[1:-1]
-    params, names = [], {}
-    for ps in split_args(plist):
-        if not ps:
+    k = toks.index(s[kp + 1]) + 1
+    depth, asx = 0, None
+    for j in range(k, len(toks)):
+        t = toks[j]
+        if t.text == '(' and t.kind == 'op':
+            depth += 1
+        elif t.text == ')' and t.kind == 'op':
+            depth -= 1
+        elif depth == 0 and t.kind == 'word' and name_of(t) == 'AS':
+            asx = j
+            break
+    if asx is None:
+        raise Untranslatable('procedure without AS')
+    ptoks = [t for t in toks[k:asx]]
+    ps = [t for t in ptoks if t.kind != 'ws']
+    if ps and ps[0].text == '(' and ps[-1].text == ')':
+        ptoks = ptoks[ptoks.index(ps[0]) + 1:len(ptoks) - 1 - ptoks[::-1].index(ps[-1])]
+    params, defaults, names = [], {}, {}
+    for part in split_args(ptoks):
+        pp = [t for t in part if t.kind != 'ws']
+        if not pp:
             continue
-        eq = next((i for i, t in enumerate(ps) if t.text == '='), len(ps))
-        tps = [t for t in ps[1:eq] if not (t.kind == 'word' and t.text.upper() in ('OUTPUT', 'OUT', 'READONLY', 'AS'))]
-        targs = [render(x) for x in split_args(tps[2:-1])] if len(tps) > 1 else []
-        mt = map_type(tps[0].text, targs)
-        if mt is None:
-            raise Untranslatable('parameter type %s' % tps[0].text)
-        out = any(t.kind == 'word' and t.text.upper() in ('OUTPUT', 'OUT') for t in ps)
-        names[ps[0].text.lower()] = 'p_' + ps[0].text.lstrip('@')
-        params.append('%s%s %s' % ('INOUT ' if out else '', names[ps[0].text.lower()], mt))
-    body = st[st.index(s[a]) + 1:]
+        if name_of(pp[0]) == 'WITH':
+            break
+        pname = pp[0].text.lstrip('@')
+        end = next((m for m, t in enumerate(pp) if t.text == '=' or name_of(t) in ('OUTPUT', 'OUT', 'READONLY')), len(pp))
+        tps = [t for t in pp[1:end] if name_of(t) != 'AS']
+        tn, targs = parse_type_tokens(tps)
+        out = any(name_of(t) in ('OUTPUT', 'OUT') for t in pp)
+        names[pp[0].text.lower()] = 'p_' + pname
+        params.append('%sp_%s %s' % ('INOUT ' if out else '', pname, map_type(tn, targs) or raise_(tn)))
+        if end < len(pp) and pp[end].text == '=':
+            stop = next((m for m in range(end + 1, len(pp)) if name_of(pp[m]) in ('OUTPUT', 'OUT', 'READONLY')), len(pp))
+            defaults[pname.lower()] = render(rewrite(pp[end + 1:stop]))
+    body = toks[asx + 1:]
+    # local variables: DECLARE @x type [= v], ... wherever they stand
+    decls = []
+    for j, t in enumerate(body):
+        if t.kind == 'word' and name_of(t) == 'DECLARE':
+            for part in split_args(body[j + 1:statement_end(body, j, True)]):
+                pp = [u for u in part if u.kind != 'ws']
+                if pp and pp[0].text.startswith('@') and pp[0].text.lower() not in names:
+                    if len(pp) > 1 and name_of(pp[1]) == 'TABLE':
+                        raise Untranslatable('table variables')
+                    end = next((m for m, u in enumerate(pp) if u.text == '='), len(pp))
+                    tn, targs = parse_type_tokens([u for u in pp[1:end] if name_of(u) != 'AS'])
+                    names[pp[0].text.lower()] = 'v_' + pp[0].text.lstrip('@')
+                    decls.append('DECLARE v_%s %s; ' % (pp[0].text.lstrip('@'), map_type(tn, targs) or raise_(tn)))
     body = [Tok('word', names[t.text.lower()]) if t.kind == 'word' and t.text.lower() in names else t for t in body]
     bs = [t for t in body if t.kind != 'ws']
-    if bs and name_of(bs[0]) == 'BEGIN' and name_of(bs[-1]) == 'END':
-        body = body[body.index(bs[0]) + 1:len(body) - body[::-1].index(bs[-1]) - 1]
-    inner = dict(ctx)
-    stmts = [q for part in split_statements(body) for q in translate_statement(part, inner)]
-    return '%s PROCEDURE `%s`(%s)\nBEGIN\n%s;\nEND' % ('CREATE OR REPLACE' if replace else 'CREATE', name, ', '.join(params),
-                                                     ';\n'.join(stmts) if stmts else 'DO 0')
+    if bs and name_of(bs[0]) == 'BEGIN' and match_end(body, body.index(bs[0])) == len(body) - 1 - body[::-1].index(bs[-1]):
+        body = body[body.index(bs[0]) + 1:len(body) - 1 - body[::-1].index(bs[-1])]
+    inner = compound(body, dict(ctx, proc=name, locals=set(names.values())))
+    comment = json.dumps(defaults).replace("'", "''")
+    return "%s PROCEDURE `%s`(%s) COMMENT '%s' proc: BEGIN %s%s END" % (
+        'CREATE OR REPLACE' if replace else 'CREATE', name, ', '.join(params), comment, ''.join(decls),
+        ''.join(x + '; ' for x in inner) or 'DO 0; ')
+
+
+def raise_(what):
+    raise Untranslatable('type %s' % what)
+
+
+def assignments(st, ctx):
+    """SELECT @a = x, @b = y FROM ... -> SELECT x, y INTO @a, @b FROM ... LIMIT 1"""
+    s = [t for t in st if t.kind != 'ws']
+    if len(s) < 3 or name_of(s[0]) != 'SELECT' or s[2].text != '=' or not (
+            s[1].text.startswith('@') or s[1].text in ctx.get('locals', ())):
+        return st
+    start = st.index(s[0]) + 1
+    depth, frm = 0, len(st)
+    for j in range(start, len(st)):
+        t = st[j]
+        if t.text == '(' and t.kind == 'op':
+            depth += 1
+        elif t.text == ')' and t.kind == 'op':
+            depth -= 1
+        elif depth == 0 and t.kind == 'word' and name_of(t) in ('FROM', 'WHERE', 'GROUP', 'ORDER'):
+            frm = j
+            break
+    names, exprs = [], []
+    for part in split_args(st[start:frm]):
+        pp = [t for t in part if t.kind != 'ws']
+        names.append(pp[0].text)
+        eq = part.index(pp[1])
+        exprs.append(render(part[eq + 1:]))
+    tail = render(st[frm:])
+    return tokenize('SELECT %s INTO %s %s%s' % (', '.join(exprs), ', '.join(names), tail, '' if 'LIMIT' in tail.upper() or not tail.strip() else ' LIMIT 1'))
+
+
+def temp_tables(st):
+    """#t -> tmp_t; DROP TABLE #t -> TEMPORARY; SELECT ... INTO t FROM -> CREATE TABLE t AS SELECT"""
+    s = [t for t in st if t.kind != 'ws']
+    temp = any(t.kind == 'word' and t.text.startswith('#') for t in s)
+    st = [Tok('word', '`tmp_%s`' % t.text.lstrip('#')) if t.kind == 'word' and t.text.startswith('#') else t for t in st]
+    words = [name_of(t) for t in s[:3]]
+    if temp and words[:2] == ['DROP', 'TABLE']:
+        names = [t for t in st[st.index(s[1]) + 1:] if not (t.kind == 'word' and name_of(t) in ('IF', 'EXISTS'))]
+        return tokenize('DROP TEMPORARY TABLE IF EXISTS') + names
+    if words[:1] == ['SELECT']:
+        depth = 0
+        for j, t in enumerate(st):
+            if t.text == '(' and t.kind == 'op':
+                depth += 1
+            elif t.text == ')' and t.kind == 'op':
+                depth -= 1
+            elif depth == 0 and t.kind == 'word' and name_of(t) == 'INTO':
+                k = next_sig(st, j)
+                if st[k].text.startswith('@'):
+                    break
+                return tokenize('CREATE OR REPLACE %sTABLE %s AS ' % ('TEMPORARY ' if temp else '', st[k].text)) + st[:j] + st[k + 1:]
+    return st
 
 
 def translate_batch(sql, ctx, params=None):
@@ -848,10 +1082,15 @@ def translate_batch(sql, ctx, params=None):
     toks = tokenize(sql)
     if params:
         toks = [Tok('raw', params[t.text.lower()]) if t.kind == 'word' and t.text.lower() in params else t for t in toks]
-    out = []
-    for st in split_statements(toks):
-        out.append((render(st), translate_statement(st, ctx)))
-    return out
+    first = [name_of(t) for t in toks if t.kind != 'ws'][:4]
+    if first[:1] in (['CREATE'], ['ALTER']) and ('PROCEDURE' in first[1:4] or 'PROC' in first[1:4]):
+        return [(render(toks), [create_procedure(drop_schema(toks), ctx)])]
+    if first and first[0] in ('CREATE', 'ALTER') and len(first) > 1 and first[1] in ('FUNCTION', 'VIEW', 'TRIGGER'):
+        return [(render(toks), translate_statement(toks, ctx))]
+    if has_control(toks):
+        inner = compound(toks, ctx)
+        return [(render(toks), ['BEGIN NOT ATOMIC %s END' % ''.join(x + '; ' for x in inner)])]
+    return [(render(st), translate_statement(st, ctx)) for st in split_statements(toks)]
 
 
 def split_go(script):
