@@ -43,6 +43,11 @@ start() {
     if ! mariadb --no-defaults -h127.0.0.1 -P3307 -uroot -N -e "SHOW DATABASES LIKE 'kasadb'" | grep -q .; then
         load_kasadb
     fi
+    # our own stand-in, started before its code changed: start it again
+    if [ -f "$RUN/sqlserver.pid" ] && [ -n "$(find "$HERE" -name '*.py' -newer "$RUN/sqlserver.pid")" ]; then
+        stop_server
+        for _ in $(seq 1 50); do answers 14330 || break; sleep 0.1; done
+    fi
     if ! answers 14330; then
         nohup /usr/bin/python3 "$HERE/tdsserver.py" serve 14330 "$RUN/sqlserver.log" >>"$RUN/sqlserver.out" 2>&1 &
         echo $! >"$RUN/sqlserver.pid"
@@ -50,11 +55,15 @@ start() {
     fi
 }
 
-stop() {
+stop_server() {
     if [ -f "$RUN/sqlserver.pid" ]; then
         kill "$(cat "$RUN/sqlserver.pid")" 2>/dev/null || true
         rm -f "$RUN/sqlserver.pid"
     fi
+}
+
+stop() {
+    stop_server
     if [ -f "$RUN/mariadb.pid" ]; then
         local pid; pid=$(cat "$RUN/mariadb.pid")
         kill "$pid" 2>/dev/null || true
