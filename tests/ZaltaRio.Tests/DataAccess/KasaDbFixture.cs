@@ -10,7 +10,7 @@ namespace ZaltaRio.Tests.DataAccess
 {
     /// <summary>
     /// A new database built from 002's KasaDb.sql on the server the KasaDb setting names (the SQL Server
-    /// stand-in), dropped at the end; OpcijeDataLib.Konekcija points at it, as the program's start sets it.
+    /// stand-in), dropped at the end; the tests point OpcijeDataLib.Konekcija at it, as the program's start sets it.
     /// </summary>
     public class KasaDbFixture : IDisposable
     {
@@ -23,8 +23,10 @@ namespace ZaltaRio.Tests.DataAccess
             Exec("master", $"DROP DATABASE IF EXISTS [{Name}]", $"CREATE DATABASE [{Name}]");
             var schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KasaDb.sql"));
             Exec(Name, Regex.Split(schema, @"^\s*GO\s*$", RegexOptions.Multiline));
-            OpcijeDataLib.Konekcija = new SqlConnectionStringBuilder(_cs.ConnectionString) { InitialCatalog = Name }.ConnectionString;
+            Konekcija = new SqlConnectionStringBuilder(_cs.ConnectionString) { InitialCatalog = Name }.ConnectionString;
         }
+
+        public string Konekcija { get; }
 
         public void Exec(string database, params string[] batches)
         {
@@ -46,6 +48,7 @@ namespace ZaltaRio.Tests.DataAccess
         }
     }
 
-    [CollectionDefinition("KasaDb")]
+    /// <summary>Runs alone: OpcijeDataLib and KasaUow settings are static.</summary>
+    [CollectionDefinition("KasaDb", DisableParallelization = true)]
     public class KasaDbCollection : ICollectionFixture<KasaDbFixture> { }
 }

@@ -20,6 +20,7 @@ namespace ZaltaRio.Tests.DataAccess
         public KasaUowTests(KasaDbFixture db)
         {
             _db = db;
+            OpcijeDataLib.Konekcija = db.Konekcija;
         }
 
         /// <summary>The register and outlet the program's start sets for KasaUow and OpcijeDataLib.</summary>
