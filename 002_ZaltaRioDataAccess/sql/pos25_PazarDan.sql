@@ -10,7 +10,7 @@ BEGIN
         IznosA, PorezA, PopustA, IznosB, PorezB, PopustB, IznosC, PorezC, PopustC,
         IznosD, PorezD, PopustD, IznosE, PorezE, PopustE,
         Svega, Iznos2, IznosTr, Avans, Broj, OtpremnicaRacun, InvoiceFiskType)
-    SELECT k.Datum, k.Objekat, k.Kasa, k.Partner, k.Dokument, k.Placanje, p.VrstaPlacanja, c.Naziv,
+    SELECT k.Datum, k.Objekat, k.Kasa, k.Partner, COALESCE(k.Dokument, ''), k.Placanje, p.VrstaPlacanja, c.Naziv,
         SUM(CASE WHEN s.TarifaA = 'A' THEN s.Iznos ELSE 0 END), SUM(CASE WHEN s.TarifaA = 'A' THEN s.Porez ELSE 0 END), SUM(CASE WHEN s.TarifaA = 'A' THEN s.Popust ELSE 0 END),
         SUM(CASE WHEN s.TarifaA = 'B' THEN s.Iznos ELSE 0 END), SUM(CASE WHEN s.TarifaA = 'B' THEN s.Porez ELSE 0 END), SUM(CASE WHEN s.TarifaA = 'B' THEN s.Popust ELSE 0 END),
         SUM(CASE WHEN s.TarifaA = 'C' THEN s.Iznos ELSE 0 END), SUM(CASE WHEN s.TarifaA = 'C' THEN s.Porez ELSE 0 END), SUM(CASE WHEN s.TarifaA = 'C' THEN s.Popust ELSE 0 END),
