@@ -473,7 +473,7 @@ CREATE TABLE dbo.Tarife (
     KontoR_VP nvarchar(10) NULL,
     KontoR_KOM nvarchar(10) NULL,
     KontoR_Prenet nvarchar(10) NULL,
-    Fazni bit NOT NULL,
+    Fazni bit NOT NULL DEFAULT (0),
     ZbirnaStopa float NULL,
     Republicki float NULL,
     ZiroRacunR nvarchar(20) NULL,
@@ -688,5 +688,99 @@ CREATE TABLE dbo.RekDanKase (
     OtpremnicaRacun bit NOT NULL DEFAULT (0),
     InvoiceFiskType int NOT NULL DEFAULT (0),
     CONSTRAINT PK_RekDanKase PRIMARY KEY (IDPaz)
+)
+GO
+
+-- The transfer part's own tables (006, Kasa2011Entities): price lists, costings, levellings, stocktakes.
+
+CREATE TABLE dbo.Cenovnici (
+    CenovnikId nvarchar(10) NOT NULL,
+    Opis nvarchar(50) NULL,
+    Osnovni bit NULL,
+    SaPdv bit NULL,
+    Datum datetime NULL,
+    CONSTRAINT PK_Cenovnici PRIMARY KEY (CenovnikId)
+)
+GO
+
+CREATE TABLE dbo.Cenovnik (
+    CenovnikId nvarchar(10) NOT NULL,
+    Sifra int NOT NULL,
+    Cena decimal(19, 4) NULL,
+    CONSTRAINT PK_Cenovnik PRIMARY KEY (CenovnikId, Sifra)
+)
+GO
+
+CREATE TABLE dbo.KalkMP0 (
+    Broj int NOT NULL,
+    Dokument nvarchar(15) NULL,
+    Datum datetime NULL,
+    Objekat nvarchar(3) NULL,
+    Promena int NULL,
+    Prenet tinyint NULL,
+    StatusD tinyint NULL,
+    CONSTRAINT PK_KalkMP0 PRIMARY KEY (Broj)
+)
+GO
+
+CREATE TABLE dbo.KalkMp (
+    Broj int NOT NULL,
+    RedBroj int NOT NULL,
+    CONSTRAINT PK_KalkMp PRIMARY KEY (Broj, RedBroj),
+    CONSTRAINT FK_KalkMp_KalkMP0 FOREIGN KEY (Broj) REFERENCES dbo.KalkMP0 (Broj) ON DELETE CASCADE
+)
+GO
+
+CREATE TABLE dbo.NivelMP0 (
+    Broj int NOT NULL,
+    CONSTRAINT PK_NivelMP0 PRIMARY KEY (Broj)
+)
+GO
+
+CREATE TABLE dbo.NivelMP (
+    Broj int NOT NULL,
+    RedBroj int NOT NULL,
+    CONSTRAINT PK_NivelMP PRIMARY KEY (Broj, RedBroj),
+    CONSTRAINT FK_NivelMP_NivelMP0 FOREIGN KEY (Broj) REFERENCES dbo.NivelMP0 (Broj) ON DELETE CASCADE
+)
+GO
+
+CREATE TABLE dbo.Popis0 (
+    Broj int NOT NULL,
+    Dokument nvarchar(15) NULL,
+    Datum datetime NULL,
+    Objekat nvarchar(3) NULL,
+    Promena int NULL,
+    Protokol int NULL,
+    Knjizeno bit NULL,
+    Iznos decimal(19, 4) NULL,
+    Popis nvarchar(50) NULL,
+    Prenet tinyint NULL,
+    StatusD tinyint NULL,
+    CONSTRAINT PK_Popis0 PRIMARY KEY (Broj)
+)
+GO
+
+CREATE TABLE dbo.Popis1 (
+    Broj int NOT NULL,
+    RedBroj int NOT NULL,
+    Sifra int NULL,
+    Artikal nvarchar(13) NULL,
+    Naziv nvarchar(100) NULL,
+    Tarifa nvarchar(4) NULL,
+    Barkod nvarchar(13) NULL,
+    Kolicina decimal(19, 4) NULL,
+    Cena decimal(19, 4) NULL,
+    Iznos decimal(19, 4) NULL,
+    KKolicina decimal(19, 4) NULL,
+    kIznos decimal(19, 4) NULL,
+    Protokol int NULL,
+    Jm nvarchar(3) NULL,
+    IznosPoreza decimal(19, 4) NULL,
+    Stopa decimal(10, 4) NULL,
+    KCena decimal(19, 4) NULL,
+    Dobavljac nvarchar(6) NULL,
+    CONSTRAINT PK_Popis1 PRIMARY KEY (Broj, RedBroj),
+    CONSTRAINT FK_Popis1_Popis0 FOREIGN KEY (Broj) REFERENCES dbo.Popis0 (Broj) ON DELETE CASCADE
 )
 GO
