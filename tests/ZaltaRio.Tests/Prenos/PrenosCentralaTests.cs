@@ -189,5 +189,32 @@ namespace ZaltaRio.Tests.Prenos
                 Assert.Equal(new[] { (634, true), (635, false) }, c.Query<(int, bool)>("SELECT Broj, Poslato FROM KasaFP ORDER BY Broj"));
             }
         }
+
+        [Fact]
+        public void SaljeKalkulacijuIPopis()
+        {
+            var popis = new Popis0 { Broj = 82, Dokument = "POP-82", Objekat = "T5", Datum = Dan, Prenet = 0 };
+            for (int i = 1; i <= 250; i++)
+                popis.Popis1.Add(new Popis1 { Broj = 82, RedBroj = i, Sifra = i, Kolicina = i, KKolicina = i - 1 });
+            using (var db = new Kasa2011Entities(_kon))
+            {
+                db.KalkMP0.Add(new KalkMP0 { Broj = 81, Dokument = "KMP-81", Objekat = "T5", Datum = Dan, Prenet = 0, KalkMp = { new KalkMp { Broj = 81, RedBroj = 1 }, new KalkMp { Broj = 81, RedBroj = 2 } } });
+                db.Popis0.Add(popis);
+                db.SaveChanges();
+            }
+            var prenos = Prenos("T5");
+
+            Assert.True(prenos.PosaljiKalkMP());
+            Assert.True(prenos.PosaljiPopisMP());
+            Assert.True(prenos.PosaljiPopisIzProdavnice());
+
+            Assert.Empty(_greske);
+            Assert.Equal(2, Assert.Single(Skladiste.Citaj<KalkMP0>(Skladiste.Primljeno).Where(k => k.Objekat == "T5")).KalkMp.Count);
+            Assert.Equal(250, Assert.Single(Skladiste.Citaj<Popis0>(Skladiste.Primljeno).Where(p => p.Objekat == "T5")).Popis1.Count);
+            // The stocktake in batches of 100 items comes whole.
+            Assert.Equal(popis.Popis1.Select(p => p.RedBroj), Assert.Single(Skladiste.Citaj<Popis0Dto>(Skladiste.Primljeno).Where(p => p.Objekat == "T5")).Stavke.Select(p => p.RedBroj));
+            using (var c = new SqlConnection(_kon))
+                Assert.Equal((5, 1), c.QuerySingle<(int, int)>("SELECT k.Prenet, p.Prenet FROM KalkMP0 k, Popis0 p"));
+        }
     }
 }
