@@ -109,6 +109,12 @@ namespace ZaltaRio.Tests.Prenos
                     Assert.Equal(new[] { 7m, 7m }, c.Query<decimal>("SELECT Zalihe FROM ArtikliFP ORDER BY Sifra"));
                 }
 
+                // The day's documents go to the central server, which marks them as sent.
+                Assert.True(kraj.PosaljiPazarEF());
+                Assert.Empty(greske);
+                using (var c = new SqlConnection(baza.Konekcija))
+                    Assert.Equal(new[] { 5, 5 }, c.Query<int>("SELECT Prenet FROM Izlaz0 ORDER BY Promena"));
+
                 // A second closing of the same day finds its documents and posts nothing again.
                 kraj.NapuniTabele(true);
                 using (var c = new SqlConnection(baza.Konekcija))
