@@ -189,6 +189,9 @@ namespace ZaltaRio.Tests.DataAccess
             // It created the rounding function its procedures use.
             Assert.Equal(2.34m, Convert.ToDecimal(Scalar("SELECT dbo.BankersRound(2.345, 2)")));
             Assert.Equal(2.36m, Convert.ToDecimal(Scalar("SELECT dbo.BankersRound(2.355, 2)")));
+            // It installed the procedure scripts it finds in the working folder.
+            Assert.NotEqual(DBNull.Value, Scalar("SELECT OBJECT_ID('dbo.pos25_PazarDan')"));
+            Assert.NotEqual(DBNull.Value, Scalar("SELECT OBJECT_ID('dbo.pos25_NapraviRacun')"));
             new KasaUow().ProveriStrukturu();
         }
 

@@ -17,11 +17,11 @@ namespace ZaltaRio.Tests.Prenos
     [CollectionDefinition("KrajDana", DisableParallelization = true)]
     public class KrajDanaKolekcija { }
 
-    /// <summary>End of day (T4) and the procedure scripts it runs on.</summary>
+    /// <summary>End of day (T4) on the procedures it runs.</summary>
     [Collection("KrajDana")]
     public class KrajDanaTests
     {
-        /// <summary>A new database on the SQL Server stand-in, made from the schema (KasaDb.sql) and, when asked, the procedure scripts.</summary>
+        /// <summary>A new database on the SQL Server stand-in, made from the schema (KasaDb.sql) and the procedure scripts.</summary>
         sealed class NovaBaza : IDisposable
         {
             readonly string _server = ConfigurationManager.ConnectionStrings["KasaDb"].ConnectionString;
@@ -29,15 +29,14 @@ namespace ZaltaRio.Tests.Prenos
             readonly string _ranije = OpcijeDataLib.Konekcija;
             public readonly string Konekcija;
 
-            public NovaBaza(bool saProcedurama)
+            public NovaBaza()
             {
                 using (var c = new SqlConnection(_server))
                     c.Execute("CREATE DATABASE " + _ime);
                 Konekcija = new SqlConnectionStringBuilder(_server) { InitialCatalog = _ime }.ConnectionString;
                 var folder = AppDomain.CurrentDomain.BaseDirectory;
                 var skripte = Regex.Split(File.ReadAllText(Path.Combine(folder, "KasaDb.sql")), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase).ToList();
-                if (saProcedurama)
-                    skripte.AddRange(Directory.GetFiles(folder, "pos*.sql").Select(File.ReadAllText));
+                skripte.AddRange(Directory.GetFiles(folder, "pos*.sql").Select(File.ReadAllText));
                 using (var c = new SqlConnection(Konekcija))
                     foreach (var s in skripte.Where(s => s.Trim().Length > 0))
                         c.Execute(s);
@@ -66,7 +65,7 @@ namespace ZaltaRio.Tests.Prenos
         [Fact]
         public void KrajDanaZakljucujeDanSaGotovinomIKarticom()
         {
-            using (var baza = new NovaBaza(true))
+            using (var baza = new NovaBaza())
             {
                 OpcijeDataLib.Konekcija = Opcije.Konekcija = baza.Konekcija;
                 KasaUow.Kasa = "9";
@@ -121,24 +120,6 @@ namespace ZaltaRio.Tests.Prenos
                 {
                     Assert.Equal(2, c.ExecuteScalar<int>("SELECT COUNT(*) FROM Izlaz0"));
                     Assert.Equal(7m, c.ExecuteScalar<decimal>("SELECT Zalihe FROM Stanje WHERE Sifra = 1"));
-                }
-            }
-        }
-
-        [Fact]
-        public void ProveriStrukturuInstaliraSkripteNaNovuBazu()
-        {
-            using (var baza = new NovaBaza(false))
-            {
-                OpcijeDataLib.Konekcija = baza.Konekcija;
-                Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
-                new KasaUow().ProveriStrukturu();
-                using (var c = new SqlConnection(baza.Konekcija))
-                {
-                    Assert.Equal(2.34m, c.ExecuteScalar<decimal>("SELECT dbo.BankersRound(2.345, 2)"));
-                    Assert.Equal(2.36m, c.ExecuteScalar<decimal>("SELECT dbo.BankersRound(2.355, 2)"));
-                    Assert.NotNull(c.ExecuteScalar<long?>("SELECT OBJECT_ID('dbo.pos25_PazarDan')"));
-                    Assert.NotNull(c.ExecuteScalar<long?>("SELECT OBJECT_ID('dbo.pos25_NapraviRacun')"));
                 }
             }
         }
