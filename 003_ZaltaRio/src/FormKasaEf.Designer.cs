@@ -226,6 +226,7 @@ namespace ZaltaRio
 			this.Name = "FormKasaEf";
 			this.Text = "ZaltaRio Kasa";
 			this.Load += new System.EventHandler(this.FormKasaEf_Load);
+			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormKasaEf_FormClosed);
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FormKasaEf_KeyDown);
 			((System.ComponentModel.ISupportInitialize)(this.dvStavke)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.grdKasa)).EndInit();

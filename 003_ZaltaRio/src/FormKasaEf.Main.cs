@@ -98,6 +98,13 @@ namespace ZaltaRio
 			ArtikalTextBox.Focus();
 		}
 
+		/// <summary>The entry log and the printer's port are let go with the screen.</summary>
+		private void FormKasaEf_FormClosed(object sender, FormClosedEventArgs e)
+		{
+			_logKase?.Dispose();
+			_kasa1?.Dispose();
+		}
+
 		/// <summary>Finds the article by its code; false (and nothing chosen) when there is none.</summary>
 		private bool Artikal(int sifra)
 		{
