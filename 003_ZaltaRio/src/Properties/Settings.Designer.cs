@@ -34,7 +34,7 @@ namespace ZaltaRio.Properties
         [ApplicationScopedSetting, DefaultSettingValue("19200")]
         public int BoudRate => (int)this[nameof(BoudRate)];
 
-        [ApplicationScopedSetting, DefaultSettingValue("Arhiva")]
+        [ApplicationScopedSetting, DefaultSettingValue(".")]
         public string ArhivaDirectory => (string)this[nameof(ArhivaDirectory)];
 
         [ApplicationScopedSetting, DefaultSettingValue("False")]

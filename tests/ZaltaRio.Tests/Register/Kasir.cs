@@ -14,7 +14,8 @@ namespace ZaltaRio.Tests.Register
     /// <summary>
     /// Works the register screen as a cashier does: the screen is made by Program.Pokreni (the program's own
     /// start, settings from its App.config) and shown on its own UI thread; keys go to the controls, message
-    /// boxes are answered with their first button and their texts kept.
+    /// boxes are answered with their first button and their texts kept. The settings are the program's
+    /// defaults (Properties.Settings) with the tests' connection string.
     /// </summary>
     public class Kasir
     {
@@ -43,6 +44,7 @@ namespace ZaltaRio.Tests.Register
         public static void NaKasi(Action<Kasir> posao)
         {
             Exception greska = null;
+            string konekcija = OpcijeDataLib.Konekcija;
             var nit = new Thread(() =>
             {
                 var kasir = new Kasir();
@@ -70,6 +72,7 @@ namespace ZaltaRio.Tests.Register
             nit.SetApartmentState(ApartmentState.STA);
             nit.Start();
             nit.Join();
+            OpcijeDataLib.Konekcija = konekcija;
             if (greska != null) ExceptionDispatchInfo.Capture(greska).Throw();
         }
 
@@ -77,7 +80,7 @@ namespace ZaltaRio.Tests.Register
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (f == Forma || !f.Modal) continue;
+                if (f == Forma || f.InvokeRequired || !f.Modal || f.AcceptButton == null) continue;
                 Poruke.Add(string.Join(" ", f.Controls.Cast<Control>().SelectMany(Svi).Select(c => c.Text)));
                 ((Button)f.AcceptButton).PerformClick();
             }
