@@ -605,7 +605,7 @@ namespace ZaltaRio.FP
 		    }
 		    if( !bVratiOdgovor )
 		    {
-			    System.Threading.Thread.Sleep( 30 );
+			    GetBytes( 0 ); // the printer answers every command: the answer is read here, not by the next command
 			    return "";
 		    }
 		    _posOdgovor="";

@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Xunit;
+using ZaltaRio.FP;
+
+namespace ZaltaRio.Tests.FP
+{
+    /// <summary>
+    /// The printer jobs of Kasa and KasaBlokFP against the fiscal printer stand-in (stubs/FiscalPrinter), whose
+    /// port run.sh passes in FP_PORT. Every class that drives the printer belongs to this collection.
+    /// </summary>
+    [CollectionDefinition("FiscalPrinter", DisableParallelization = true)]
+    public class FiscalPrinterCollection { }
+
+    [Collection("FiscalPrinter")]
+    public class KasaTests : IDisposable
+    {
+        private readonly Kasa kasa;
+        private readonly List<FPError> greske = new List<FPError>();
+
+        public KasaTests()
+        {
+            // The register runs in Montenegro; the driver writes and reads the printer's clock in that culture,
+            // whose time separator is ':' on Windows ('.' in Mono's data).
+            var kultura = new CultureInfo("sr-Latn-ME");
+            kultura.DateTimeFormat.TimeSeparator = ":";
+            CultureInfo.CurrentCulture = kultura;
+            Opcije.TipFp = Opcije.TipFpEnum.Fp550;
+            Opcije.Operater = "1";
+            Opcije.PortName = Environment.GetEnvironmentVariable("FP_PORT");
+            kasa = new Kasa();
+            kasa.KasaProgress += (s, e) => { if (e.Error != null) greske.Add(e.Error); };
+            Assert.True(kasa.SpremiPort(), "the printer stand-in does not answer on " + Opcije.PortName);
+            if (kasa.Status_fisk_transakcije().Otvoren == "1") kasa.StornoRacuna();
+            kasa.ArtikalDefin("A", "1", "1.50", "Hleb", "100");
+            kasa.ArtikalDefin("B", "2", "2.00", "Mleko", "100");
+        }
+
+        public void Dispose() => kasa.Dispose();
+
+        private KasaBlokFP Racun(params StavkaFP[] stavke)
+        {
+            var blok = new KasaBlokFP { Kasa1 = kasa };
+            blok.Stavke.AddRange(stavke);
+            blok.Total = (double)blok.Stavke.Sum(s => s.Kolicina * s.Cena);
+            blok.Gotovina = (decimal)blok.Total;
+            blok.UkupnoPlaceno = blok.Total;
+            bool? greska = null;
+            blok.ZavrsenRacun += (s, g) => greska = g;
+            blok.Stampa();
+            Assert.False(greska ?? true);
+            return blok;
+        }
+
+        private static StavkaFP Stavka(int plu, decimal kolicina, decimal cena) => new StavkaFP { Plu = plu, Sifra = plu, Kolicina = kolicina, Cena = cena };
+
+        [Fact]
+        public void F1_ReceiptOfTwoItemsPaidInCash()
+        {
+            string sledeci = kasa.Pare_u_danu().BrojSledecegRacuna;
+            var blok = Racun(Stavka(1, 2, 1.50m), Stavka(2, 1, 2.00m));
+
+            Assert.Equal(sledeci, blok.Dokument);
+            Assert.Equal(5.00m, blok.Iznos);
+            Assert.Equal(5.00m, blok.Gotovina);
+            Assert.Equal(Math.Round(3.00 - 3.00 / 1.21, 2) + Math.Round(2.00 - 2.00 / 1.07, 2), (double)blok.IznosPoreza, 2);
+            var bon = kasa.TekuciBon().Porez;
+            Assert.Equal(3.00, bon.TaxA, 2);
+            Assert.Equal(2.00, bon.TaxB, 2);
+            Assert.Equal("0", kasa.Status_fisk_transakcije().Otvoren);
+        }
+
+        [Fact]
+        public void F1_OpenReceiptIsVoided()
+        {
+            double dan = kasa.Porezi_u_danu().Porez.TaxSum;
+            Assert.True(kasa.OtvoriRacun("1", "0000", "1") > 0);
+            Assert.Equal(0, kasa.ProdajUzPrikaz(1, 3, 0, 0));
+            Assert.Equal(4.50, kasa.Status_fisk_transakcije().Amount, 2);
+
+            kasa.StornoRacuna();
+
+            Assert.Equal("0", kasa.Status_fisk_transakcije().Otvoren);
+            Assert.False(kasa.Uzmi_status().OtvorenFiskalniIsecak);
+            Assert.Equal(dan, kasa.Porezi_u_danu().Porez.TaxSum, 2);
+        }
+
+        [Fact]
+        public void F2_XAndZReportsAndPeriodicReport()
+        {
+            int zakljucenje = int.Parse(kasa.Z_Izvjestaj().Closure);
+            Racun(Stavka(1, 2, 1.50m));
+            Racun(Stavka(2, 3, 2.00m), Stavka(1, 1, 1.50m));
+            Assert.Equal(0, kasa.X_Izvjestaj("2"));
+
+            DnevniIzvestaj z = kasa.Z_Izvjestaj();
+
+            Assert.Equal(zakljucenje + 1, int.Parse(z.Closure));
+            Assert.Equal(10.50, z.Total, 2);
+            Assert.Equal(4.50, z.Porez.TaxA, 2);
+            Assert.Equal(6.00, z.Porez.TaxB, 2);
+            Assert.Equal(10.50, z.Gotovina, 2);
+            Assert.Equal(0, kasa.Porezi_u_danu().Porez.TaxSum, 2);
+            Assert.Equal(z.Closure, kasa.ZadnjiDnevniIzvestaj().Closure);
+
+            Assert.Equal(1, kasa.IspisPeriodicnogIzvjestaja(DateTime.Today, DateTime.Today));
+            string izvestaj = kasa.JurnalRead("R" + kasa.ZadnjiDokument());
+            Assert.Contains("PERIODICNI IZVESTAJ", izvestaj);
+            Assert.Contains("Z " + z.Closure, izvestaj);
+        }
+
+        [Fact]
+        public void F3_CashInThenCashOut()
+        {
+            Depozit pre = kasa.UnosGotovine(0);
+            Depozit ulaz = kasa.UnosGotovine(100);
+            Depozit izlaz = kasa.IznosGotovine(30);
+
+            Assert.Equal(pre.CashIn + 100, ulaz.CashIn, 2);
+            Assert.Equal(pre.CashSum + 100, ulaz.CashSum, 2);
+            Assert.Equal(pre.CashOut + 30, izlaz.CashOut, 2);
+            Assert.Equal(pre.CashSum + 70, izlaz.CashSum, 2);
+            Assert.Equal(-1, kasa.IznosGotovine(izlaz.CashSum + 1).CashSum);
+        }
+
+        [Fact]
+        public void F4_ArticleTaxRatesAndClock()
+        {
+            Assert.Equal(7, kasa.ArtikalDefin("B", "7", "3.20", "Sok od jabuke", "12"));
+            Artikal a = kasa.ArtikalInfo(7);
+            Assert.Equal("Sok od jabuke", a.Naziv);
+            Assert.Equal("B", a.Stopa);
+            Assert.Equal(3.20, a.Cena, 2);
+            Assert.Equal(12, a.Zaliha, 3);
+
+            TrenPorez stare = kasa.TrenPorez();
+            try
+            {
+                Assert.True(kasa.PostaviStope(new TrenPorez { TaxA = 20, TaxB = 10, TaxC = 0, TaxD = 20, TaxE = 10, TaxF = 5 }));
+                TrenPorez nove = kasa.TrenPorez();
+                Assert.Equal(new[] { 20.0, 10, 0, 20, 10, 5 }, new[] { nove.TaxA, nove.TaxB, nove.TaxC, nove.TaxD, nove.TaxE, nove.TaxF });
+            }
+            finally
+            {
+                kasa.PostaviStope(stare);
+            }
+
+            try
+            {
+                Assert.Equal(1, kasa.PostaviSat(2026, 3, 15, 18, 30, 0));
+                DateTime sat = kasa.ZahtjevZaSatom();
+                Assert.InRange(sat, new DateTime(2026, 3, 15, 18, 30, 0), new DateTime(2026, 3, 15, 18, 30, 5));
+            }
+            finally
+            {
+                DateTime n = DateTime.Now;
+                kasa.PostaviSat(n.Year, n.Month, n.Day, n.Hour, n.Minute, n.Second);
+            }
+        }
+
+        private static void Pokvari(string kako) => File.WriteAllText(Environment.GetEnvironmentVariable("FP_PORT") + ".ctl", kako);
+
+        [Fact]
+        public void NoReplyIsReportedAsAnError()
+        {
+            double a = kasa.TrenPorez().TaxA;
+            Pokvari("silent");
+            Assert.Equal(0, kasa.TrenPorez().TaxA);
+            Assert.Contains(greske, g => g.KodGreske == 11);
+            Assert.Equal(a, kasa.TrenPorez().TaxA);
+        }
+
+        [Fact]
+        public void NakMakesTheDriverSendTheFrameAgain()
+        {
+            double a = kasa.TrenPorez().TaxA;
+            Pokvari("nak");
+            Assert.Equal(a, kasa.TrenPorez().TaxA);
+            Assert.False(File.Exists(Environment.GetEnvironmentVariable("FP_PORT") + ".ctl"));
+            Assert.Empty(greske);
+        }
+
+        [Fact]
+        public void SyntaxErrorStatusFailsTheCommand()
+        {
+            Pokvari("syntax");
+            Assert.Equal(0, kasa.PostaviOperatera("1", "0000", "Kasir 1"));
+            Assert.False(kasa.OperaterPrijavljen);
+            Assert.True(kasa.StatusFP.SintaksnaGreska);
+            Assert.Equal(1, kasa.PostaviOperatera("1", "0000", "Kasir 1"));
+        }
+    }
+}
