@@ -14,9 +14,9 @@ mkdir -p "$RUN"
 unset MONO_IOMAP
 
 # Debian packages the build, the tests and the stand-ins need.
-PACKAGES="mono-complete xvfb xauth mariadb-server socat python3-pymysql"
+PACKAGES="mono-complete xvfb xauth mariadb-server socat python3-pymysql gcc libc6-dev"
 # Stand-ins started before the tests and the program, in this order (stubs/<name>/service.sh start|stop).
-SERVICES="SqlServer PrenosServer LimoExpress Hcp"
+SERVICES="SqlServer PrenosServer LimoExpress Hcp FiscalPrinter"
 
 install() {
     local missing=""
@@ -50,6 +50,8 @@ case "${1:-test}" in
         install; build
         trap 'services stop || true' EXIT
         services start
+        # the fiscal printer stand-in's port, and the shim Mono needs to open a pty as a serial port
+        export FP_PORT="$RUN/fp-pty" LD_PRELOAD="$RUN/ptyshim.so"
         set +e
         xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test tests/ZaltaRio.Tests/ZaltaRio.Tests.csproj --no-build \
             --logger "console;verbosity=normal" 2>&1 | tee "$RUN/test.log"
@@ -73,6 +75,7 @@ case "${1:-test}" in
             [ -e /tmp/.X11-unix/X99 ] || { Xvfb :99 -screen 0 1280x1024x24 >"$RUN/xvfb.log" 2>&1 & sleep 1; }
         fi
         echo "ZaltaRio.exe on DISPLAY=$DISPLAY (working folder .run/)"
+        export LD_PRELOAD="$RUN/ptyshim.so"  # lets Mono open the fiscal printer stand-in's pty (.run/fp-pty)
         cd "$RUN" && mono "$ROOT/003_ZaltaRio/bin/Debug/ZaltaRio.exe" ;;
     stop)
         services stop ;;
