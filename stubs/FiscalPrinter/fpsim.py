@@ -125,7 +125,7 @@ class Printer:
             s["fisc_no"] += 1
             s["day"]["fisc"] += 1
         head = ["%s  %s" % (self.now().strftime("%d.%m.%Y %H:%M"), kind)]
-        s["journal"].append({"no": s["all_no"], "lines": head + lines})
+        s["journal"] = s["journal"][-1999:] + [{"no": s["all_no"], "lines": head + lines}]
         return s["all_no"]
 
     def report_lines(self, groups):
@@ -630,7 +630,13 @@ def main():
     print("ready", flush=True)
     buf = b""
     while True:
-        buf += os.read(fd, 1024).replace(b"\x11", b"").replace(b"\x13", b"")
+        try:
+            chunk = os.read(fd, 1024)
+        except OSError:  # socat, the other end, is gone
+            return
+        if not chunk:
+            return
+        buf += chunk.replace(b"\x11", b"").replace(b"\x13", b"")
         while True:
             start = buf.find(b"\x01")
             if start < 0:
