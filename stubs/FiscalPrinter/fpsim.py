@@ -117,7 +117,8 @@ class Printer:
         return bytes(b)
 
     # -- documents -------------------------------------------------------------------------------
-    def document(self, kind, lines, fiscal=False):
+    def document(self, kind, lines, fiscal=False, closure=None):
+        """A printed document, kept in the journal with its number, date and the day (closure) it belongs to."""
         s = self.s
         s["all_no"] += 1
         s["day"]["all"] += 1
@@ -125,7 +126,8 @@ class Printer:
             s["fisc_no"] += 1
             s["day"]["fisc"] += 1
         head = ["%s  %s" % (self.now().strftime("%d.%m.%Y %H:%M"), kind)]
-        s["journal"] = s["journal"][-1999:] + [{"no": s["all_no"], "lines": head + lines}]
+        s["journal"] = s["journal"][-1999:] + [{"no": s["all_no"], "date": self.now().strftime("%d%m%y"),
+                                                "closure": closure or s["closure"] + 1, "lines": head + lines}]
         return s["all_no"]
 
     def report_lines(self, groups):
@@ -322,7 +324,7 @@ class Printer:
         s["closure"] += 1
         groups = day["groups"]
         s["fm"].append({"no": s["closure"], "date": self.now().strftime("%d%m%y"), "groups": groups, "rates": list(s["rates"])})
-        self.document("Z IZVESTAJ %04d" % s["closure"], lines)
+        self.document("Z IZVESTAJ %04d" % s["closure"], lines, closure=s["closure"])
         s["day"] = new_day()
         if "N" not in d:
             for op in s["operators"].values():
@@ -573,25 +575,34 @@ class Printer:
             raise refused()
         self.s["receipt"]["text"].append(d)
 
-    def c77(self, d):  # journal: I info, R/P[from[,to]] read/print, N next line
+    def c77(self, d):  # journal: I info; R/P + D<from>,<to> (ddMMyy) or Z<closure>,<doc from>,<doc to> [,C]; N next
         j = self.s["journal"]
         if d == "I":
-            return "%d,%d,%d" % (len(j), j[0]["no"] if j else 0, j[-1]["no"] if j else 0)
+            days = [x.get("closure", 0) for x in j]
+            return "P,2000,%d,%d,%d,%d,%d" % (len(j), min(days, default=0), max(days, default=0),
+                                              j[0]["no"] if j else 0, j[-1]["no"] if j else 0)
         if d == "N":
             return self.reading.pop(0) if self.reading else "F"
-        if d[:1] in ("R", "P"):
-            a, _, b = d[1:].partition(",")
-            try:
-                lo, hi = int(a or 0), int(b or a or 10 ** 9)
-            except ValueError:
-                raise syntax()
-            docs = [x for x in j if lo <= x["no"] <= hi]
-            if d[0] == "P":
-                return "P" if docs else "F"
-            self.reading = [("P," + line)[:200] for x in docs for line in x["lines"] + ["*"]]
-            self.reading = [r if r != "P,*" else "*" for r in self.reading]
-            return self.reading.pop(0) if self.reading else "F"
-        raise syntax()
+        if d[:1] not in ("R", "P") or d[1:2] not in ("D", "Z"):
+            raise syntax()
+        parts = d[2:].split(",")
+        condensed = parts[-1] == "C"
+        parts = parts[:-1] if condensed else parts
+        try:
+            if d[1] == "D":
+                lo, hi = (datetime.datetime.strptime(x, "%d%m%y").date() for x in parts[:2])
+                docs = [x for x in j if lo <= datetime.datetime.strptime(x.get("date", "010100"), "%d%m%y").date() <= hi]
+            else:
+                day, lo, hi = (int(x) for x in parts[:3])
+                docs = [x for x in j if x.get("closure") == day and (lo == hi == 0 or lo <= x["no"] <= hi)]
+        except ValueError:
+            raise syntax()
+        if d[0] == "P":
+            return "P" if docs else "F"
+        self.reading = []
+        for x in docs:
+            self.reading += [("P," + line)[:200] for line in (x["lines"][:1] if condensed else x["lines"])] + ["*"]
+        return self.reading.pop(0) if self.reading else "F"
 
     def display(self, d):
         self.s["display"] = d

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 using ZaltaRio.FP;
+using ZaltaRio.FP.FP1000;
 
 namespace ZaltaRio.Tests.FP
 {
@@ -107,7 +108,9 @@ namespace ZaltaRio.Tests.FP
             Assert.Equal(z.Closure, kasa.ZadnjiDnevniIzvestaj().Closure);
 
             Assert.Equal(1, kasa.IspisPeriodicnogIzvjestaja(DateTime.Today, DateTime.Today));
-            string izvestaj = kasa.JurnalRead("R" + kasa.ZadnjiDokument());
+            int dokument = int.Parse(kasa.ZadnjiDokument());
+            var jurnal = new JurnalStampa { Datumi = false, Zakljucenje = int.Parse(z.Closure) + 1, DokumentOd = dokument, DokumentDo = dokument };
+            string izvestaj = kasa.JurnalRead(jurnal.Komanda);
             Assert.Contains("PERIODICNI IZVESTAJ", izvestaj);
             Assert.Contains("Z " + z.Closure, izvestaj);
         }
