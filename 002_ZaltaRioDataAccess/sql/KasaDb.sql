@@ -1,6 +1,7 @@
 -- KasaDb: the register's database (SQL Server, T-SQL). One CREATE TABLE block per table.
 -- The tables 001/002 map (KasaDbContext), with the columns ProveriStrukturu adds, and the tables the
--- program's own SQL reads (Artikli, Kategorije, Placanje, PrenosLog, Racun0/Racun).
+-- program's own SQL reads (Artikli, Kategorije, Placanje, PrenosLog, Racun0/Racun). Rezervacije and
+-- RacunIkofRefs as ProveriStrukturu creates them.
 
 CREATE TABLE dbo.Art3x (
     ID nvarchar(10) NOT NULL,
@@ -411,7 +412,7 @@ CREATE TABLE dbo.RacunIkofRefs (
     BrojIzlaz0 int NULL,
     BrojKasaFp int NOT NULL,
     Ikof varchar(32) NOT NULL,
-    Jikr varchar(36) NOT NULL,
+    Jikr varchar(36) NULL,
     Datum datetime NOT NULL,
     Iznos decimal(10, 2) NOT NULL,
     CONSTRAINT PK_RacunIkofRefs PRIMARY KEY (Id),
@@ -427,8 +428,8 @@ CREATE TABLE dbo.Rezervacije (
     Id int NOT NULL IDENTITY(1,1),
     Broj int NOT NULL,
     RezervacijaId uniqueidentifier NOT NULL,
-    RezervacijaBroj nvarchar(20) NULL,
-    IdRezervacije nvarchar(20) NULL,
+    RezervacijaBroj nvarchar(20) NOT NULL,
+    IdRezervacije nvarchar(20) NOT NULL,
     Datum datetime NOT NULL,
     PocetakVoznje datetime NOT NULL,
     Iznos decimal(12, 2) NOT NULL,
@@ -438,7 +439,7 @@ CREATE TABLE dbo.Rezervacije (
     Vozilo nvarchar(100) NULL,
     Vozac nvarchar(50) NULL,
     CONSTRAINT PK_Rezervacije PRIMARY KEY (Id),
-    CONSTRAINT FK_Rezervacije_KasaFP FOREIGN KEY (Broj) REFERENCES dbo.KasaFP (Broj)
+    CONSTRAINT FK_Rezervacije_KasaFP FOREIGN KEY (Broj) REFERENCES dbo.KasaFP (Broj) ON DELETE CASCADE
 )
 GO
 CREATE UNIQUE INDEX IX_RezervacijaId ON dbo.Rezervacije (RezervacijaId)
