@@ -46,16 +46,17 @@ namespace ZaltaRio.FP
             _comPort.WriteBufferSize = 1024;
             _comPort.RtsEnable = true;
             _comPort.DtrEnable = false;
-            _comPort.DiscardNull = true;   //da izbrise blagajnicke brojeve
+            if (!MonoSerialPort.Mono) _comPort.DiscardNull = true;   //da izbrise blagajnicke brojeve
             // DataReceived is raised only once at least 9 bytes are waiting, so shorter input
             // stays buffered until more arrives.
-            _comPort.ReceivedBytesThreshold = 9;
+            if (!MonoSerialPort.Mono) _comPort.ReceivedBytesThreshold = 9;
             _comPort.DataBits = 8;
             _comPort.StopBits = StopBits.One;
             _comPort.Parity = Parity.None;
 
             _comPort.DataReceived += new SerialDataReceivedEventHandler(_comPort_DataReceived);
             _comPort.ErrorReceived += new SerialErrorReceivedEventHandler(_comPort_ErrorReceived);
+            MonoSerialPort.Prati(_comPort);
         }
         #endregion
         #region Javne metode klase

@@ -58,6 +58,7 @@ namespace ZaltaRio.FP
 
             _comPort.DataReceived += new SerialDataReceivedEventHandler(_comPort_DataReceived);
             _comPort.ErrorReceived += new SerialErrorReceivedEventHandler(_comPort_ErrorReceived);
+            MonoSerialPort.Prati(_comPort);
 
            
         }
