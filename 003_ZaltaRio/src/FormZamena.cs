@@ -70,6 +70,8 @@ namespace ZaltaRio
                 kasaBlokBindingSource.DataSource = _blok;
                 // Both binding sources point to the same receipt, and the grid shows its Stavke.
                 stavkeBindingSource.DataSource = _blok;
+                // Mono's BindingSource drops its DataMember when the source is set again.
+                stavkeBindingSource.DataMember = "Stavke";
                 
                 // Blocks until the dialog is closed.
                 ShowDialog();

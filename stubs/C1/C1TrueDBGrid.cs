@@ -8,19 +8,20 @@ namespace C1.Win.C1TrueDBGrid
 {
     public class C1TrueDBGrid : DataGridView
     {
-        bool _rowChanged;
+        int _changedRow = -1;
 
         public C1TrueDBGrid()
         {
-            // The grid's own defaults: no adding or deleting rows unless allowed.
+            // The grid's own defaults: no deleting rows unless allowed; new rows come from AllowAddNew.
             AllowUserToAddRows = false;
             AllowUserToDeleteRows = false;
         }
 
-        /// <summary>Raised when an edited row has been written to the data source.</summary>
+        /// <summary>Raised when the current row moves off a row whose cells were changed.</summary>
         public event EventHandler AfterUpdate;
 
-        public bool AllowAddNew { get { return AllowUserToAddRows; } set { AllowUserToAddRows = value; } }
+        /// <summary>Down on the last row, or Insert, adds a row to the data source.</summary>
+        public bool AllowAddNew { get; set; }
         public bool AllowDelete { get { return AllowUserToDeleteRows; } set { AllowUserToDeleteRows = value; } }
         public bool AllowUpdate { get { return !ReadOnly; } set { ReadOnly = !value; } }
         public bool AlternatingRows
@@ -41,17 +42,35 @@ namespace C1.Win.C1TrueDBGrid
         protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
         {
             base.OnCellValueChanged(e);
-            if (e.RowIndex >= 0) _rowChanged = true;
+            if (e.RowIndex >= 0) _changedRow = e.RowIndex;
         }
 
-        protected override void OnRowValidated(DataGridViewCellEventArgs e)
+        protected override void OnRowEnter(DataGridViewCellEventArgs e)
         {
-            base.OnRowValidated(e);
-            if (!_rowChanged) return;
-            _rowChanged = false;
-            if (DataSource is BindingSource bs) bs.EndEdit();
-            else if (DataSource != null) BindingContext[DataSource].EndCurrentEdit();
+            base.OnRowEnter(e);
+            if (_changedRow < 0 || e.RowIndex == _changedRow) return;
+            _changedRow = -1;
             AfterUpdate?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            if (!AddNewRow(e)) base.OnKeyDown(e);
+        }
+
+        protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+        {
+            return AddNewRow(e) || base.ProcessDataGridViewKey(e);
+        }
+
+        bool AddNewRow(KeyEventArgs e)
+        {
+            bool last = CurrentCell == null || CurrentCell.RowIndex == RowCount - 1;
+            if (!AllowAddNew || DataSource == null || !(e.KeyCode == Keys.Insert || (e.KeyCode == Keys.Down && last))) return false;
+            EndEdit();
+            BindingContext[DataSource, DataMember].AddNew();
+            e.Handled = true;
+            return true;
         }
 
         /// <summary>The current row; setting it moves the current cell to that row.</summary>

@@ -404,7 +404,6 @@ namespace ZaltaRio.Forme
             // 
             // bsKartice
             // 
-            this.bsKartice.DataMember = "PlKartices";
             this.bsKartice.DataSource = this.bsPosTerminali;
             // 
             // FormKartice

@@ -26,6 +26,9 @@ namespace ZaltaRio.Forme
                 // The card binding source reads PlKartices from this source, so this also fills
                 // the card panel and grid for the current terminal.
                 bsPosTerminali.DataSource = _plPosTerminalis;
+                // Given once the terminals are there: Mono's BindingSource drops a DataMember set before its
+                // DataSource, and fails on one set while the parent list was still empty.
+                bsKartice.DataMember = "PlKartices";
             }
             catch (Exception ex)
             {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Norvovik.JsonData;
 using ZaltaRio.Data;
 using Norvovik.Model;
 using ZaltaRio.DataAccess;

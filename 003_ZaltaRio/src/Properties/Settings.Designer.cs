@@ -42,5 +42,9 @@ namespace ZaltaRio.Properties
 
         [ApplicationScopedSetting, DefaultSettingValue("True")]
         public bool StornoStavkeSlanjeNaFP => (bool)this[nameof(StornoStavkeSlanjeNaFP)];
+
+        /// <summary>Base address of the LimoExpress web API.</summary>
+        [ApplicationScopedSetting, DefaultSettingValue("")]
+        public string LimoExpressUrl => (string)this[nameof(LimoExpressUrl)];
     }
 }
