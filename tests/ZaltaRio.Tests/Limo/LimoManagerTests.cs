@@ -9,7 +9,6 @@ using ZaltaRio.Tests.Screens;
 namespace ZaltaRio.Tests.Limo
 {
     /// <summary>LimoManager against the LimoExpress stand-in (stubs/LimoExpress, data.json) and the database.</summary>
-    [Collection("Ekrani")]
     public class LimoManagerTests
     {
         const string Kljuc = "limo-test";

@@ -5,15 +5,10 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Xunit;
 using ZaltaRio.DataAccess;
 
 namespace ZaltaRio.Tests.Screens
 {
-    /// <summary>The screens' tests drive one window at a time.</summary>
-    [CollectionDefinition("Ekrani", DisableParallelization = true)]
-    public class EkraniCollection { }
-
     /// <summary>Drives a screen as a user would, from inside its own message loop, and reaches the database.</summary>
     internal static class Ekran
     {

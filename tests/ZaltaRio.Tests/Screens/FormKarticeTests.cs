@@ -6,7 +6,6 @@ using ZaltaRio.Forme;
 
 namespace ZaltaRio.Tests.Screens
 {
-    [Collection("Ekrani")]
     public class FormKarticeTests
     {
         static void Klik(InputDataNavigator nav, string dugme) =>

@@ -5,7 +5,6 @@ using Xunit;
 
 namespace ZaltaRio.Tests.Screens
 {
-    [Collection("Ekrani")]
     public class FormOperateriTests
     {
         /// <summary>S2: a cashier typed into a new grid row (Down on the last row) is saved when the row is left.</summary>

@@ -7,7 +7,6 @@ using ZaltaRio.Forme;
 
 namespace ZaltaRio.Tests.Screens
 {
-    [Collection("Ekrani")]
     public class FormPartnerTests
     {
         public FormPartnerTests()

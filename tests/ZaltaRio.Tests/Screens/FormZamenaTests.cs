@@ -4,7 +4,6 @@ using Xunit;
 
 namespace ZaltaRio.Tests.Screens
 {
-    [Collection("Ekrani")]
     public class FormZamenaTests
     {
         public FormZamenaTests()
