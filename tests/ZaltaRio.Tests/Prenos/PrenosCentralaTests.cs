@@ -16,7 +16,6 @@ using ZaltaRio.Prenos.PrenosService;
 namespace ZaltaRio.Tests.Prenos
 {
     /// <summary>The transfers between the shop's database and the central server (stand-in stubs/PrenosServer).</summary>
-    [Collection("Prenos.Opcije")]
     public class PrenosCentralaTests : IDisposable
     {
         static readonly string Koren = NadjiKoren();
