@@ -9,7 +9,7 @@ namespace C1.Win.C1InputPanel
     {
         readonly Button _button;
 
-        public InputButton() : base(new Button { Height = 46, Width = 100, TextImageRelation = TextImageRelation.ImageBeforeText }, BreakType.Row)
+        public InputButton() : base(new Button { Height = 38, Width = 100, TextImageRelation = TextImageRelation.ImageBeforeText }, BreakType.Row)
         {
             _button = (Button)Control;
         }

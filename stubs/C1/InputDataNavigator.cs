@@ -10,10 +10,10 @@ namespace C1.Win.C1InputPanel
     {
         readonly ToolTip _tips = new ToolTip();
         readonly Button _first, _previous, _next, _last, _addNew, _delete, _apply, _cancel, _reload, _save;
-        readonly Label _position = new Label { AutoSize = false, Width = 60, Height = 24, TextAlign = ContentAlignment.MiddleCenter };
+        readonly Label _position = new Label { AutoSize = false, Width = 50, Height = 24, TextAlign = ContentAlignment.MiddleCenter };
         BindingSource _source;
 
-        public InputDataNavigator() : base(new FlowLayoutPanel { AutoSize = true, WrapContents = false }, BreakType.Row)
+        public InputDataNavigator() : base(new FlowLayoutPanel { AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, WrapContents = false }, BreakType.Row)
         {
             _first = Add("|<", () => _source.MoveFirst());
             _previous = Add("<", () => _source.MovePrevious());
@@ -72,7 +72,7 @@ namespace C1.Win.C1InputPanel
 
         Button Add(string text, Action action)
         {
-            var b = new Button { Text = text, Width = 28, Height = 24, Margin = new Padding(0), TextImageRelation = TextImageRelation.Overlay };
+            var b = new Button { Text = text, Width = 24, Height = 24, Margin = new Padding(0), TextImageRelation = TextImageRelation.Overlay };
             b.Click += (s, e) => { if (_source != null) action(); };
             Control.Controls.Add(b);
             return b;
