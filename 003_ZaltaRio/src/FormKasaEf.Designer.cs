@@ -198,6 +198,7 @@ namespace ZaltaRio
 			this.cmdGotovina.Size = new System.Drawing.Size(150, 50);
 			this.cmdGotovina.TabStop = false;
 			this.cmdGotovina.Text = "Gotovina";
+			this.cmdGotovina.Click += new System.EventHandler(this.cmdGotovina_Click);
 			// 
 			// txtPoruka
 			// 

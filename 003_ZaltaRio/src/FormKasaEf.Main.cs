@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data.Entity;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -170,6 +171,30 @@ namespace ZaltaRio
 		private void cmdStorno_Click(object sender, EventArgs e)
 		{
 			StornoRacuna();
+		}
+
+		/// <summary>
+		/// Cash: the receipt is paid and printed on the fiscal printer (KasaA), saved as sent, and a new receipt
+		/// begins. When the printer does not close it, the receipt stays on the screen to be paid again.
+		/// </summary>
+		private void cmdGotovina_Click(object sender, EventArgs e)
+		{
+			if (RedKasaFp == null || RedKasaFp.Broj <= 0) return;
+			KasaFp racun = _uow.KasaFps.Include(k => k.KasaFpSts).First(k => k.Broj == RedKasaFp.Broj);
+			racun.SetArtikliLista(_artikliLista.ToList());
+			var kasa = new KasaA(_uow.PlKartices.ToList(), _partneriLista) { RedRacun = racun, Kasa1 = _kasa1 };
+			if (!kasa.GotovinskaNaplata() || !kasa.StampaRacuna())
+			{
+				ErrPoruka("Račun nije odštampan na fiskalnom printeru. Naplatite ga ponovo.", "Gotovina");
+				return;
+			}
+			kasa.KasaBlokA.BlokUKasaA(racun);
+			racun.Ok = true;
+			_uow.InserOrUpdate(racun);
+			RedKasaFp = null;
+			NoviRacun();
+			lblNaziv.Text = $"Naplaćeno: {racun.Gotovina:N2}";
+			ArtikalTextBox.Focus();
 		}
 
 		/// <summary>Payment is possible only with lines on the receipt.</summary>

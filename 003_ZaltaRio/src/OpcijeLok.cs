@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using Norvovik.Util;
 using ZaltaRio.DataAccess;
 using ZaltaRio.FP;
 
@@ -15,13 +16,13 @@ namespace ZaltaRio
         public static string Konekcija
         {
             get { return OpcijeDataLib.Konekcija; }
-            set { OpcijeDataLib.Konekcija = value; }
+            set { OpcijeDataLib.Konekcija = NorvovikKonekcija.ConString = value; }
         }
 
         public static void ProcitajOpcije()
         {
             var s = Properties.Settings.Default;
-            Konekcija = ConfigurationManager.ConnectionStrings["KasaDb"].ConnectionString;
+            Konekcija = ConfigurationManager.ConnectionStrings["KasaDb"]?.ConnectionString ?? Konekcija;
             OpcijeDataLib.KasaBroj = KasaUow.Kasa = Opcije.KasaBroj = s.Kasa;
             OpcijeDataLib.Objekat = KasaUow.Objekat = Opcije.Objekat = s.Objekat;
             OpcijeDataLib.Operater = Opcije.Operater = s.Operater;

@@ -298,6 +298,7 @@ namespace ZaltaRio
         if (_dvZaglavlje.Count == 0)
         {
           _redKasaFp = new KasaFp();
+          _dvZaglavlje.Add(_redKasaFp);
         }
         else if (_dvZaglavlje[_dvZaglavlje.Count - 1].KasaFpSts.ToList().Count > 0)
         {

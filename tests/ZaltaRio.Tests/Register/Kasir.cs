@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -8,6 +9,8 @@ using System.Threading;
 using System.Windows.Forms;
 using ZaltaRio.Data.ViewModel;
 using ZaltaRio.DataAccess;
+using ZaltaRio.FP;
+using Xunit;
 
 namespace ZaltaRio.Tests.Register
 {
@@ -22,10 +25,13 @@ namespace ZaltaRio.Tests.Register
         public FormKasaEf Forma { get; private set; }
         public List<string> Poruke { get; } = new List<string>();
 
-        /// <summary>Two articles of the tests' own (codes 9001, 9002), with stock.</summary>
-        static Kasir()
+        private static bool _artikli;
+
+        /// <summary>Two articles of the tests' own (codes 9001, 9002), with stock, in the database.</summary>
+        public static void Artikli()
         {
             OpcijeLok.ProcitajOpcije();
+            if (_artikli) return;
             using (var con = new SqlConnection(OpcijeLok.Konekcija))
             {
                 con.Open();
@@ -39,10 +45,42 @@ namespace ZaltaRio.Tests.Register
                     cmd.ExecuteNonQuery();
                 }
             }
+            _artikli = true;
         }
 
-        public static void NaKasi(Action<Kasir> posao)
+        /// <summary>
+        /// The printer stand-in (run.sh passes its port in FP_PORT) as the register's printer, holding the two
+        /// articles, as a shop sets its printer up.
+        /// </summary>
+        public static void Printer()
         {
+            Opcije.TipFp = Opcije.TipFpEnum.Fp550;
+            Opcije.PortName = Environment.GetEnvironmentVariable("FP_PORT");
+            var kasa = new Kasa();
+            try
+            {
+                Assert.True(kasa.SpremiPort(), "the printer stand-in does not answer on " + Opcije.PortName);
+                if (kasa.Status_fisk_transakcije().Otvoren == "1") kasa.StornoRacuna();
+                kasa.ArtikalDefin("A", "9001", "2.50", "Test artikal A", "1000");
+                kasa.ArtikalDefin("A", "9002", "1.25", "Test artikal B", "1000");
+            }
+            finally
+            {
+                kasa.Dispose();
+            }
+        }
+
+        /// <summary>The printer's last fiscal receipt as it printed it (from the stand-in's journal).</summary>
+        public static string ZadnjiFiskalni()
+        {
+            string stanje = File.ReadAllText(Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("FP_PORT")), "fp-state.json"));
+            int i = stanje.LastIndexOf("FISKALNI RACUN", StringComparison.Ordinal);
+            return i < 0 ? "" : stanje.Substring(i, stanje.IndexOf(']', i) - i);
+        }
+
+        public static void NaKasi(Action<Kasir> posao, bool printer = false)
+        {
+            Artikli();
             Exception greska = null;
             string konekcija = OpcijeDataLib.Konekcija;
             var nit = new Thread(() =>
@@ -53,6 +91,7 @@ namespace ZaltaRio.Tests.Register
                 try
                 {
                     kasir.Forma = Program.Pokreni();
+                    if (printer) Printer();
                     odgovor.Start();
                     kasir.Forma.Show();
                     kasir.Cekaj(300);

@@ -94,5 +94,27 @@ namespace ZaltaRio.Tests.Register
                 Assert.Equal("0.00", k.Tekst("lblTotal"));
             });
         }
+
+        [Fact]
+        public void R6_CashPaymentPrintsTheReceiptAndMarksItSent()
+        {
+            Kasir.NaKasi(k =>
+            {
+                k.Prodaj("9001", "2");
+                k.Prodaj("9002");
+                int broj = k.Racun.Broj;
+                k.Klik("cmdGotovina");
+                var racun = new KasaUow().KasaFps.Single(r => r.Broj == broj);
+                Assert.True(racun.PoslatNaFp);
+                Assert.Equal(6.25m, racun.Gotovina);
+                Assert.Equal((int)PlacanjeKasa.Gotovina, racun.Placanje);
+                string fiskalni = Kasir.ZadnjiFiskalni();
+                Assert.Contains("Test artikal A x 2.000 2.50       5.00 A", fiskalni);
+                Assert.Contains("Test artikal B x 1 1.25       1.25 A", fiskalni);
+                Assert.Contains("GOTOVINA 6.25", fiskalni);
+                Assert.Equal(0, k.Stavke.Rows.Count);
+                Assert.Equal("0.00", k.Tekst("lblTotal"));
+            }, printer: true);
+        }
     }
 }

@@ -1,0 +1,92 @@
+using System.Data.Entity;
+using System.Data.SqlClient;
+using System.Linq;
+using Xunit;
+using ZaltaRio.Data;
+using ZaltaRio.DataAccess;
+using ZaltaRio.FP;
+
+namespace ZaltaRio.Tests.Register
+{
+    /// <summary>S6: documents to register receipts, called as the back office calls PreuzmiDokument.</summary>
+    public class PreuzmiDokumentTests
+    {
+        private static void Sql(string sql, int broj)
+        {
+            using (var con = new SqlConnection(OpcijeLok.Konekcija))
+            using (var cmd = new SqlCommand(sql, con))
+            {
+                con.Open();
+                cmd.Parameters.AddWithValue("@b", broj);
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        private static KasaFp Racun(int externiBroj) =>
+            new KasaUow().KasaFps.Include(k => k.KasaFpSts).Single(k => k.ExterniBroj == externiBroj);
+
+        private static (int, decimal, decimal)[] Stavke(KasaFp racun) =>
+            racun.KasaFpSts.OrderBy(s => s.RedBroj).Select(s => (s.Sifra, s.Kolicina.Value, s.Cena.Value)).ToArray();
+
+        [Fact]
+        public void S6_RetailDocumentBecomesAReceipt()
+        {
+            Kasir.Artikli();
+            Sql("DELETE FROM KasaFP WHERE ExterniBroj = @b; DELETE FROM Izlaz0 WHERE Broj = @b; " +
+                "INSERT INTO Izlaz0 (Broj, Dokument, Datum, Partner, Placanje, Objekat, Promena, Placeno, Knjizeno, ok) VALUES (@b, 'MP-1', GETDATE(), '0001', 1, '1', 211, 0, 0, 0); " +
+                "INSERT INTO Izlaz (Broj, RedBroj, Sifra, Kolicina, Cena, Rabat, Stopa, Knjizeno, Porez) VALUES (@b, 1, 9001, 2, 2.50, 0, 21, 0, 1), (@b, 2, 9002, 1, 1.25, 10, 21, 0, 1)", 770001);
+
+            Assert.True(new PreuzmiDokument().RacunMP(770001));
+
+            KasaFp racun = Racun(770001);
+            Assert.Equal(new[] { (9001, 2m, 2.50m), (9002, 1m, 1.25m) }, Stavke(racun));
+            Assert.Equal(10m, racun.KasaFpSts.Last().Rabat);
+            Assert.Equal(("1", 212, 2, "0000", "Po otpremnici broj:MP-1"), (racun.Kasa, racun.Promena, racun.Placanje, racun.Partner, racun.Opis));
+        }
+
+        [Fact]
+        public void S6_WholesaleDocumentBecomesAReceiptOnce()
+        {
+            Kasir.Artikli();
+            Sql("DELETE FROM KasaFP WHERE ExterniBroj = @b; DELETE FROM Racun0 WHERE Broj = @b; " +
+                "INSERT INTO Racun0 (Broj, Dokument, Datum, Partner, Placanje, Objekat, Promena) VALUES (@b, 'VP-770002', GETDATE(), '0001', 1, '1', 212); " +
+                "INSERT INTO Racun (Broj, RedBroj, Sifra, Kolicina, Cena, Rabat, Stopa) VALUES (@b, 1, 9001, 1, 100, 0, 21), (@b, 2, 9002, 2, 10, 5, 21)", 770002);
+
+            Assert.True(new PreuzmiDokument().RacunVP(0, "VP-770002"));
+
+            KasaFp racun = Racun(770002);
+            Assert.Equal(new[] { (9001, 1m, 121.00m), (9002, 2m, 12.10m) }, Stavke(racun));
+            Assert.True(racun.Ok);
+            using (var con = new SqlConnection(OpcijeLok.Konekcija))
+            {
+                con.Open();
+                string tekst = (string)new SqlCommand("SELECT TekstPre FROM Racun0 WHERE Broj = 770002", con).ExecuteScalar();
+                Assert.StartsWith($"POSLATO NA KASU, kasa blok: {racun.Broj} iznos: ", tekst);
+            }
+            Assert.False(new PreuzmiDokument().RacunVP(770002));
+        }
+
+        [Fact]
+        public void S6_DeliveryBlockIsPaidInCashAndPrinted()
+        {
+            Kasir.Artikli();
+            Sql("DELETE FROM KasaFP WHERE ExterniBroj = @b", 770003);
+            var blok = new KasaBlokFP(0, "OT-770003", "0000", 212, 2, "", 0, 0, 0, false) { Objekat = "1", ExterniBroj = 770003 };
+            blok.Stavke.Add(new StavkaFP { Sifra = 9001, Kolicina = 1, Cena = 2.50m, Tarifa = "A", Stopa = 21 });
+            blok.Stavke.Add(new StavkaFP { Sifra = 9002, Kolicina = 2, Cena = 1.25m, Tarifa = "A", Stopa = 21 });
+            var preuzmi = new PreuzmiDokument();
+            Kasir.Printer();
+
+            int broj = preuzmi.DodajRacun(blok);
+
+            KasaFp racun = Racun(770003);
+            Assert.Equal(racun.Broj, broj);
+            Assert.Equal(new[] { (9001, 1m, 2.50m), (9002, 2m, 1.25m) }, Stavke(racun));
+            Assert.True(racun.PoslatNaFp);
+            Assert.Equal(5.00m, racun.Gotovina);
+            string fiskalni = Kasir.ZadnjiFiskalni();
+            Assert.Contains("Test artikal B x 2.000 1.25       2.50 A", fiskalni);
+            Assert.Contains("GOTOVINA 5.00", fiskalni);
+        }
+    }
+}
