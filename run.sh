@@ -68,11 +68,19 @@ case "${1:-test}" in
         services start
         # a few articles for the register, once (plain SQL, into the database behind the SQL Server stand-in)
         mariadb --no-defaults -h127.0.0.1 -P3307 -uroot KasaDb < 003_ZaltaRio/sql/Artikli.sql
+        # ... and the same articles programmed on the fiscal printer (its PLU = the article's), as a shop sets
+        # up its printer, through 005's driver (Kasa.ArtikalDefin)
+        defin=$(mariadb --no-defaults -h127.0.0.1 -P3307 -uroot KasaDb -N -e "SELECT CONCAT('k.ArtikalDefin(\"', Tarifa, '\", \"', COALESCE(PLU, Sifra), '\", \"', Cena, '\", \"', NazivArtikla, '\", \"', COALESCE(Zalihe, 0), '\");') FROM ArtikliFP WHERE Tarifa IS NOT NULL AND Cena IS NOT NULL AND NazivArtikla IS NOT NULL")
+        (cd "$RUN" && LD_PRELOAD="$RUN/ptyshim.so" csharp -r:"$ROOT/003_ZaltaRio/bin/Debug/ZaltaRio.FP.dll" -e "ZaltaRio.FP.Opcije.TipFp = ZaltaRio.FP.Opcije.TipFpEnum.Fp550; ZaltaRio.FP.Opcije.PortName = \"fp-pty\"; var k = new ZaltaRio.FP.Kasa(); k.SpremiPort(); $defin k.Dispose();" >"$RUN/fp-artikli.log" 2>&1)
         echo "Stand-ins running; 'bash run.sh stop' stops them."
-        # the register program, on the display (a virtual one on :99 when there is none)
+        # the register program, on the display (a virtual one on :77 when there is none)
         if [ -z "${DISPLAY:-}" ]; then
-            export DISPLAY=:99
-            [ -e /tmp/.X11-unix/X99 ] || { Xvfb :99 -screen 0 1280x1024x24 >"$RUN/xvfb.log" 2>&1 & sleep 1; }
+            export DISPLAY=:77
+            if ! { [ -f /tmp/.X77-lock ] && kill -0 "$(tr -d ' ' </tmp/.X77-lock)" 2>/dev/null; }; then
+                rm -f /tmp/.X77-lock /tmp/.X11-unix/X77
+                Xvfb :77 -screen 0 1280x1024x24 >"$RUN/xvfb.log" 2>&1 &
+                sleep 1
+            fi
         fi
         echo "ZaltaRio.exe on DISPLAY=$DISPLAY (working folder .run/)"
         export LD_PRELOAD="$RUN/ptyshim.so"  # lets Mono open the fiscal printer stand-in's pty (.run/fp-pty)

@@ -40,7 +40,7 @@ namespace ZaltaRio.Tests.Register
 
             KasaFp racun = Racun(770001);
             Assert.Equal(new[] { (9001, 2m, 2.50m), (9002, 1m, 1.25m) }, Stavke(racun));
-            Assert.Equal(10m, racun.KasaFpSts.Last().Rabat);
+            Assert.Equal(10m, racun.KasaFpSts.Single(s => s.Sifra == 9002).Rabat);
             Assert.Equal(("1", 212, 2, "0000", "Po otpremnici broj:MP-1"), (racun.Kasa, racun.Promena, racun.Placanje, racun.Partner, racun.Opis));
         }
 
