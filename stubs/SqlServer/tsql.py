@@ -758,14 +758,7 @@ def column_def(part, identity_cols):
     k = 2
     targs = []
     if k < len(s) and s[k].text == '(':
-        depth, m = 0, k
-        for m in range(k, len(s)):
-            if s[m].text == '(':
-                depth += 1
-            elif s[m].text == ')':
-                depth -= 1
-                if depth == 0:
-                    break
+        m = find_close(s, k)
         targs = [render(a) for a in split_args(s[k + 1:m])]
         k = m + 1
     mt = map_type(tname, targs)
@@ -800,14 +793,7 @@ def column_def(part, identity_cols):
         if u == 'DEFAULT':
             j = i + 1
             if rest[j].text == '(':
-                depth = 0
-                for m in range(j, len(rest)):
-                    if rest[m].text == '(':
-                        depth += 1
-                    elif rest[m].text == ')':
-                        depth -= 1
-                        if depth == 0:
-                            break
+                m = find_close(rest, j)
                 expr = rest[j:m + 1]
                 i = m + 1
             else:
