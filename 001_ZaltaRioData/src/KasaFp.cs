@@ -89,7 +89,7 @@ public class KasaFp : INotifyPropertyChanged
             }
             if(st.ArtikliFp == null)
             {
-                return;
+                continue;
             }
         }
     }

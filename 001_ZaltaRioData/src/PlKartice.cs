@@ -19,7 +19,7 @@ namespace ZaltaRio.Data
         public PlKartice()
         {
             PosTerminal = 1;
-            Partner = "N'K000'"; ;
+            Partner = "K000";
             Provizija = 3;
         }
     }

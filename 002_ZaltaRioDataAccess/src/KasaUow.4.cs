@@ -53,11 +53,13 @@ namespace ZaltaRio.DataAccess
                     }   
                     else { kasaFp.Valuta = kasaFp.Datum.Value.Date; }
 
-                    // Kasa is overwritten only together with an empty Objekat, so a receipt
-                    // arriving with an Objekat keeps whatever Kasa it carries.
+                    // An empty Objekat or Kasa is filled with this till's.
                     if (String.IsNullOrEmpty(kasaFp.Objekat))
                     {
                         kasaFp.Objekat = Objekat;
+                    }
+                    if (String.IsNullOrEmpty(kasaFp.Kasa))
+                    {
                         kasaFp.Kasa = Kasa;
                     }
 
@@ -353,10 +355,8 @@ namespace ZaltaRio.DataAccess
                     }
                     else if (!updateAll)
                     {
-                        // Except for the price, these conditions are true when the values are
-                        // equal, so a matching article is marked modified whenever its name, unit,
-                        // tax or barcode already agrees.
-                        if (!v.Cena.Equals(artikliFp.Cena) || v.NazivArtikla.Equals(artikliFp.NazivArtikla) || v.Jm.Equals(artikliFp.Jm) || v.Tarifa.Equals(artikliFp.Tarifa) || v.Barkod.Equals(artikliFp.Barkod))
+                        // An article whose price, name, unit, tax or barcode differs is marked modified.
+                        if (!Equals(v.Cena, artikliFp.Cena) || !Equals(v.NazivArtikla, artikliFp.NazivArtikla) || !Equals(v.Jm, artikliFp.Jm) || !Equals(v.Tarifa, artikliFp.Tarifa) || !Equals(v.Barkod, artikliFp.Barkod))
                         {
                             v.Cena = artikliFp.Cena;
                             v.NazivArtikla = artikliFp.NazivArtikla;

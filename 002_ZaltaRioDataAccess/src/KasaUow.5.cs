@@ -86,9 +86,8 @@ namespace ZaltaRio.DataAccess
                     continue;
                 }
             }
-            // Changes made in the second pass are saved only when the first pass found rows; a day
-            // with no empty totals keeps any payment-split edits unsaved.
-            if (list.Any())
+            // Saves when either pass found rows.
+            if (list.Any() || list1.Any())
             {
                 _context.SaveChanges();
             }

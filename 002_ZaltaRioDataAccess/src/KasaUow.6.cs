@@ -107,7 +107,7 @@ namespace ZaltaRio.DataAccess
 
             foreach (var fp in kasaFps.Select(x => new { x.Gotovina, x.Kartica, x.Racun, x.Kredit, x.Avans, x.Porudzba, x.Placanje, x.Promena }))
             {
-                // Receipts with Placanje Vaucer put their cash and Porudzba amounts into the order
+                // Receipts with Placanje Porudzba put their cash and Porudzba amounts into the order
                 // bucket only. They are skipped for every other payment total.
                 if (fp.Placanje == (int)PlacanjeKasa.Porudzba)
                 {

@@ -45,8 +45,7 @@ namespace ZaltaRio.DataAccess
 
             // All matching Zakljucenja rows are summed per calendar year and only the first group
             // is kept. A range that crosses a year boundary therefore reports one year's rate and
-            // discount totals only. When no rows match, taxGrups is null and the member accesses
-            // below throw.
+            // discount totals only. When no rows match, every total is zero.
             var taxGrups = closeInvoices.GroupBy(x => new { Godina = x.Datum.Year }).Select(x => new
             {
                 Broj = x.Key.Godina,
@@ -58,7 +57,7 @@ namespace ZaltaRio.DataAccess
                 Popusti = (decimal)x.Sum(y => y.Popusti),
                 BrPopusta = (decimal)x.Sum(y => y.BrPopusta),
                 Total = (decimal)x.Sum(y => y.Total),
-            }).ToList().FirstOrDefault();
+            }).ToList().FirstOrDefault() ?? new { Broj = 0, TaxA = 0m, TaxB = 0m, TaxC = 0m, TaxD = 0m, TaxE = 0m, Popusti = 0m, BrPopusta = 0m, Total = 0m };
 
             List<TaxReport> reports = new List<TaxReport>();
 
@@ -148,7 +147,7 @@ namespace ZaltaRio.DataAccess
 
             foreach (var item in invoices.Select(x => new { Gotovina = x.Gotovina, Kartica = x.Kartica, Racun = x.Racun, Kredit = x.Kredit, Placanje=x.Placanje, Promena = x.Promena, Avans = x.Avans }))
             {
-                // ISPLATA invoices count only their cash column as a payout. They are left out of
+                // Porudzba invoices count only their cash column as a payout. They are left out of
                 // every other payment total, so sales totals do not include them.
                 if (item.Placanje==(int)PlacanjeKasa.Porudzba)
                 {

@@ -112,11 +112,13 @@ namespace ZaltaRio.DataAccess
             max++;
             kasaFp.Broj = max;
             kasaFp.Datum = DateTime.Now;
-            // The register is filled in only when the outlet is empty; a caller-supplied outlet
-            // keeps the caller's register as well.
+            // An empty outlet or register is filled with this register's.
             if (string.IsNullOrEmpty(kasaFp.Objekat))
             {
                 kasaFp.Objekat = Objekat;
+            }
+            if (string.IsNullOrEmpty(kasaFp.Kasa))
+            {
                 kasaFp.Kasa = Kasa;
             }
             // Every line item carries its receipt's number.

@@ -466,14 +466,14 @@ namespace ZaltaRio
 			{
 				ViewModel.KasaFpStavkaViewModel redStavka = (ViewModel.KasaFpStavkaViewModel)dvStavke[dvStavke.Position];
 
-				// On a copy receipt the quantity is lowered once here without the floor, and the
-				// checks below can then lower it a second time.
+				// On a copy receipt the quantity is lowered once here, without the floor.
 				if (RedKasaFp.InvoiceFiskType == InvoiceFiskType.Kopija)
 				{
 					redStavka.Kolicina--;
 					KasaFpSt st = ViewModel.KasaFpStavkaViewModel.ToKasaFpSt(redStavka);
 					_uow.InsertOrUpdateStavka(st);
 					ZbirRacuna();
+					return;
 				}
 
 				if (redStavka.Kolicina <= iMinus) return;

@@ -209,11 +209,8 @@ namespace ZaltaRio
                 return;
             }
 
-            // Any tariff other than P1, P2 or 0 is taxed at 21.
-            decimal porez = 21;
-            if (redArt.Tarifa == "P1") { porez = 21; }
-            if (redArt.Tarifa == "P2") { porez = 7; }
-            if (redArt.Tarifa == "0") { porez = 0; }
+            // The rate of the article's tariff, as on the register.
+            decimal porez = FP.StopePoreza.Stopa(redArt.Tarifa);
 
             // The new line number is one past the highest existing one, so the first line gets 1.
             int rb = 0;

@@ -317,7 +317,6 @@ namespace ZaltaRio
           _redKasaFp.Partner = blok.Partner;
           _redKasaFp.Placanje = blok.Placanje;
           _redKasaFp.Objekat = blok.Objekat;
-          _redKasaFp.Kasa = Opcije.KasaBroj;
           _redKasaFp.ExterniBroj = blok.ExterniBroj;
           _redKasaFp.ExterniPromena = (short)blok.Promena;
           foreach (var stavka in blok.Stavke)

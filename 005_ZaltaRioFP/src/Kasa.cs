@@ -1753,7 +1753,7 @@ namespace ZaltaRio.FP
 		    string parCmd=null;
             if( _comPort.IsOpen )
             {
-			    parCmd=System.DateTime.Now.ToString( "dd-MM-yy hh:mm:ss");
+			    parCmd=System.DateTime.Now.ToString( "dd-MM-yy HH:mm:ss");
 			    KomandaFP(KodFp550.ZadajVreme , parCmd, false );
 			    SinhronizujSat=0;
 		    }
@@ -3950,7 +3950,7 @@ namespace ZaltaRio.FP
             string status=null;
             if( _comPort.IsOpen)
             {
-                status=dDatum.ToString("dd-MM-yy hh:mm:ss");
+                status=dDatum.ToString("dd-MM-yy HH:mm:ss");
                 KomandaFP( KodFp550.ZadajVreme, status, false );
                 ZadajVreme=1;
             }

@@ -1154,16 +1154,18 @@ namespace ZaltaRio.FP
                 {
                     iznosi[6] = (double)grupisan[i].Iznos;
                 }
-                // Tariff H goes to index 7.
-                if (grupisan[i].Tarifa == "H")
+                if (grupisan[i].Tarifa == "G")
                 {
                     iznosi[7] = (double)grupisan[i].Iznos;
                 }
+                if (grupisan[i].Tarifa == "H")
+                {
+                    iznosi[8] = (double)grupisan[i].Iznos;
+                }
 
             }
-            // The total is rounded to whole units, for example 123.45 becomes 123, while the
-            // tariff amounts keep their decimals.
-            iznosi[0] = (double)(Decimal.Round(ukupno, 0));
+            // The total is rounded to 2 decimals.
+            iznosi[0] = (double)(Decimal.Round(ukupno, 2));
             return new SubTotal(iznosi);
         }
     }

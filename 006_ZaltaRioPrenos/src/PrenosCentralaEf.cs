@@ -1913,17 +1913,14 @@ namespace ZaltaRio.Prenos
             if (tranPrimljeno != null)
                 using (var context = new Kasa2011Entities(Konekcija))
                 {
+                    // The local numbers continue from the current maximum, one for each stocktake added.
+                    int broj = context.Popis0.OrderByDescending(o => o.Broj).Select(o => o.Broj).FirstOrDefault();
                     foreach (var trans in tranPrimljeno)
                     {
                         if (trans == null || trans.SadrzajBin == null) continue;
                         // The unpack helper returns null on an error, and the next use of popis0
                         // then fails.
                         var popis0 = RaspakujPopis(trans.SadrzajBin);
-                        // The local number is the current maximum plus one, worked out before each
-                        // add. Stocktakes added in the same run are not saved yet, so they all get
-                        // the same number.
-                        int broj = context.Popis0.OrderByDescending(o => o.Broj).Select(o => o.Broj).FirstOrDefault();
-                        broj++;
                         // A stocktake that already exists by document and store is not received
                         // again.
                         if (context.Popis0.Where(p => p.Dokument == popis0.Dokument)
@@ -1933,7 +1930,7 @@ namespace ZaltaRio.Prenos
                             // amounts set to zero.
                             popis0.Protokol = 0;
                             popis0.Knjizeno = false;
-                            popis0.Broj = broj;
+                            popis0.Broj = ++broj;
                             foreach (var s in popis0.Popis1)
                             {
                                 s.Protokol = 0;

@@ -276,27 +276,6 @@ namespace ZaltaRio.LimoExpress
                     }
             }
 
-            string opisGlava = null;
-            if (racuniLimo.Count > 1)
-            {
-                opisGlava = "Rezervacije: ";
-                foreach (RacunLimo r in racuniLimo)
-                    opisGlava += r.BrojRezervacije.Length > 0 ? r.BrojRezervacije + ", " : "";
-                if (opisGlava.EndsWith(", "))
-                    opisGlava = opisGlava.Substring(0, opisGlava.Length - 2);
-                // Header description is limited to 120 characters, so with many bookings the list
-                // is cut off.
-                opisGlava = opisGlava.Substring(0, Math.Min(120, opisGlava.Length));
-            }
-            else
-            {
-                // Assumes BrojRezervacije is not null, unlike the null-conditional use in the
-                // initializer above; "Vozilo" and "Relacija" are joined with no separator between
-                // them.
-                opisGlava = (rl.BrojRezervacije.Length > 0 ? "Rezervacija: " + rl.BrojRezervacije + " " : "") + "Vozilo: " + rl.Vozilo + "Relacija: " + rl.Relacija;
-                opisGlava = opisGlava.Substring(0, Math.Min(120, opisGlava.Length));
-            }
-
             kasaFp.Partner = partner;
             kasaFp.Placanje = (int)(placanje);
             kasaFp.Promena = (int)promena;
@@ -304,7 +283,6 @@ namespace ZaltaRio.LimoExpress
 
             kasaFp.Racun = (placanje == PlacanjeKasa.Racun) ? kasaFp.Iznos : 0;
             kasaFp.Kartica = (placanje == PlacanjeKasa.Kartica) ? kasaFp.Iznos : 0;
-            kasaFp.Opis = opisGlava;
             kasaFp.Kasa = Settings.Default.Kasa;
             kasaFp.Objekat = Settings.Default.Objekat;
             kasaFp.Operater = Convert.ToInt16(OpcijeDataLib.Operater);
@@ -362,6 +340,28 @@ namespace ZaltaRio.LimoExpress
                 lstavke.Add(stavka);
                 iznos += r.Iznos;
             }
+            // The description names the accepted bookings only.
+            string opisGlava = null;
+            if (racuniLimo.Count > 1)
+            {
+                opisGlava = "Rezervacije: ";
+                foreach (RacunLimo r in racuniLimo.Where(x => x.Selektovan))
+                    opisGlava += r.BrojRezervacije.Length > 0 ? r.BrojRezervacije + ", " : "";
+                if (opisGlava.EndsWith(", "))
+                    opisGlava = opisGlava.Substring(0, opisGlava.Length - 2);
+                // Header description is limited to 120 characters, so with many bookings the list
+                // is cut off.
+                opisGlava = opisGlava.Substring(0, Math.Min(120, opisGlava.Length));
+            }
+            else
+            {
+                // Assumes BrojRezervacije is not null, unlike the null-conditional use in the
+                // initializer above; "Vozilo" and "Relacija" are joined with no separator between
+                // them.
+                opisGlava = (rl.BrojRezervacije.Length > 0 ? "Rezervacija: " + rl.BrojRezervacije + " " : "") + "Vozilo: " + rl.Vozilo + "Relacija: " + rl.Relacija;
+                opisGlava = opisGlava.Substring(0, Math.Min(120, opisGlava.Length));
+            }
+            kasaFp.Opis = opisGlava;
             // Totals are recomputed from the accepted items only, replacing the first booking's
             // amount set in the initializer; e.g. bookings of 40, 0 and 25 give 65.
             kasaFp.KasaFpSts = lstavke;

@@ -54,9 +54,12 @@ namespace Norvovik.Util.Forme
             using (var form = new Form { Text = caption, StartPosition = FormStartPosition.CenterScreen, FormBorderStyle = FormBorderStyle.FixedDialog,
                        MinimizeBox = false, MaximizeBox = false, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink })
             {
-                var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Padding = new Padding(12) };
-                panel.Controls.Add(new Label { Text = plain, AutoSize = true, MaximumSize = new Size(500, 0) });
-                var row = new FlowLayoutPanel { AutoSize = true };
+                var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoSize = true, Padding = new Padding(12) };
+                // The text is measured wrapped at 500 pixels, so the box is as tall as its lines and the buttons stay below them.
+                var label = new Label { Text = plain };
+                label.Size = TextRenderer.MeasureText(plain, label.Font, new Size(500, 0), TextFormatFlags.WordBreak);
+                panel.Controls.Add(label);
+                var row = new FlowLayoutPanel { WrapContents = false, AutoSize = true };
                 // The captions are read from the end, so a list longer than the buttons names the last ones.
                 int skip = buttonCaptions == null ? 0 : System.Math.Max(0, buttonCaptions.Length - results.Length);
                 for (int i = 0; i < results.Length; i++)

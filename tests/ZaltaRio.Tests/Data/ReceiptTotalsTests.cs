@@ -23,10 +23,18 @@ namespace ZaltaRio.Tests.Data
             Assert.Equal(20m, racun.UkupnoPopust);
         }
 
+        /// <summary>The articles the cash button gives a receipt's lines: a line whose article is gone stops none after it.</summary>
         [Fact]
-        public void EmptyReceiptTotalIsZero()
+        public void ArticlesReachTheLinesAfterOneWhoseArticleIsGone()
         {
-            Assert.Equal(0m, new KasaFp().GetZbir());
+            var racun = new KasaFp();
+            racun.KasaFpSts.Add(new KasaFpSt { Sifra = 1 });
+            racun.KasaFpSts.Add(new KasaFpSt { Sifra = 2 });
+
+            racun.SetArtikliLista(new List<ArtikliFp> { new ArtikliFp { Sifra = 2, NazivArtikla = "Hleb", Plu = 20 } });
+
+            var st = new List<KasaFpSt>(racun.KasaFpSts)[1];
+            Assert.Equal(("Hleb", 20), (st.NazivArtikla, st.Plu));
         }
 
         [Fact]

@@ -106,6 +106,11 @@ namespace ZaltaRio.Tests.DataAccess
             Assert.Equal(2.99m, new KasaUow().ArtikalImport(501, 2.99m).Cena);
             Assert.Equal("A", new KasaUow().ArtikalImport(502, 0).Tarifa);
             Assert.Equal(2, new KasaUow().ArtikliFpsList.Count(a => a.Sifra >= 501 && a.Sifra <= 502));
+
+            // A partial update stores a new name, unit and tariff at the same price, also of an article without a barcode.
+            new KasaUow().ArtikliFpUpdate(new List<ArtikliFp> { new ArtikliFp { Sifra = 502, NazivArtikla = "Sok", Jm = "l", Tarifa = "B", Cena = 1.00m } }, false);
+            var sok = new KasaUow().ArtikliFpsList.Single(a => a.Sifra == 502);
+            Assert.Equal(("Sok", "l", "B"), (sok.NazivArtikla, sok.Jm, sok.Tarifa));
         }
 
         [Fact]
@@ -156,6 +161,15 @@ namespace ZaltaRio.Tests.DataAccess
             Assert.Equal(4.20m, popravljen.IznosPdv);
             Assert.Equal(24.20m, popravljen.Gotovina);
             Assert.Equal(5.00m, new KasaUow().KasaFps.Single(k => k.Broj == drugi.Broj).Iznos);
+
+            // A day without empty totals still gets its payment split: a card receipt nothing was paid on.
+            Register("6");
+            var kartica = Receipt("6", (22, 1, 5.00m));
+            kartica.Placanje = 3;
+            kartica.Gotovina = 0;
+            var treci = new KasaUow().InserOrUpdate(kartica);
+            new KasaUow().UpdateTotals(DateTime.Today);
+            Assert.Equal(5.00m, new KasaUow().KasaFps.Single(k => k.Broj == treci.Broj).Kartica);
         }
 
         [Fact]
@@ -180,6 +194,12 @@ namespace ZaltaRio.Tests.DataAccess
             Assert.Equal(34.90m, r.Payments.Single(p => p.PaymentInt == 0).Amount);
             Assert.Equal(12.10m, r.Payments.Single(p => p.PaymentInt == 1).Amount);
             Assert.Equal(2, r.OffLineCount);
+
+            // From closings, before the day is closed: no tax groups yet, the sales and payments of the receipts.
+            var z = new KasaUow().GetReportFromZakljucenja(DateTime.Today, DateTime.Today.AddDays(1), "01", "5");
+            Assert.Equal(47.00m, z.TotalSales);
+            Assert.Equal(0m, z.TaxReport.Single().Total);
+            Assert.Equal(34.90m, z.Payments.Single(p => p.PaymentInt == 0).Amount);
         }
 
         [Fact]

@@ -34,6 +34,17 @@ namespace ZaltaRio.Tests.FP
             Assert.Equal(broj + 1, pare.Broj);
             Assert.Equal(40, pare.Kes, 2);
             Assert.Equal(pare.BrojSledecegRacuna, new KasaTest().ZadnjiDokument());
+
+            // The same article at 1.10 and 1.20 would be merged into another amount (5.50 for 5.80): refused, not counted.
+            var dupli = new KasaBlokFP { Kasa1 = kasa, Gotovina = 6m, UkupnoPlaceno = 6 };
+            dupli.Stavke.Add(new StavkaFP(1, 1, 9101, 2m, 1.10m, 0m, "G", "Hleb bijeli", 9101, 0m, false, "kom"));
+            dupli.Stavke.Add(new StavkaFP(1, 2, 9101, 3m, 1.20m, 0m, "G", "Hleb bijeli", 9101, 0m, false, "kom"));
+            dupli.Stavke.Add(new StavkaFP(1, 3, 9103, 1m, 0.40m, 0m, "H", "Kesa", 9103, 0m, false, "kom"));
+            dupli.Zbir();
+            var grupe = dupli.MedjuZbir().Porez;
+            Assert.Equal((5.80, 0.40), (grupe.TaxG, grupe.TaxH));
+            Assert.False(kasa.ZatvoriRacunSaPlacanjem(dupli.Total, dupli));
+            Assert.Equal(broj + 1, PareUDanu.FromXml().Broj);
         }
 
         [Fact]

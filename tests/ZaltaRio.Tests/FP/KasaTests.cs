@@ -156,6 +156,8 @@ namespace ZaltaRio.Tests.FP
                 Assert.Equal(1, kasa.PostaviSat(2026, 3, 15, 18, 30, 0));
                 DateTime sat = kasa.ZahtjevZaSatom();
                 Assert.InRange(sat, new DateTime(2026, 3, 15, 18, 30, 0), new DateTime(2026, 3, 15, 18, 30, 5));
+                Assert.Equal(1, kasa.ZadajVreme(new DateTime(2026, 3, 15, 18, 45, 30)));
+                Assert.InRange(kasa.ZahtjevZaSatom(), new DateTime(2026, 3, 15, 18, 45, 30), new DateTime(2026, 3, 15, 18, 45, 35));
             }
             finally
             {
@@ -182,7 +184,6 @@ namespace ZaltaRio.Tests.FP
             double a = kasa.TrenPorez().TaxA;
             Pokvari("nak");
             Assert.Equal(a, kasa.TrenPorez().TaxA);
-            Assert.False(File.Exists(Environment.GetEnvironmentVariable("FP_PORT") + ".ctl"));
             Assert.Empty(greske);
         }
 

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using System.Threading.Tasks;
 using Xunit;
+using ZaltaRio.Data;
 using ZaltaRio.DataAccess;
 using ZaltaRio.LimoExpress;
 using ZaltaRio.Tests.Screens;
@@ -61,18 +64,25 @@ namespace ZaltaRio.Tests.Limo
             Assert.Equal("Bulevar Svetog Petra Cetinjsko", hotel.Ulica);
         }
 
-        /// <summary>S7: two bookings of one client become one receipt on account with a line and a booking record each.</summary>
+        /// <summary>
+        /// S7: two bookings of one client become one receipt on account with a line and a booking record each; a
+        /// booking of another client among them is refused with a message and left out of the receipt.
+        /// </summary>
         [Fact]
         public async Task S7_OneReceiptWithItsBookingRecords()
         {
             var m = Menadzer();
-            var izabrane = (await m.GetBookingAsync(Od, Do)).Where(r => r.RezervacijaId == B1 || r.RezervacijaId == B2).ToList();
+            var izabrane = (await m.GetBookingAsync(Od, Do)).OrderBy(r => r.RezervacijaId == B2).ToList();
             izabrane.ForEach(r => r.Selektovan = true);
 
-            var racun = m.CreateKasaFpFromBooking(izabrane);
+            KasaFp racun = null;
+            var poruke = new List<string>();
+            Ekran.Radi(() => new Form(), f => f.ShowDialog(), f => racun = m.CreateKasaFpFromBooking(izabrane), poruke);
 
+            Assert.Single(poruke, p => p.StartsWith("Upozorenje"));
             var uow = new KasaUow();
             var sacuvan = uow.KasaFps.Single(k => k.Broj == racun.Broj);
+            Assert.Equal("Rezervacije: LE-2026-1001, LE-2026-1002", sacuvan.Opis);
             Assert.Equal(65m, sacuvan.Iznos);
             Assert.Equal((int)PlacanjeKasa.Racun, sacuvan.Placanje);
             Assert.Equal((int)PromeneKasaEnum.Racun, sacuvan.Promena);

@@ -111,7 +111,7 @@ namespace ZaltaRio.Tests.Prenos
             for (int i = 1; i <= 900; i++)
                 popis.Popis1.Add(new Popis1 { Broj = 74, RedBroj = i, Sifra = 1000 + i, Naziv = "Artikal " + rnd.Next(), Kolicina = rnd.Next(1, 999), KKolicina = 5, Cena = rnd.Next(1, 99999) / 100m });
             Assert.True(Norvovik.Util.Zip.ZipString(PrenosCentralaEf.ToXml(popis)).Length > 16384);
-            NaServeru(popis);
+            NaServeru(popis, new Popis0 { Broj = 75, Dokument = "POP-75", Objekat = "T2", Datum = Dan, Popis1 = { new Popis1 { Broj = 75, RedBroj = 1, Sifra = 2001, Kolicina = 3, Cena = 1m } } });
             using (var c = new SqlConnection(_kon))
                 c.Execute("INSERT INTO Popis0 (Broj, Dokument, Objekat) VALUES (40, 'POP-40', 'T2')");
             var prenos = Prenos("T2");
@@ -127,8 +127,9 @@ namespace ZaltaRio.Tests.Prenos
             Assert.Single(nivel[0].NivelMP);
             using (var c = new SqlConnection(_kon))
             {
-                // Saved under the next local number, unposted, with the counted quantities cleared.
+                // Saved under the next local numbers, unposted, with the counted quantities cleared.
                 Assert.Equal((41, false, 0), c.QuerySingle<(int, bool, int)>("SELECT Broj, Knjizeno, Protokol FROM Popis0 WHERE Dokument = 'POP-74'"));
+                Assert.Equal(42, c.QuerySingle<int>("SELECT Broj FROM Popis0 WHERE Dokument = 'POP-75'"));
                 var stavke = c.Query<(int RedBroj, int Sifra, decimal Kolicina, decimal KKolicina)>("SELECT RedBroj, Sifra, Kolicina, KKolicina FROM Popis1 WHERE Broj = 41 ORDER BY RedBroj").ToList();
                 Assert.Equal(popis.Popis1.Select(s => (s.RedBroj, s.Sifra.Value, s.Kolicina.Value, 0m)), stavke);
             }

@@ -80,7 +80,7 @@ namespace ZaltaRio.Tests.Register
             int broj = preuzmi.DodajRacun(blok);
 
             KasaFp racun = Racun(770003);
-            Assert.Equal(racun.Broj, broj);
+            Assert.Equal((broj, "1"), (racun.Broj, racun.Kasa));
             Assert.Equal(new[] { (9001, 1m, 2.50m), (9002, 2m, 1.25m) }, Stavke(racun));
             Assert.True(racun.PoslatNaFp);
             Assert.Equal(5.00m, racun.Gotovina);

@@ -59,6 +59,13 @@ namespace ZaltaRio.Tests.Register
                 k.Taster(k.Forma, Keys.Subtract);
                 Assert.Equal(1m, Kasir.UBazi(k.Racun.Broj).Single().Kolicina);
                 Assert.Equal("2.50", k.Tekst("lblTotal"));
+
+                // On a copy receipt a press lowers the quantity once.
+                k.Racun.InvoiceFiskType = Fiskalizacija.Models.InvoiceFiskType.Kopija;
+                k.Taster(k.Forma, Keys.Add);
+                k.Taster(k.Forma, Keys.Add);
+                k.Taster(k.Forma, Keys.Subtract);
+                Assert.Equal(2m, Kasir.UBazi(k.Racun.Broj).Single().Kolicina);
             });
         }
 

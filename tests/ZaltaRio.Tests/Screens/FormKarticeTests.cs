@@ -35,7 +35,7 @@ namespace ZaltaRio.Tests.Screens
                 Klik(Stavka<InputDataNavigator>("nav_PL_PosTerminali"), "S");
 
                 Assert.Equal("NLB banka", Ekran.Skalar("SELECT Banka FROM PL_PosTerminali WHERE PosTerminal = 92"));
-                Assert.Equal("Visa", Ekran.Skalar("SELECT Naziv FROM PLKartice WHERE PosTerminal = 92 AND CardID = 5"));
+                Assert.Equal("Visa K000", Ekran.Skalar("SELECT CONCAT(Naziv, ' ', Partner) FROM PLKartice WHERE PosTerminal = 92 AND CardID = 5"));
             });
         }
     }

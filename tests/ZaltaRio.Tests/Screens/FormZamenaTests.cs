@@ -11,9 +11,9 @@ namespace ZaltaRio.Tests.Screens
             Ekran.Baza();
             Ekran.Sql("DELETE FROM ArtikliFP WHERE Sifra IN (9101, 9102)");
             const string insert = "INSERT INTO ArtikliFP (Sifra, Artikal, NazivArtikla, JM, Tarifa, Cena, Barkod, PLU, Marker, SlobodnaCena, Decimale) " +
-                                  "VALUES (@s, @s, @n, 'kom', 'A', @c, @b, @s, 0, 0, 0)";
-            Ekran.Sql(insert, ("@s", 9101), ("@n", "Čaša"), ("@c", 1.50m), ("@b", "8600000091014"));
-            Ekran.Sql(insert, ("@s", 9102), ("@n", "Tanjir"), ("@c", 4.00m), ("@b", "8600000091021"));
+                                  "VALUES (@s, @s, @n, 'kom', @t, @c, @b, @s, 0, 0, 0)";
+            Ekran.Sql(insert, ("@s", 9101), ("@n", "Čaša"), ("@t", "A"), ("@c", 1.50m), ("@b", "8600000091014"));
+            Ekran.Sql(insert, ("@s", 9102), ("@n", "Tanjir"), ("@t", "B"), ("@c", 4.00m), ("@b", "8600000091021"));
         }
 
         /// <summary>S1: two exchange lines, one returned by code and one taken by barcode, and their total.</summary>
@@ -49,6 +49,7 @@ namespace ZaltaRio.Tests.Screens
             Assert.Equal(1.00m, total);
             Assert.Equal(new[] { -2m, 1m }, new[] { forma.Blok.Stavke[0].Kolicina, forma.Blok.Stavke[1].Kolicina });
             Assert.Equal(new[] { 9101, 9102 }, new[] { forma.Blok.Stavke[0].Sifra, forma.Blok.Stavke[1].Sifra });
+            Assert.Equal(new[] { 21m, 7m }, new[] { forma.Blok.Stavke[0].Stopa, forma.Blok.Stavke[1].Stopa });
             Assert.Equal(1.00m, forma.Blok.Zbir());
         }
     }
