@@ -14,7 +14,7 @@ TOKEN = re.compile(r"""
  | (?P<br>\[[^\]]*\])
  | (?P<dq>"[^"]*")
  | (?P<num>0x[0-9A-Fa-f]+|\d+\.?\d*(?:[eE][-+]?\d+)?|\.\d+)
- | (?P<word>[@#]{1,2}\w[\w$#@]*|[A-Za-z_\u00C0-\u024F][\w$#@\u00C0-\u024F]*)
+ | (?P<word>@{1,2}\w[\w$#@]*|[A-Za-z_\u00C0-\u024F][\w$#@\u00C0-\u024F]*)
  | (?P<op><>|!=|>=|<=|\|\||::|.)
 """, re.X | re.S)
 
@@ -62,19 +62,14 @@ def name_of(t):
 
 
 # ---------------------------------------------------------------- statements
-STARTERS = {'SELECT', 'INSERT', 'UPDATE', 'DELETE', 'DECLARE', 'SET', 'EXEC', 'EXECUTE', 'CREATE', 'ALTER',
-            'DROP', 'TRUNCATE', 'USE', 'BEGIN', 'COMMIT', 'ROLLBACK', 'PRINT', 'MERGE', 'SAVE', 'RETURN',
-            'RAISERROR', 'THROW'}
+STARTERS = {'SELECT', 'INSERT', 'UPDATE', 'DELETE', 'SET', 'EXEC', 'EXECUTE', 'CREATE', 'ALTER',
+            'DROP', 'TRUNCATE', 'USE', 'BEGIN', 'COMMIT', 'ROLLBACK', 'PRINT', 'MERGE'}
 
 
-CONTROL = {'IF', 'ELSE', 'WHILE', 'END', 'BREAK', 'CONTINUE', 'RETURN'}
-
-
-def statement_end(toks, i, control=False):
+def statement_end(toks, i):
     """Index just past the statement that starts at toks[i] (a significant token). T-SQL needs no
-    semicolons: a statement ends where the next statement keyword starts at depth 0 (or, inside
-    procedure code, a control keyword: IF, ELSE, WHILE, BEGIN, an END that closes no CASE...)."""
-    depth, case, kind, seen, prev = 0, 0, None, set(), None
+    semicolons: a statement ends where the next statement keyword starts at depth 0."""
+    depth, kind, seen, prev = 0, None, set(), None
     j = i
     while j < len(toks):
         t = toks[j]
@@ -82,8 +77,6 @@ def statement_end(toks, i, control=False):
         if t.kind == 'op' and t.text == ';' and depth == 0:
             return j
         if t.kind == 'word' and depth == 0 and kind is not None:
-            if control and case == 0 and ((u in CONTROL and not (u == 'IF' and if_exists(toks, j))) or (u == 'BEGIN' and not begin_tran(toks, j))):
-                return j
             if u in STARTERS:
                 cont = (prev in ('ON', 'UNION', 'ALL', 'EXCEPT', 'INTERSECT', '(') or
                         (kind == 'INSERT' and u == 'SELECT' and 'VALUES' not in seen and 'SELECT' not in seen) or
@@ -98,10 +91,6 @@ def statement_end(toks, i, control=False):
             depth += 1
         elif t.kind == 'op' and t.text == ')':
             depth -= 1
-        elif t.kind == 'word' and u == 'CASE':
-            case += 1
-        elif t.kind == 'word' and u == 'END' and case:
-            case -= 1
         if t.kind != 'ws':
             if kind is None:
                 kind = u
@@ -110,18 +99,6 @@ def statement_end(toks, i, control=False):
             prev = u
         j += 1
     return j
-
-
-def if_exists(toks, j):
-    """IF [NOT] EXISTS after DROP TABLE / CREATE DATABASE ... is part of that statement, not control flow."""
-    p = prev_sig(toks, j)
-    return p >= 0 and name_of(toks[p]) in ('DATABASE', 'TABLE', 'PROCEDURE', 'PROC', 'FUNCTION', 'VIEW', 'INDEX',
-                                            'TRIGGER', 'SCHEMA', 'COLUMN', 'CONSTRAINT', 'TEMPORARY', 'USER')
-
-
-def begin_tran(toks, j):
-    k = next_sig(toks, j)
-    return k < len(toks) and name_of(toks[k]) in ('TRAN', 'TRANSACTION', 'DISTRIBUTED')
 
 
 def split_statements(toks):
@@ -134,101 +111,6 @@ def split_statements(toks):
         j = statement_end(toks, i)
         out.append(toks[i:j])
         i = j
-
-
-def has_control(toks):
-    depth = 0
-    for j, t in enumerate(toks):
-        if t.text == '(' and t.kind == 'op':
-            depth += 1
-        elif t.text == ')' and t.kind == 'op':
-            depth -= 1
-        elif depth == 0 and t.kind == 'word' and ((name_of(t) in ('IF', 'WHILE') and not if_exists(toks, j)) or (name_of(t) == 'BEGIN' and not begin_tran(toks, j))):
-            return True
-    return False
-
-
-def match_end(toks, i):
-    """toks[i] is BEGIN; index of its END (CASE ... END pairs inside are skipped)."""
-    level = 0
-    for j in range(i, len(toks)):
-        u = name_of(toks[j]) if toks[j].kind == 'word' else ''
-        if (u == 'BEGIN' and not begin_tran(toks, j)) or u == 'CASE':
-            level += 1
-        elif u == 'END':
-            level -= 1
-            if level == 0:
-                return j
-    raise Untranslatable('BEGIN without END')
-
-
-def compound(toks, ctx, loops=None):
-    """Procedure code (IF/ELSE, WHILE, BEGIN...END blocks, statements) -> MariaDB compound statements."""
-    loops = loops if loops is not None else []
-    out, i = [], 0
-    while True:
-        while i < len(toks) and (toks[i].kind == 'ws' or toks[i].text == ';'):
-            i += 1
-        if i >= len(toks):
-            return out
-        stmts, i = control_statement(toks, i, ctx, loops)
-        out += stmts
-
-
-def control_statement(toks, i, ctx, loops):
-    u = name_of(toks[i])
-    if u == 'BEGIN' and not begin_tran(toks, i):
-        j = match_end(toks, i)
-        k = next_sig(toks, i)
-        if name_of(toks[k]) in ('TRY', 'CATCH'):
-            inner = toks[k + 1:j]
-            end = next_sig(toks, j)  # END TRY / END CATCH
-            if name_of(toks[k]) == 'CATCH':  # errors are not caught here: they reach the caller
-                return [], end + 1
-            return compound(inner, ctx, loops), end + 1
-        inner = compound(toks[i + 1:j], ctx, loops)
-        return ['BEGIN %s END' % ''.join(x + '; ' for x in inner)], j + 1
-    if u in ('IF', 'WHILE'):
-        k = i + 1
-        depth = 0
-        while k < len(toks):
-            t = toks[k]
-            if t.text == '(' and t.kind == 'op':
-                depth += 1
-            elif t.text == ')' and t.kind == 'op':
-                depth -= 1
-            elif depth == 0 and t.kind == 'word' and (name_of(t) in STARTERS or name_of(t) in CONTROL) and name_of(t) not in ('END', 'ELSE'):
-                break
-            k += 1
-        cond = expression(toks[i + 1:k], ctx)
-        if u == 'WHILE':
-            label = 'w%d' % (len(loops) + 1)
-            body, j = control_statement(toks, k, ctx, loops + [label])
-            return ['%s: WHILE %s DO %s END WHILE %s' % (label, cond, ''.join(x + '; ' for x in body), label)], j
-        body, j = control_statement(toks, k, ctx, loops)
-        e = next_sig(toks, j - 1) if j < len(toks) else j
-        while e < len(toks) and toks[e].text == ';':
-            e = next_sig(toks, e)
-        text = 'IF %s THEN %s' % (cond, ''.join(x + '; ' for x in body) or 'DO 0; ')
-        if e < len(toks) and name_of(toks[e]) == 'ELSE':
-            ebody, j = control_statement(toks, next_sig(toks, e), ctx, loops)
-            text += 'ELSE %s' % ''.join(x + '; ' for x in ebody)
-        return [text + 'END IF'], j
-    if u in ('BREAK', 'CONTINUE'):
-        if not loops:
-            raise Untranslatable('%s outside a loop' % u)
-        return ['%s %s' % ('LEAVE' if u == 'BREAK' else 'ITERATE', loops[-1])], i + 1
-    if u == 'RETURN':
-        j = statement_end(toks, i, True)
-        if 'proc' not in ctx:
-            raise Untranslatable('RETURN outside a procedure')
-        return ['LEAVE proc'], j
-    j = statement_end(toks, i, True)
-    return translate_statement(toks[i:j], ctx), j
-
-
-def expression(toks, ctx):
-    return render(rewrite(top_to_limit(flatten_derived(drop_schema(toks)))))
 
 
 # ---------------------------------------------------------------- types
@@ -401,6 +283,11 @@ def rewrite(toks):
                 out.append(T("'Microsoft SQL Server 2016 (stand-in on MariaDB)'")); i += 1; continue
             if u == '@@TRANCOUNT':
                 out.append(T('@@in_transaction')); i += 1; continue
+            if u.strip('`') == 'INFORMATION_SCHEMA' and j < n and toks[j].text == '.' and name_of(toks[next_sig(toks, j)]) == 'TABLE_CONSTRAINTS':
+                # this database's constraints; MariaDB names every primary key PRIMARY, the schema PK_<table>
+                out.append(T("(SELECT TABLE_SCHEMA, TABLE_NAME, CONSTRAINT_TYPE, IF(CONSTRAINT_TYPE = 'PRIMARY KEY', CONCAT('PK_', TABLE_NAME), "
+                             "CONSTRAINT_NAME) AS CONSTRAINT_NAME FROM information_schema.TABLE_CONSTRAINTS WHERE TABLE_SCHEMA = DATABASE()) AS TABLE_CONSTRAINTS"))
+                i = next_sig(toks, j) + 1; continue
             if u.strip('`').endswith('_SCHEMA') and j < n and toks[j].text == '=':
                 k = next_sig(toks, j)
                 if k < n and toks[k].kind == 'str' and toks[k].text.lower() == "'dbo'":
@@ -668,30 +555,11 @@ def translate_statement(st, ctx):
         return ['START TRANSACTION']
     if w0 in ('COMMIT', 'ROLLBACK'):
         return [w0]
-    if w0 == 'SAVE':
-        return ['SAVEPOINT %s' % s[2].text]
     if w0 == 'USE':
         return ['USE `%s`' % s[1].text.strip('`')]
-    temp = any(t.kind == 'word' and t.text.startswith('#') for t in s)
-    st = drop_schema(temp_tables(st))
-    if w0 == 'DECLARE':
-        # local variables are MariaDB user variables; DECLARE only sets them to NULL (or their initial value)
-        out = []
-        for part in split_args(st[next_sig(st, -1) + 1:]):
-            ps = [t for t in part if t.kind != 'ws']
-            if not ps:
-                continue
-            if len(ps) > 1 and ps[1].kind == 'word' and ps[1].text.upper() == 'TABLE':
-                raise Untranslatable('table variables')
-            eq = next((k for k, t in enumerate(part) if t.kind == 'op' and t.text == '='), None)
-            if eq is None and not ps[0].text.startswith('@'):
-                continue  # a procedure's local variable, declared at the top
-            val = render(rewrite(part[eq + 1:])) if eq is not None else 'NULL'
-            out.append('SET %s = %s' % (ps[0].text, val))
-        return out
+    st = drop_schema(st)
     if w0 == 'CREATE' and w1 == 'TABLE':
-        t = create_table(st)
-        return [t.replace('CREATE TABLE', 'CREATE OR REPLACE TEMPORARY TABLE', 1) if temp else t]
+        return [create_table(st)]
     if w0 == 'CREATE' and w1 == 'DATABASE':
         ctx['created_db'] = s[2].text.strip('`')
         return ['CREATE DATABASE `%s`' % ctx['created_db']]
@@ -705,11 +573,6 @@ def translate_statement(st, ctx):
         return [exec_proc(st, ctx)]
     if w0 == 'MERGE':
         raise Untranslatable('%s is not translated' % w0)
-    if w0 in ('RAISERROR', 'THROW'):
-        args = split_args(st[st.index(s[1]) + (1 if s[1].text == '(' else 0):])
-        msg = render(rewrite(args[1 if w0 == 'THROW' else 0])).rstrip(')')
-        return ["SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = %s" % msg]
-    st = assignments(st, ctx)
     if w0 == 'DELETE' and w1 != 'FROM' and (len(words) < 3 or words[2] != 'FROM'):
         k = next_sig(st, -1)
         st = st[:k + 1] + [T(' FROM')] + st[k + 1:]
@@ -731,7 +594,6 @@ def exec_proc(st, ctx):
         ps = [t for t in part if t.kind != 'ws']
         if not ps:
             continue
-        part = [t for t in part if not (t.kind == 'word' and t.text.upper() in ('OUTPUT', 'OUT'))]
         if len(ps) > 2 and ps[0].text.startswith('@') and ps[1].text == '=':
             named[ps[0].text.lstrip('@').lower()] = render(rewrite(part[part.index(ps[1]) + 1:]))
         else:
@@ -772,7 +634,8 @@ def column_def(part, identity_cols):
         u = t.text.upper() if t.kind == 'word' else t.text
         if u == 'IDENTITY':
             out.append('AUTO_INCREMENT')
-            identity_cols.append(col.strip('`'))
+            # (column, seed): the seed of IDENTITY(seed, 1) becomes the table's AUTO_INCREMENT
+            identity_cols.append((col.strip('`'), rest[i + 2].text if i + 1 < len(rest) and rest[i + 1].text == '(' else '1'))
             if i + 1 < len(rest) and rest[i + 1].text == '(':
                 while rest[i].text != ')':
                     i += 1
@@ -831,10 +694,10 @@ def create_table(st):
             if 'PRIMARY KEY' in d.upper():
                 pk = [ps[0].text.strip('`')]
             cols.append(d)
-    for c in identity_cols:
+    for c, seed in identity_cols:
         if not pk or pk[0].lower() != c.lower():
             cols.append('KEY (`%s`)' % c)
-    return 'CREATE TABLE `%s` (\n  %s\n)' % (name, ',\n  '.join(cols))
+    return 'CREATE TABLE `%s` (\n  %s\n)%s' % (name, ',\n  '.join(cols), ''.join(' AUTO_INCREMENT = %s' % seed for c, seed in identity_cols))
 
 
 def table_constraint(part):
@@ -878,8 +741,8 @@ def alter_table(st):
                 adds.append('ADD ' + txt)
             else:
                 adds.append('ADD COLUMN ' + column_def(part, idn))
-        for c in idn:
-            adds.append('ADD KEY (`%s`)' % c)
+        for c, seed in idn:
+            adds.append('ADD KEY (`%s`), AUTO_INCREMENT = %s' % (c, seed))
         return 'ALTER TABLE `%s` %s' % (name, ', '.join(adds))
     if action == 'ALTER':
         # ALTER COLUMN x type [NULL|NOT NULL]
@@ -940,10 +803,9 @@ def create_function(st):
 
 
 def create_procedure(toks, ctx):
-    """CREATE [OR ALTER] / ALTER PROCEDURE [dbo].[P] [(]@p type [= default] [OUTPUT], ...[)] AS body
-    -> a MariaDB procedure (CREATE OR REPLACE when the T-SQL alters). Parameters become p_p, local
-    variables (DECLARE, anywhere in the body) v_x declared at the top; their defaults ride in the
-    procedure's comment, for EXEC and RPC calls that leave them out."""
+    """CREATE [OR ALTER] / ALTER PROCEDURE [dbo].[P] [(]@p type [= default], ...[)] AS [BEGIN] statements [END]
+    -> a MariaDB procedure (CREATE OR REPLACE when the T-SQL alters). Parameters become p_p; their
+    defaults ride in the procedure's comment, for EXEC and RPC calls that leave them out."""
     s = [t for t in toks if t.kind != 'ws']
     kp = next(i for i, t in enumerate(s) if name_of(t) in ('PROCEDURE', 'PROC'))
     name = s[kp + 1].text.strip('`')
@@ -973,93 +835,26 @@ def create_procedure(toks, ctx):
         if name_of(pp[0]) == 'WITH':
             break
         pname = pp[0].text.lstrip('@')
-        end = next((m for m, t in enumerate(pp) if t.text == '=' or name_of(t) in ('OUTPUT', 'OUT', 'READONLY')), len(pp))
+        end = next((m for m, t in enumerate(pp) if t.text == '='), len(pp))
         tps = [t for t in pp[1:end] if name_of(t) != 'AS']
         tn, targs = parse_type_tokens(tps)
-        out = any(name_of(t) in ('OUTPUT', 'OUT') for t in pp)
         names[pp[0].text.lower()] = 'p_' + pname
-        params.append('%sp_%s %s' % ('INOUT ' if out else '', pname, map_type(tn, targs) or raise_(tn)))
-        if end < len(pp) and pp[end].text == '=':
-            stop = next((m for m in range(end + 1, len(pp)) if name_of(pp[m]) in ('OUTPUT', 'OUT', 'READONLY')), len(pp))
-            defaults[pname.lower()] = render(rewrite(pp[end + 1:stop]))
-    body = toks[asx + 1:]
-    # local variables: DECLARE @x type [= v], ... wherever they stand
-    decls = []
-    for j, t in enumerate(body):
-        if t.kind == 'word' and name_of(t) == 'DECLARE':
-            for part in split_args(body[j + 1:statement_end(body, j, True)]):
-                pp = [u for u in part if u.kind != 'ws']
-                if pp and pp[0].text.startswith('@') and pp[0].text.lower() not in names:
-                    if len(pp) > 1 and name_of(pp[1]) == 'TABLE':
-                        raise Untranslatable('table variables')
-                    end = next((m for m, u in enumerate(pp) if u.text == '='), len(pp))
-                    tn, targs = parse_type_tokens([u for u in pp[1:end] if name_of(u) != 'AS'])
-                    names[pp[0].text.lower()] = 'v_' + pp[0].text.lstrip('@')
-                    decls.append('DECLARE v_%s %s; ' % (pp[0].text.lstrip('@'), map_type(tn, targs) or raise_(tn)))
-    body = [Tok('word', names[t.text.lower()]) if t.kind == 'word' and t.text.lower() in names else t for t in body]
+        params.append('p_%s %s' % (pname, map_type(tn, targs) or raise_(tn)))
+        if end < len(pp):
+            defaults[pname.lower()] = render(rewrite(pp[end + 1:]))
+    body = [Tok('word', names[t.text.lower()]) if t.kind == 'word' and t.text.lower() in names else t for t in toks[asx + 1:]]
     bs = [t for t in body if t.kind != 'ws']
-    if bs and name_of(bs[0]) == 'BEGIN' and match_end(body, body.index(bs[0])) == len(body) - 1 - body[::-1].index(bs[-1]):
+    if bs and name_of(bs[0]) == 'BEGIN' and name_of(bs[-1]) == 'END':
         body = body[body.index(bs[0]) + 1:len(body) - 1 - body[::-1].index(bs[-1])]
-    inner = compound(body, dict(ctx, proc=name, locals=set(names.values())))
+    inner = [q for st in split_statements(body) for q in translate_statement(st, dict(ctx))]
     comment = json.dumps(defaults).replace("'", "''")
-    return "%s PROCEDURE `%s`(%s) COMMENT '%s' proc: BEGIN %s%s END" % (
-        'CREATE OR REPLACE' if replace else 'CREATE', name, ', '.join(params), comment, ''.join(decls),
+    return "%s PROCEDURE `%s`(%s) COMMENT '%s' BEGIN %s END" % (
+        'CREATE OR REPLACE' if replace else 'CREATE', name, ', '.join(params), comment,
         ''.join(x + '; ' for x in inner) or 'DO 0; ')
 
 
 def raise_(what):
     raise Untranslatable('type %s' % what)
-
-
-def assignments(st, ctx):
-    """SELECT @a = x, @b = y FROM ... -> SELECT x, y INTO @a, @b FROM ... LIMIT 1"""
-    s = [t for t in st if t.kind != 'ws']
-    if len(s) < 3 or name_of(s[0]) != 'SELECT' or s[2].text != '=' or not (
-            s[1].text.startswith('@') or s[1].text in ctx.get('locals', ())):
-        return st
-    start = st.index(s[0]) + 1
-    depth, frm = 0, len(st)
-    for j in range(start, len(st)):
-        t = st[j]
-        if t.text == '(' and t.kind == 'op':
-            depth += 1
-        elif t.text == ')' and t.kind == 'op':
-            depth -= 1
-        elif depth == 0 and t.kind == 'word' and name_of(t) in ('FROM', 'WHERE', 'GROUP', 'ORDER'):
-            frm = j
-            break
-    names, exprs = [], []
-    for part in split_args(st[start:frm]):
-        pp = [t for t in part if t.kind != 'ws']
-        names.append(pp[0].text)
-        eq = part.index(pp[1])
-        exprs.append(render(part[eq + 1:]))
-    tail = render(st[frm:])
-    return tokenize('SELECT %s INTO %s %s%s' % (', '.join(exprs), ', '.join(names), tail, '' if 'LIMIT' in tail.upper() or not tail.strip() else ' LIMIT 1'))
-
-
-def temp_tables(st):
-    """#t -> tmp_t; DROP TABLE #t -> TEMPORARY; SELECT ... INTO t FROM -> CREATE TABLE t AS SELECT"""
-    s = [t for t in st if t.kind != 'ws']
-    temp = any(t.kind == 'word' and t.text.startswith('#') for t in s)
-    st = [Tok('word', '`tmp_%s`' % t.text.lstrip('#')) if t.kind == 'word' and t.text.startswith('#') else t for t in st]
-    words = [name_of(t) for t in s[:3]]
-    if temp and words[:2] == ['DROP', 'TABLE']:
-        names = [t for t in st[st.index(s[1]) + 1:] if not (t.kind == 'word' and name_of(t) in ('IF', 'EXISTS'))]
-        return tokenize('DROP TEMPORARY TABLE IF EXISTS') + names
-    if words[:1] == ['SELECT']:
-        depth = 0
-        for j, t in enumerate(st):
-            if t.text == '(' and t.kind == 'op':
-                depth += 1
-            elif t.text == ')' and t.kind == 'op':
-                depth -= 1
-            elif depth == 0 and t.kind == 'word' and name_of(t) == 'INTO':
-                k = next_sig(st, j)
-                if st[k].text.startswith('@'):
-                    break
-                return tokenize('CREATE OR REPLACE %sTABLE %s AS ' % ('TEMPORARY ' if temp else '', st[k].text)) + st[:j] + st[k + 1:]
-    return st
 
 
 def translate_batch(sql, ctx, params=None):
@@ -1073,9 +868,6 @@ def translate_batch(sql, ctx, params=None):
         return [(render(toks), [create_procedure(drop_schema(toks), ctx)])]
     if first and first[0] in ('CREATE', 'ALTER') and len(first) > 1 and first[1] in ('FUNCTION', 'VIEW', 'TRIGGER'):
         return [(render(toks), translate_statement(toks, ctx))]
-    if has_control(toks):
-        inner = compound(toks, ctx)
-        return [(render(toks), ['BEGIN NOT ATOMIC %s END' % ''.join(x + '; ' for x in inner)])]
     return [(render(st), translate_statement(st, ctx)) for st in split_statements(toks)]
 
 

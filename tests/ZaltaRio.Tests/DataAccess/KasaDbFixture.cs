@@ -20,13 +20,19 @@ namespace ZaltaRio.Tests.DataAccess
         public KasaDbFixture()
         {
             _cs = new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["KasaDb"].ConnectionString);
-            Exec("master", $"DROP DATABASE IF EXISTS [{Name}]", $"CREATE DATABASE [{Name}]");
-            var schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KasaDb.sql"));
-            Exec(Name, Regex.Split(schema, @"^\s*GO\s*$", RegexOptions.Multiline));
-            Konekcija = new SqlConnectionStringBuilder(_cs.ConnectionString) { InitialCatalog = Name }.ConnectionString;
+            Konekcija = Create(Name);
         }
 
         public string Konekcija { get; }
+
+        /// <summary>A new database (dropped first when it is there) built from KasaDb.sql; its connection string.</summary>
+        public string Create(string database)
+        {
+            Exec("master", $"DROP DATABASE IF EXISTS [{database}]", $"CREATE DATABASE [{database}]");
+            var schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KasaDb.sql"));
+            Exec(database, Regex.Split(schema, @"^\s*GO\s*$", RegexOptions.Multiline));
+            return new SqlConnectionStringBuilder(_cs.ConnectionString) { InitialCatalog = database }.ConnectionString;
+        }
 
         public void Exec(string database, params string[] batches)
         {

@@ -216,6 +216,35 @@ namespace ZaltaRio.Tests.DataAccess
         }
 
         [Fact]
+        public void D6_StructureCheckMakesFirmaIdAnIdentityFrom1000OnAnOlderDatabase()
+        {
+            // An older database: Firma.Id is a plain int, and the primary key PK_Firma is on Sifra.
+            var stara = _db.Name + "Old";
+            OpcijeDataLib.Konekcija = _db.Create(stara);
+            try
+            {
+                _db.Exec(stara, "DROP TABLE Firma",
+                    "CREATE TABLE Firma (Sifra nvarchar(2) NOT NULL, Id int NOT NULL, Firma nvarchar(150) NULL, CONSTRAINT PK_Firma PRIMARY KEY (Sifra))",
+                    "INSERT INTO Firma (Sifra, Id, Firma) VALUES ('01', 1, 'Prodavnica')");
+                new KasaUow().ProveriStrukturu();
+                // Id is an identity from 1000: the firm there gets 1000, a new one 1001; Sifra is the key again.
+                Assert.Equal(1000, Convert.ToInt32(Scalar("SELECT Id FROM Firma WHERE Sifra = '01'")));
+                Assert.Equal(1001, Convert.ToInt32(Scalar("INSERT INTO Firma (Sifra, Firma) VALUES ('02', 'Druga'); SELECT Id FROM Firma WHERE Sifra = '02'")));
+                Assert.Throws<SqlException>(() => Scalar("INSERT INTO Firma (Sifra, Firma) VALUES ('02', 'Treca')"));
+                // The checks after Firma ran too.
+                Assert.Equal(2.34m, Convert.ToDecimal(Scalar("SELECT dbo.BankersRound(2.345, 2)")));
+                Assert.NotEqual(DBNull.Value, Scalar("SELECT OBJECT_ID('dbo.pos25_NapraviRacun')"));
+                new KasaUow().ProveriStrukturu();
+            }
+            finally
+            {
+                OpcijeDataLib.Konekcija = _db.Konekcija;
+                SqlConnection.ClearAllPools();
+                _db.Exec("master", $"DROP DATABASE IF EXISTS [{stara}]");
+            }
+        }
+
+        [Fact]
         public void RefusalsOfTheDataLayer()
         {
             // KasaFpInsert needs a register, and lines with a quantity and a price.
