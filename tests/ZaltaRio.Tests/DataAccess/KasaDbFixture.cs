@@ -15,18 +15,17 @@ namespace ZaltaRio.Tests.DataAccess
     public class KasaDbFixture : IDisposable
     {
         public string Name { get; } = "KasaDbTest" + System.Diagnostics.Process.GetCurrentProcess().Id;
-        private readonly SqlConnectionStringBuilder _cs;
+        private static readonly SqlConnectionStringBuilder _cs = new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["KasaDb"].ConnectionString);
 
         public KasaDbFixture()
         {
-            _cs = new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["KasaDb"].ConnectionString);
             Konekcija = Create(Name);
         }
 
         public string Konekcija { get; }
 
         /// <summary>A new database (dropped first when it is there) built from KasaDb.sql; its connection string.</summary>
-        public string Create(string database)
+        public static string Create(string database)
         {
             Exec("master", $"DROP DATABASE IF EXISTS [{database}]", $"CREATE DATABASE [{database}]");
             var schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KasaDb.sql"));
@@ -34,7 +33,7 @@ namespace ZaltaRio.Tests.DataAccess
             return new SqlConnectionStringBuilder(_cs.ConnectionString) { InitialCatalog = database }.ConnectionString;
         }
 
-        public void Exec(string database, params string[] batches)
+        public static void Exec(string database, params string[] batches)
         {
             using (var con = new SqlConnection(new SqlConnectionStringBuilder(_cs.ConnectionString) { InitialCatalog = database }.ConnectionString))
             {

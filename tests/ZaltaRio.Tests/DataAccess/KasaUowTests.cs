@@ -91,7 +91,7 @@ namespace ZaltaRio.Tests.DataAccess
         [Fact]
         public void D2_ArtikalImportCopiesAnArticleWithItsTariffLetter()
         {
-            _db.Exec(_db.Name,
+            KasaDbFixture.Exec(_db.Name,
                 "INSERT INTO Tarife (Tarifa, TarifaA, NazivTarife, Fazni, ZbirnaStopa) VALUES ('T21', 'A', 'PDV 21', 0, 21)",
                 "INSERT INTO Artikli (Sifra, Artikal, NazivArtikla, Barkod, JM, Tarifa, Cena, Kategorija) VALUES (501, '501', N'Čokolada za kuvanje', '3870001', 'kom', 'T21', 2.49, 7)",
                 "INSERT INTO Artikli (Sifra, Artikal, NazivArtikla, JM, Tarifa, Cena) VALUES (502, '502', 'Bez tarife', 'kom', 'X', 1.00)");
@@ -220,10 +220,10 @@ namespace ZaltaRio.Tests.DataAccess
         {
             // An older database: Firma.Id is a plain int, and the primary key PK_Firma is on Sifra.
             var stara = _db.Name + "Old";
-            OpcijeDataLib.Konekcija = _db.Create(stara);
+            OpcijeDataLib.Konekcija = KasaDbFixture.Create(stara);
             try
             {
-                _db.Exec(stara, "DROP TABLE Firma",
+                KasaDbFixture.Exec(stara, "DROP TABLE Firma",
                     "CREATE TABLE Firma (Sifra nvarchar(2) NOT NULL, Id int NOT NULL, Firma nvarchar(150) NULL, CONSTRAINT PK_Firma PRIMARY KEY (Sifra))",
                     "INSERT INTO Firma (Sifra, Id, Firma) VALUES ('01', 1, 'Prodavnica')");
                 new KasaUow().ProveriStrukturu();
@@ -240,7 +240,7 @@ namespace ZaltaRio.Tests.DataAccess
             {
                 OpcijeDataLib.Konekcija = _db.Konekcija;
                 SqlConnection.ClearAllPools();
-                _db.Exec("master", $"DROP DATABASE IF EXISTS [{stara}]");
+                KasaDbFixture.Exec("master", $"DROP DATABASE IF EXISTS [{stara}]");
             }
         }
 

@@ -1,15 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Dapper;
 using Xunit;
 using ZaltaRio.Data;
 using ZaltaRio.DataAccess;
 using ZaltaRio.Prenos;
+using ZaltaRio.Tests.DataAccess;
 
 namespace ZaltaRio.Tests.Prenos
 {
@@ -24,30 +23,21 @@ namespace ZaltaRio.Tests.Prenos
         /// <summary>A new database on the SQL Server stand-in, made from the schema (KasaDb.sql) and the procedure scripts.</summary>
         sealed class NovaBaza : IDisposable
         {
-            readonly string _server = ConfigurationManager.ConnectionStrings["KasaDb"].ConnectionString;
             readonly string _ime = "T4" + Guid.NewGuid().ToString("N").Substring(0, 10);
             readonly string _ranije = OpcijeDataLib.Konekcija;
             public readonly string Konekcija;
 
             public NovaBaza()
             {
-                using (var c = new SqlConnection(_server))
-                    c.Execute("CREATE DATABASE " + _ime);
-                Konekcija = new SqlConnectionStringBuilder(_server) { InitialCatalog = _ime }.ConnectionString;
-                var folder = AppDomain.CurrentDomain.BaseDirectory;
-                var skripte = Regex.Split(File.ReadAllText(Path.Combine(folder, "KasaDb.sql")), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase).ToList();
-                skripte.AddRange(Directory.GetFiles(folder, "pos*.sql").Select(File.ReadAllText));
-                using (var c = new SqlConnection(Konekcija))
-                    foreach (var s in skripte.Where(s => s.Trim().Length > 0))
-                        c.Execute(s);
+                Konekcija = KasaDbFixture.Create(_ime);
+                KasaDbFixture.Exec(_ime, Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "pos*.sql").Select(File.ReadAllText).ToArray());
             }
 
             public void Dispose()
             {
                 OpcijeDataLib.Konekcija = _ranije;
                 SqlConnection.ClearAllPools();
-                using (var c = new SqlConnection(_server))
-                    c.Execute("DROP DATABASE " + _ime);
+                KasaDbFixture.Exec("master", "DROP DATABASE " + _ime);
             }
         }
 

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Dapper;
 using PrenosServer;
 using Xunit;
+using ZaltaRio.Tests.DataAccess;
 using ZaltaRio.Prenos;
 using ZaltaRio.Prenos.Data;
 using ZaltaRio.Prenos.Helpers;
@@ -20,7 +19,6 @@ namespace ZaltaRio.Tests.Prenos
     {
         static readonly string Koren = NadjiKoren();
         static readonly DateTime Dan = new DateTime(2030, 3, 4);
-        readonly string _server = ConfigurationManager.ConnectionStrings["KasaDb"].ConnectionString;
         readonly string _baza = "T6" + Guid.NewGuid().ToString("N").Substring(0, 10);
         readonly string _kon;
         readonly List<Exception> _greske = new List<Exception>();
@@ -35,21 +33,14 @@ namespace ZaltaRio.Tests.Prenos
         /// <summary>A new shop database from the schema, and the server stand-in's data folder.</summary>
         public PrenosCentralaTests()
         {
-            using (var c = new SqlConnection(_server))
-                c.Execute("CREATE DATABASE " + _baza);
-            _kon = new SqlConnectionStringBuilder(_server) { InitialCatalog = _baza }.ConnectionString;
-            var sema = File.ReadAllText(Path.Combine(Koren, "002_ZaltaRioDataAccess/sql/KasaDb.sql"));
-            using (var c = new SqlConnection(_kon))
-                foreach (var s in Regex.Split(sema, @"^\s*GO\s*$", RegexOptions.Multiline).Where(s => s.Trim().Length > 0))
-                    c.Execute(s);
+            _kon = KasaDbFixture.Create(_baza);
             Skladiste.Folder = Path.Combine(Koren, ".run/PrenosServer/data");
             Opcije.Konekcija = _kon;
         }
 
         public void Dispose()
         {
-            using (var c = new SqlConnection(_server))
-                c.Execute("DROP DATABASE " + _baza);
+            KasaDbFixture.Exec("master", "DROP DATABASE " + _baza);
         }
 
         PrenosCentralaEf Prenos(string objekat)
