@@ -288,7 +288,8 @@ namespace ZaltaRio.DataAccess
                 List<Tarife> tarife = con.Query<Tarife>("Select * from Tarife", transaction: trans).ToList();
                 ArtikliFp item = con.QueryFirstOrDefault<ArtikliFp>("Select * from Artikli where Sifra = @sifra", new { sifra }, transaction: trans);
                 List<ArtikliFp> lista = con.Query<ArtikliFp>("Select * from ArtikliFp Where Sifra = @sifra", new { sifra }, transaction: trans).ToList();
-                // item is null when the code is not in Artikli, and this lookup then throws.
+                // A code that Artikli lacks gives no import.
+                if (item == null) { return null; }
                 Tarife t = tarife.FirstOrDefault(x => x.Tarifa == item.Tarifa);
                 if (t == null) { t = tarife.FirstOrDefault(x => x.ZbirnaStopa > 15); }
                 var v = lista.FirstOrDefault(x => x.Sifra == item.Sifra);
@@ -338,11 +339,11 @@ namespace ZaltaRio.DataAccess
                 }
                 else
                 {
-                    // Full update copies the listed fields but not Jm, which only the partial
-                    // update sets.
+                    // Full update copies the listed fields.
                     if (updateAll && !v.Equals(artikliFp))
                     {
                         v.NazivArtikla = artikliFp.NazivArtikla;
+                        v.Jm = artikliFp.Jm;
                         v.Tarifa = artikliFp.Tarifa;
                         v.PluVaga = artikliFp.PluVaga;
                         v.Plu = artikliFp.Plu;

@@ -32,10 +32,10 @@ namespace ZaltaRio.DataAccess
 
             DataModel.ZReport report = new DataModel.ZReport();
 
-            // Sum over a nullable column is null when no receipts fall in the range, so .Value
-            // throws on an empty period.
-            report.TotalSales = kasaFps.Sum(x => x.Iznos).Value;
-            report.Tax = kasaFps.Sum(x => x.IznosPdv).Value;
+            // Sum over a nullable column is null when no receipts fall in the range; an empty
+            // period then reports zero.
+            report.TotalSales = kasaFps.Sum(x => x.Iznos).GetValueOrDefault();
+            report.Tax = kasaFps.Sum(x => x.IznosPdv).GetValueOrDefault();
 
             report.TotalNetSales = report.TotalSales - report.Tax;
 
@@ -95,7 +95,7 @@ namespace ZaltaRio.DataAccess
             report.DiscountReport = new DataModel.DiscountReport()
             {
                 Quantity = kasaFpSts.Where(x => x.Sum(y => y.Rabat) > 0).Count(),
-                Total = kasaFpSts.SelectMany(x => x).Sum(y => y.Kolicina * y.Cena * (y.Rabat / 100)).Value,
+                Total = kasaFpSts.SelectMany(x => x).Sum(y => y.Kolicina * y.Cena * (y.Rabat / 100)).GetValueOrDefault(),
             };
 
             decimal gotovina = 0;

@@ -34,10 +34,10 @@ namespace ZaltaRio.DataAccess
 
 
             ZReport zReport = new ZReport();
-            // Sum over nullable columns gives null when no invoice matches, so .Value throws on an
-            // empty range.
-            zReport.TotalSales = invoices.Sum(x => x.Iznos).Value;
-            zReport.Tax = invoices.Sum(x => x.IznosPdv).Value;
+            // Sum over nullable columns gives null when no invoice matches; an empty range then
+            // reports zero.
+            zReport.TotalSales = invoices.Sum(x => x.Iznos).GetValueOrDefault();
+            zReport.Tax = invoices.Sum(x => x.IznosPdv).GetValueOrDefault();
             zReport.TotalNetSales = zReport.TotalSales - zReport.Tax;
 
 

@@ -749,7 +749,7 @@ namespace ZaltaRio
 							// samo za robu
 							if (redStavka.Kolicina > 0)
 							{
-								if (MsgBox.Show($"Potvrdite Storno Stavke Artikal: {redStavka.Sifra} \r\n Naziv: {redStavka.NazivArtikla}Cijena: {redStavka.Cena:N2}", "Storno", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button3, new string[] { "", "Storno", "Odustani (Esc)" })
+								if (MsgBox.Show($"Potvrdite Storno Stavke Artikal: {redStavka.Sifra} \r\n Naziv: {redStavka.NazivArtikla} \r\n Cijena: {redStavka.Cena:N2}", "Storno", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button3, new string[] { "", "Storno", "Odustani (Esc)" })
 									== DialogResult.No)
 								{
 									return;

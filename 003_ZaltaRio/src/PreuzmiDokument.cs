@@ -293,7 +293,7 @@ namespace ZaltaRio
 
         // Replaces the unsent list just loaded; only receipts with the same external number are
         // kept.
-        _dvZaglavlje = Repository.KasaFps.Where(k => k.Kasa == Opcije.KasaBroj).Where(k => k.ExterniBroj == blok.ExterniBroj).ToList();
+        _dvZaglavlje = Repository.KasaFpsSaKasaFps.Where(k => k.Kasa == Opcije.KasaBroj).Where(k => k.ExterniBroj == blok.ExterniBroj).ToList();
         _redKasaFp = null;
         if (_dvZaglavlje.Count == 0)
         {
@@ -353,9 +353,8 @@ namespace ZaltaRio
           if (_dvZaglavlje == null || _dvZaglavlje.Count<1)
             return 0;
 
-          // The first unsent receipt of this register is the one printed and updated after
-          // printing, which may differ from the receipt built above when there are several.
-          KasaFp dvRac1 = _dvZaglavlje[0];
+          // The receipt built above is the one printed and updated after printing.
+          KasaFp dvRac1 = _redKasaFp;
 
           if (dvRac1 == null)
             return 0;
@@ -448,7 +447,7 @@ namespace ZaltaRio
       // Reuses a receipt only if it matches register, Promena and external number; the last match
       // is taken only while it has no lines, otherwise a fresh KasaFp is started so printed lines
       // are not appended to.
-      _dvZaglavlje = Repository.KasaFps.Where(k => k.Kasa == Opcije.KasaBroj).Where(k => k.Promena == _zaglavlje.Promena.Value).Where(k => k.ExterniBroj == _brojExternogDok).ToList();
+      _dvZaglavlje = Repository.KasaFpsSaKasaFps.Where(k => k.Kasa == Opcije.KasaBroj).Where(k => k.Promena == _zaglavlje.Promena.Value).Where(k => k.ExterniBroj == _brojExternogDok).ToList();
       _redKasaFp = null;
       if (_dvZaglavlje.Count == 0)
       {

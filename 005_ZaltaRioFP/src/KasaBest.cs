@@ -650,8 +650,7 @@ namespace ZaltaRio.FP {
 
         public int DisplejVreme() {
             Cmd cmd = new Cmd();
-            // "hh" is the 12-hour clock with no AM/PM marker, so 14:05 is shown as 02:05.
-            cmd.Displej("ZaltaRio", DateTime.Now.ToString("dd.MM.yy hh:mm"));
+            cmd.Displej("ZaltaRio", DateTime.Now.ToString("dd.MM.yy HH:mm"));
             return 0;
         }
 

@@ -517,7 +517,7 @@ namespace ZaltaRio.FP
 
 		public int DisplejVreme()
 		{
-			GetCmd().Displej("ZaltaRio", DateTime.Now.ToString("dd.MM.yy hh:mm"));
+			GetCmd().Displej("ZaltaRio", DateTime.Now.ToString("dd.MM.yy HH:mm"));
 			return 0;
 		}
 

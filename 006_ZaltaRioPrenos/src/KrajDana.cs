@@ -412,9 +412,9 @@ namespace ZaltaRio.Prenos
                                         else
                                         {
                                             // When the tail is not numeric, the receipt number
-                                            // padded to eight digits supplies the tail instead,
+                                            // padded to seven digits supplies the tail instead,
                                             // still cut to fit after the prefix.
-                                            dokument = kasaRow.Broj.ToString("00000000").Substring(prefiksObjekta.Length, 7 - prefiksObjekta.Length);
+                                            dokument = kasaRow.Broj.ToString("0000000").Substring(prefiksObjekta.Length, 7 - prefiksObjekta.Length);
                                         }
                                         dokument = prefiksObjekta + dokument;
                                     }

@@ -356,9 +356,8 @@ namespace ZaltaRio.LimoExpress
             else
             {
                 // Assumes BrojRezervacije is not null, unlike the null-conditional use in the
-                // initializer above; "Vozilo" and "Relacija" are joined with no separator between
-                // them.
-                opisGlava = (rl.BrojRezervacije.Length > 0 ? "Rezervacija: " + rl.BrojRezervacije + " " : "") + "Vozilo: " + rl.Vozilo + "Relacija: " + rl.Relacija;
+                // initializer above.
+                opisGlava = (rl.BrojRezervacije.Length > 0 ? "Rezervacija: " + rl.BrojRezervacije + " " : "") + "Vozilo: " + rl.Vozilo + " Relacija: " + rl.Relacija;
                 opisGlava = opisGlava.Substring(0, Math.Min(120, opisGlava.Length));
             }
             kasaFp.Opis = opisGlava;

@@ -68,7 +68,8 @@ namespace Norvovik.Util.Forme
                     var b = new Button { Text = string.IsNullOrEmpty(own) ? results[i].ToString() : own, DialogResult = results[i], AutoSize = true };
                     row.Controls.Add(b);
                     if (i == 0) form.AcceptButton = b;
-                    if (results[i] == DialogResult.Cancel || results.Length == 1) form.CancelButton = b;
+                    // Esc answers the last button (No, Cancel, or a lone OK).
+                    if (i == results.Length - 1) form.CancelButton = b;
                 }
                 panel.Controls.Add(row);
                 form.Controls.Add(panel);

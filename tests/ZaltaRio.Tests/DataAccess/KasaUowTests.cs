@@ -111,6 +111,11 @@ namespace ZaltaRio.Tests.DataAccess
             new KasaUow().ArtikliFpUpdate(new List<ArtikliFp> { new ArtikliFp { Sifra = 502, NazivArtikla = "Sok", Jm = "l", Tarifa = "B", Cena = 1.00m } }, false);
             var sok = new KasaUow().ArtikliFpsList.Single(a => a.Sifra == 502);
             Assert.Equal(("Sok", "l", "B"), (sok.NazivArtikla, sok.Jm, sok.Tarifa));
+
+            // A full update stores the new name and unit.
+            new KasaUow().ArtikliFpUpdate(new List<ArtikliFp> { new ArtikliFp { Sifra = 501, NazivArtikla = "Čokolada", Jm = "kg", Tarifa = "A", Cena = 2.99m } });
+            var cokolada = new KasaUow().ArtikliFpsList.Single(a => a.Sifra == 501);
+            Assert.Equal(("Čokolada", "kg"), (cokolada.NazivArtikla, cokolada.Jm));
         }
 
         [Fact]
@@ -200,6 +205,11 @@ namespace ZaltaRio.Tests.DataAccess
             Assert.Equal(47.00m, z.TotalSales);
             Assert.Equal(0m, z.TaxReport.Single().Total);
             Assert.Equal(34.90m, z.Payments.Single(p => p.PaymentInt == 0).Amount);
+
+            // A day without receipts gives zero totals.
+            var prazan = new KasaUow().GetReportPeriod(new DateTime(2026, 1, 4), new DateTime(2026, 1, 5), "01", "5");
+            var prazanZ = new KasaUow().GetReportFromZakljucenja(new DateTime(2026, 1, 4), new DateTime(2026, 1, 5), "01", "5");
+            Assert.Equal((0m, 0m, 0m, 0m), (prazan.TotalSales, prazan.Tax, prazan.DiscountReport.Total, prazanZ.TotalSales));
         }
 
         [Fact]

@@ -52,21 +52,27 @@ namespace ZaltaRio.Tests.Prenos
             uow.InserOrUpdate(racun, true);
         }
 
+        /// <summary>Store T4, register 9, on the new database, with two articles in stock.</summary>
+        static KasaUow Pripremi(NovaBaza baza)
+        {
+            OpcijeDataLib.Konekcija = Opcije.Konekcija = baza.Konekcija;
+            KasaUow.Kasa = "9";
+            KasaUow.Objekat = Opcije.Objekat = "T4";
+            using (var c = new SqlConnection(baza.Konekcija))
+            {
+                c.Execute("INSERT INTO ArtikliFP (Sifra, NazivArtikla, Tarifa, Cena, Zalihe, Marker, SlobodnaCena, Decimale) VALUES (@Sifra, @Naziv, @Tarifa, @Cena, 10, 0, 0, 0)",
+                    new[] { new { Sifra = 1, Naziv = "Hleb", Tarifa = "P1", Cena = 5m }, new { Sifra = 2, Naziv = "Mleko", Tarifa = "P2", Cena = 2.1m } });
+                c.Execute("INSERT INTO Stanje (Objekat, Sifra, Zalihe) VALUES (@Objekat, @Sifra, 10)", new[] { new { Objekat = "T4", Sifra = 1 }, new { Objekat = "T4", Sifra = 2 } });
+            }
+            return new KasaUow();
+        }
+
         [Fact]
         public void KrajDanaZakljucujeDanSaGotovinomIKarticom()
         {
             using (var baza = new NovaBaza())
             {
-                OpcijeDataLib.Konekcija = Opcije.Konekcija = baza.Konekcija;
-                KasaUow.Kasa = "9";
-                KasaUow.Objekat = Opcije.Objekat = "T4";
-                using (var c = new SqlConnection(baza.Konekcija))
-                {
-                    c.Execute("INSERT INTO ArtikliFP (Sifra, NazivArtikla, Tarifa, Cena, Zalihe, Marker, SlobodnaCena, Decimale) VALUES (@Sifra, @Naziv, @Tarifa, @Cena, 10, 0, 0, 0)",
-                        new[] { new { Sifra = 1, Naziv = "Hleb", Tarifa = "P1", Cena = 5m }, new { Sifra = 2, Naziv = "Mleko", Tarifa = "P2", Cena = 2.1m } });
-                    c.Execute("INSERT INTO Stanje (Objekat, Sifra, Zalihe) VALUES (@Objekat, @Sifra, 10)", new[] { new { Objekat = "T4", Sifra = 1 }, new { Objekat = "T4", Sifra = 2 } });
-                }
-                var uow = new KasaUow();
+                var uow = Pripremi(baza);
                 Prodaj(uow, 9, 2, true, "1", (1, 2m, 5m, 0m, "A", 21m), (2, 1m, 2.1m, 0m, "B", 7m));    // cash 12.10
                 Prodaj(uow, 10, 3, true, "2", (2, 2m, 2.1m, 10m, "B", 7m), (1, 1m, 1.57m, 0m, "A", 21m)); // card 5.35
                 Prodaj(uow, 12, 2, false, "", (1, 1m, 5m, 0m, "A", 21m));                                 // not fiscalised
@@ -111,6 +117,30 @@ namespace ZaltaRio.Tests.Prenos
                     Assert.Equal(2, c.ExecuteScalar<int>("SELECT COUNT(*) FROM Izlaz0"));
                     Assert.Equal(7m, c.ExecuteScalar<decimal>("SELECT Zalihe FROM Stanje WHERE Sifra = 1"));
                 }
+            }
+        }
+
+        [Fact]
+        public void KrajDanaDajeRacunimaBrojIzaNenumerickogDokumenta()
+        {
+            using (var baza = new NovaBaza())
+            {
+                var uow = Pripremi(baza);
+                using (var c = new SqlConnection(baza.Konekcija))
+                    c.Execute("UPDATE VrstePromena SET Prefiks = 'R' WHERE Promena = 211; " +
+                        "INSERT INTO Izlaz0 (Broj, Dokument, Datum, Partner, Placanje, Objekat, Promena, Placeno, Knjizeno, ok) VALUES (1, 'RN12345', '2030-05-01', '0000', 1, 'T4', 211, 0, 0, 0)");
+                Prodaj(uow, 9, 1, true, "1", (1, 1m, 5m, 0m, "A", 21m));
+                Prodaj(uow, 10, 1, true, "2", (2, 1m, 2.1m, 0m, "B", 7m));
+
+                var kraj = new KrajDana { Konekcija = baza.Konekcija, Objekat = "T4", Datum = Dan };
+                var greske = new List<Exception>();
+                kraj.Greska += (s, e) => greske.Add(e);
+                kraj.NapuniTabele(false);
+                Assert.True(kraj.Zakljuci());
+                Assert.Empty(greske);
+                // The highest "RN12345" has no numeric tail, so each invoice takes its receipt number after the prefix.
+                using (var c = new SqlConnection(baza.Konekcija))
+                    Assert.Equal(new[] { "R000001", "R000002" }, c.Query<string>("SELECT Dokument FROM Izlaz0 WHERE Broj > 1 ORDER BY Dokument"));
             }
         }
     }

@@ -33,15 +33,22 @@ namespace ZaltaRio.Tests.Register
         {
             Kasir.Artikli();
             Sql("DELETE FROM KasaFP WHERE ExterniBroj = @b; DELETE FROM Izlaz0 WHERE Broj = @b; " +
-                "INSERT INTO Izlaz0 (Broj, Dokument, Datum, Partner, Placanje, Objekat, Promena, Placeno, Knjizeno, ok) VALUES (@b, 'MP-1', GETDATE(), '0001', 1, '1', 211, 0, 0, 0); " +
-                "INSERT INTO Izlaz (Broj, RedBroj, Sifra, Kolicina, Cena, Rabat, Stopa, Knjizeno, Porez) VALUES (@b, 1, 9001, 2, 2.50, 0, 21, 0, 1), (@b, 2, 9002, 1, 1.25, 10, 21, 0, 1)", 770001);
+                "INSERT INTO Izlaz0 (Broj, Dokument, Datum, Partner, Placanje, Objekat, Promena, Placeno, Knjizeno, ok) VALUES (@b, 'MP-1', GETDATE(), '0001', 1, '1', 212, 0, 0, 0); " +
+                "INSERT INTO Izlaz (Broj, RedBroj, Sifra, Kolicina, Cena, Rabat, Stopa, Knjizeno, Porez) VALUES (@b, 1, 9001, 2, 2.50, 0, 21, 0, 1), (@b, 2, 9002, 1, 1.25, 10, 21, 0, 1), (@b, 3, 5199, 1, 4.00, 0, 21, 0, 1)", 770001);
 
             Assert.True(new PreuzmiDokument().RacunMP(770001));
 
             KasaFp racun = Racun(770001);
-            Assert.Equal(new[] { (9001, 2m, 2.50m), (9002, 1m, 1.25m) }, Stavke(racun));
+            // 5199 is in neither ArtikliFP nor Artikli: the line goes to code 1, the rate-A fallback.
+            Assert.Equal(new[] { (9001, 2m, 2.50m), (9002, 1m, 1.25m), (1, 1m, 4.00m) }, Stavke(racun));
             Assert.Equal(10m, racun.KasaFpSts.Single(s => s.Sifra == 9002).Rabat);
             Assert.Equal(("1", 212, 2, "0000", "Po otpremnici broj:MP-1"), (racun.Kasa, racun.Promena, racun.Placanje, racun.Partner, racun.Opis));
+
+            // Taken again, the document starts a second receipt and leaves the first one's lines as they are.
+            Assert.True(new PreuzmiDokument().RacunMP(770001));
+            var racuni = new KasaUow().KasaFps.Include(k => k.KasaFpSts).Where(k => k.ExterniBroj == 770001).OrderBy(k => k.Broj).ToList();
+            Assert.Equal(2, racuni.Count);
+            Assert.All(racuni, r => Assert.Equal(Stavke(racun), Stavke(r)));
         }
 
         [Fact]
@@ -87,6 +94,18 @@ namespace ZaltaRio.Tests.Register
             string fiskalni = Kasir.ZadnjiFiskalni();
             Assert.Contains("Test artikal B x 2.000 1.25       2.50 A", fiskalni);
             Assert.Contains("GOTOVINA 5.00", fiskalni);
+
+            // A second block under the same external number is a receipt of its own, printed and marked sent.
+            var blok2 = new KasaBlokFP(0, "OT-770003B", "0000", 212, 2, "", 0, 0, 0, false) { Objekat = "1", ExterniBroj = 770003 };
+            blok2.Stavke.Add(new StavkaFP { Sifra = 9001, Kolicina = 3, Cena = 2.50m, Tarifa = "A", Stopa = 21 });
+            int broj2 = preuzmi.DodajRacun(blok2);
+
+            var racuni = new KasaUow().KasaFps.Include(k => k.KasaFpSts).Where(k => k.ExterniBroj == 770003).OrderBy(k => k.Broj).ToList();
+            Assert.Equal(new[] { broj, broj2 }, racuni.Select(r => r.Broj));
+            Assert.Equal(new[] { (9001, 3m, 2.50m) }, Stavke(racuni[1]));
+            Assert.Equal((true, 7.50m), (racuni[1].PoslatNaFp, racuni[1].Gotovina));
+            Assert.Equal(5.00m, racuni[0].Gotovina);
+            Assert.Contains("GOTOVINA 7.50", Kasir.ZadnjiFiskalni());
         }
     }
 }
