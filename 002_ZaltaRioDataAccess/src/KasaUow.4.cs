@@ -287,9 +287,9 @@ namespace ZaltaRio.DataAccess
                 SqlTransaction trans = con.BeginTransaction();
                 List<Tarife> tarife = con.Query<Tarife>("Select * from Tarife", transaction: trans).ToList();
                 ArtikliFp item = con.QueryFirstOrDefault<ArtikliFp>("Select * from Artikli where Sifra = @sifra", new { sifra }, transaction: trans);
-                List<ArtikliFp> lista = con.Query<ArtikliFp>("Select * from ArtikliFp Where Sifra = @sifra", new { sifra }, transaction: trans).ToList();
                 // A code that Artikli lacks gives no import.
                 if (item == null) { return null; }
+                List<ArtikliFp> lista = con.Query<ArtikliFp>("Select * from ArtikliFp Where Sifra = @sifra", new { sifra }, transaction: trans).ToList();
                 Tarife t = tarife.FirstOrDefault(x => x.Tarifa == item.Tarifa);
                 if (t == null) { t = tarife.FirstOrDefault(x => x.ZbirnaStopa > 15); }
                 var v = lista.FirstOrDefault(x => x.Sifra == item.Sifra);

@@ -400,7 +400,6 @@ namespace ZaltaRio
           if (kas6.StampaRacuna())
           {
 
-            _redKasaFp = dvRac1;
             kas6.KasaBlokA.BlokUKasaA(_redKasaFp);
             _redKasaFp.Ok = true;
             _redKasaFp.ExterniBroj = blok.ExterniBroj;

@@ -67,6 +67,14 @@ namespace ZaltaRio.Tests.Prenos
             return new KasaUow();
         }
 
+        /// <summary>The end of day of store T4 on Dan, its errors collected in greske.</summary>
+        static KrajDana Kraj(NovaBaza baza, List<Exception> greske)
+        {
+            var kraj = new KrajDana { Konekcija = baza.Konekcija, Objekat = "T4", Datum = Dan };
+            kraj.Greska += (s, e) => greske.Add(e);
+            return kraj;
+        }
+
         [Fact]
         public void KrajDanaZakljucujeDanSaGotovinomIKarticom()
         {
@@ -78,9 +86,8 @@ namespace ZaltaRio.Tests.Prenos
                 Prodaj(uow, 12, 2, false, "", (1, 1m, 5m, 0m, "A", 21m));                                 // not fiscalised
                 uow.ZakljucenjaInsert(new Zakljucenja { Objekat = "T4", Kasa = "9", Datum = Dan, Total = 17.45m, Gotovina = 12.10m, Kartice = 5.35m });
 
-                var kraj = new KrajDana { Konekcija = baza.Konekcija, Objekat = "T4", Datum = Dan };
                 var greske = new List<Exception>();
-                kraj.Greska += (s, e) => greske.Add(e);
+                var kraj = Kraj(baza, greske);
                 kraj.NapuniTabele(false);
                 Assert.Empty(greske);
                 Assert.Equal(17.45m, kraj.ZbirRekDanKase.Svega);
@@ -132,9 +139,8 @@ namespace ZaltaRio.Tests.Prenos
                 Prodaj(uow, 9, 1, true, "1", (1, 1m, 5m, 0m, "A", 21m));
                 Prodaj(uow, 10, 1, true, "2", (2, 1m, 2.1m, 0m, "B", 7m));
 
-                var kraj = new KrajDana { Konekcija = baza.Konekcija, Objekat = "T4", Datum = Dan };
                 var greske = new List<Exception>();
-                kraj.Greska += (s, e) => greske.Add(e);
+                var kraj = Kraj(baza, greske);
                 kraj.NapuniTabele(false);
                 Assert.True(kraj.Zakljuci());
                 Assert.Empty(greske);

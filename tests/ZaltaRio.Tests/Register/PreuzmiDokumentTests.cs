@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data.Entity;
 using System.Data.SqlClient;
 using System.Linq;
@@ -22,8 +23,10 @@ namespace ZaltaRio.Tests.Register
             }
         }
 
-        private static KasaFp Racun(int externiBroj) =>
-            new KasaUow().KasaFps.Include(k => k.KasaFpSts).Single(k => k.ExterniBroj == externiBroj);
+        private static List<KasaFp> Racuni(int externiBroj) =>
+            new KasaUow().KasaFps.Include(k => k.KasaFpSts).Where(k => k.ExterniBroj == externiBroj).OrderBy(k => k.Broj).ToList();
+
+        private static KasaFp Racun(int externiBroj) => Racuni(externiBroj).Single();
 
         private static (int, decimal, decimal)[] Stavke(KasaFp racun) =>
             racun.KasaFpSts.OrderBy(s => s.RedBroj).Select(s => (s.Sifra, s.Kolicina.Value, s.Cena.Value)).ToArray();
@@ -46,7 +49,7 @@ namespace ZaltaRio.Tests.Register
 
             // Taken again, the document starts a second receipt and leaves the first one's lines as they are.
             Assert.True(new PreuzmiDokument().RacunMP(770001));
-            var racuni = new KasaUow().KasaFps.Include(k => k.KasaFpSts).Where(k => k.ExterniBroj == 770001).OrderBy(k => k.Broj).ToList();
+            var racuni = Racuni(770001);
             Assert.Equal(2, racuni.Count);
             Assert.All(racuni, r => Assert.Equal(Stavke(racun), Stavke(r)));
         }
@@ -100,7 +103,7 @@ namespace ZaltaRio.Tests.Register
             blok2.Stavke.Add(new StavkaFP { Sifra = 9001, Kolicina = 3, Cena = 2.50m, Tarifa = "A", Stopa = 21 });
             int broj2 = preuzmi.DodajRacun(blok2);
 
-            var racuni = new KasaUow().KasaFps.Include(k => k.KasaFpSts).Where(k => k.ExterniBroj == 770003).OrderBy(k => k.Broj).ToList();
+            var racuni = Racuni(770003);
             Assert.Equal(new[] { broj, broj2 }, racuni.Select(r => r.Broj));
             Assert.Equal(new[] { (9001, 3m, 2.50m) }, Stavke(racuni[1]));
             Assert.Equal((true, 7.50m), (racuni[1].PoslatNaFp, racuni[1].Gotovina));
