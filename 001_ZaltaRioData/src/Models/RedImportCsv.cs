@@ -68,8 +68,8 @@ namespace ZaltaRio.Data.Models
                 else if (strBarkod.StartsWith("00000"))
                 {
                     // Drops the five leading zeros and keeps the next eight, e.g. "0000012345678"
-                    // becomes "12345678"; fewer than thirteen characters makes Substring throw.
-                    Barkod = strBarkod.Substring(5, 8);
+                    // becomes "12345678"; a shorter code keeps whatever follows the zeros.
+                    Barkod = strBarkod.Substring(5, Math.Min(8, strBarkod.Length - 5));
                 }
                 else
                 {

@@ -53,6 +53,7 @@ namespace ZaltaRio.Tests.Data
         [Theory]
         [InlineData("2801234000125", "2801234")]
         [InlineData("0000000001234", null)]
+        [InlineData("00000123", "123")]
         public void CsvWeighedAndZeroBarcodes(string barkod, string ocekivano)
         {
             var red = new RedImportCsv("1;A;1,5;;" + barkod + ";X;A");
