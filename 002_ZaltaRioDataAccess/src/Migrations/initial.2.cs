@@ -21,7 +21,7 @@ namespace ZaltaRio.DataAccess.Migrations
                         ID = c.Int(nullable: false, identity: true),
                         POSId = c.Int(nullable: false),
                         OZNPOSPR = c.String(maxLength: 20),
-                        IIC = c.String(maxLength: 20),
+                        IIC = c.String(maxLength: 50),
                         FIC = c.String(maxLength: 50),
                         DateSent = c.DateTime(),
                         DateReceived = c.DateTime(),
@@ -73,7 +73,7 @@ namespace ZaltaRio.DataAccess.Migrations
                     })
                 .PrimaryKey(t => t.ID);
             
-            // IIC allows 50 characters here but 20 in FiscalInvoices.
+            // IIC allows 50 characters here, as in FiscalInvoices.
             CreateTable(
                 "dbo.FiscalPrinterOperation",
                 c => new
