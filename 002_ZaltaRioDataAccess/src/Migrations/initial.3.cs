@@ -12,7 +12,7 @@ namespace ZaltaRio.DataAccess.Migrations
         /// </summary>
         public override void Up()
         {
-            // Both Pkys and Kna are declared as identity columns here. The text columns use
+            // Pkys is the only identity column here; Kna is a plain non-null short. The text columns use
             // unicode: false, so they are stored as single-byte varchar and only hold characters
             // from the database code page.
             CreateTable(
@@ -22,7 +22,7 @@ namespace ZaltaRio.DataAccess.Migrations
                         Pkys = c.Int(nullable: false, identity: true),
                         Kys = c.String(maxLength: 50, unicode: false),
                         Atx = c.String(maxLength: 30, unicode: false),
-                        Kna = c.Short(nullable: false, identity: true),
+                        Kna = c.Short(nullable: false),
                         Cnm = c.String(maxLength: 30, unicode: false),
                         Jll = c.String(unicode: false, storeType: "ntext"),
                         Lok = c.String(unicode: false, storeType: "ntext"),
@@ -30,8 +30,8 @@ namespace ZaltaRio.DataAccess.Migrations
                 .PrimaryKey(t => t.Pkys);
             
             // Kys is required, up to 50 characters. The five Byte columns are non-null, so every
-            // row must supply a value from 0 to 255 for each of them. Kna is declared as identity
-            // alongside the Pkys key.
+            // row must supply a value from 0 to 255 for each of them. Kna is a plain non-null
+            // short; Pkys is the only identity column.
             CreateTable(
                 "dbo.Sifre",
                 c => new
@@ -52,7 +52,7 @@ namespace ZaltaRio.DataAccess.Migrations
                         Spr = c.Byte(nullable: false),
                         Per = c.String(maxLength: 30, unicode: false),
                         Atx = c.String(maxLength: 30, unicode: false),
-                        Kna = c.Short(nullable: false, identity: true),
+                        Kna = c.Short(nullable: false),
                         Jll = c.String(unicode: false, storeType: "ntext"),
                         Lok = c.String(unicode: false, storeType: "ntext"),
                     })
