@@ -225,6 +225,8 @@ namespace ZaltaRio
                 porez, false, redArt.Jm);
 
             blok.Stavke.Add(stavka);
+            btnDodaj.Enabled = false;
+            redArt = null;
 
             c1TrueDBGrid1.Rebind(true);
 

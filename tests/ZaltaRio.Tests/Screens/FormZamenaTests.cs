@@ -31,6 +31,7 @@ namespace ZaltaRio.Tests.Screens
                 Assert.True(Tekst("txtArtikal").ValidateText());
                 Tekst("txtVracno").Value = 2m;
                 Dugme("btnDodaj").PerformClick();
+                Dugme("btnDodaj").PerformClick();
 
                 Tekst("txtArtikal").Text = "8600000091021";
                 Assert.True(Tekst("txtArtikal").ValidateText());
@@ -47,6 +48,7 @@ namespace ZaltaRio.Tests.Screens
             Assert.Equal(System.Windows.Forms.DialogResult.OK, forma.DialogResult);
             Assert.True(dupliOdbijen, "an item already on the list is taken again");
             Assert.Equal(1.00m, total);
+            Assert.Equal(2, forma.Blok.Stavke.Count);
             Assert.Equal(new[] { -2m, 1m }, new[] { forma.Blok.Stavke[0].Kolicina, forma.Blok.Stavke[1].Kolicina });
             Assert.Equal(new[] { 9101, 9102 }, new[] { forma.Blok.Stavke[0].Sifra, forma.Blok.Stavke[1].Sifra });
             Assert.Equal(new[] { 21m, 7m }, new[] { forma.Blok.Stavke[0].Stopa, forma.Blok.Stavke[1].Stopa });
