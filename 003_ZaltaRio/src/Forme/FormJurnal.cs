@@ -72,7 +72,7 @@ namespace ZaltaRio.Forme
             }
 
             if (!_kasa.SpremiPort())
-                return;
+                throw new InvalidOperationException("Port nije spreman.");
 
             _jurnal1 = (JurnalStampa)jurnalStampaBindingSource.Current;
             _jurnal1.Kondenzovano = false;
@@ -128,6 +128,8 @@ namespace ZaltaRio.Forme
             catch (Exception ex)
             {
                 txtStatus.Text = "Greška: " + ex.ToString();
+                Dugmad(true);
+                btnSnimiJurnal.Enabled = false;
             }
         }
 
