@@ -1811,7 +1811,7 @@ namespace C1.LiveLinq.DataStructures
                             } while (cmp < 0);
                             if (cmp < 0)
                             {
-                                break;
+                                goto rest;
                             }
                         }
                         if (cmp == 0)
@@ -1835,6 +1835,7 @@ namespace C1.LiveLinq.DataStructures
                     yield break;
 
                     // yield result for rest of nodes
+                    rest:
                     do
                     {
                         yield return new NodeItemPair<T>
@@ -1900,7 +1901,7 @@ namespace C1.LiveLinq.DataStructures
                             } while (cmp > 0);
                             if (cmp > 0)
                             {
-                                break;
+                                goto rest;
                             }
                         }
                         if (cmp == 0)
@@ -1924,6 +1925,7 @@ namespace C1.LiveLinq.DataStructures
                     yield break;
 
                     // yield result for rest of nodes
+                    rest:
                     do
                     {
                         yield return new NodeItemPair<T>
