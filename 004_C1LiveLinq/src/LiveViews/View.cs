@@ -160,7 +160,7 @@ namespace C1.LiveLinq.LiveViews
 			if (RootOp.ArgView1 == null)
 				return null;
 			if (RootOp.ArgView2 == null)
-				return RootOp.ArgView1.View.Order;
+				return RootOp.ArgView1.View.Wrapper.Order;
 			// With two source views the result is only as ordered as the less ordered of the two.
 			return Min(
 				RootOp.ArgView1.View.Wrapper.Order,
