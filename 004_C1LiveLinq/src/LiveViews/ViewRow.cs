@@ -357,8 +357,9 @@ namespace C1.LiveLinq.LiveViews
         InvokeCleanup();
 
         // A cancelled new row is removed, unless the cleanup has already changed its state.
-        if(row2.CurrentState == this)
-          DeleteRow();
+        // The base rollback has already left this state and released its pin.
+        if(row2.CurrentState == row2.unmodifiedState)
+          base.DeleteRow();
       }
 
       public override void DeleteRow()
@@ -719,10 +720,10 @@ namespace C1.LiveLinq.LiveViews
 
     private void BeginEditInternal(bool throwOnFailure)
     {
-      // The view's CanEdit decides whether to throw. Once it passes, EnterEdit is told to throw,
-      // so a state that cannot edit always throws.
+      // The view's CanEdit decides whether to throw. Once it passes, EnterEdit gets the same
+      // choice, so a state that cannot edit throws only when the caller asked for it.
       if (CheckEditable(viewImpl.CanEdit, throwOnFailure))
-        CurrentState.EnterEdit(true);
+        CurrentState.EnterEdit(throwOnFailure);
     }
 
     public virtual void EndEdit()
