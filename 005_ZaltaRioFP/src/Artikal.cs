@@ -245,10 +245,11 @@ namespace ZaltaRio.FP
 			{
 				int jm = 0;
 				string ecpJm = "0";
-				if (int.TryParse(_jm,
+				if (int.TryParse(JM,
 					NumberStyles.Integer, CultureInfo.InvariantCulture, out jm))
 				{
 					if (jm > 14) ecpJm = "0";
+					else ecpJm = jm.ToString(CultureInfo.InvariantCulture);
 				}
 				else
 				{
@@ -311,6 +312,7 @@ namespace ZaltaRio.FP
 				NumberStyles.Integer, CultureInfo.InvariantCulture, out jmVal))
 			{
 				if (jmVal > 14) ecpJm = "0";
+				else ecpJm = jmVal.ToString(CultureInfo.InvariantCulture);
 			}
 			else
 			{
