@@ -125,6 +125,8 @@ namespace ZaltaRio.FP
                 // Passing 0 means no length limit, so reading stops at a trailing control byte or
                 // when the idle polls run out.
                 byte[] b = GetBytes(0);
+                if (b == null)
+                    return;
                 _Odgovor = ArrayToString(b);
                 if (BarkodEvent != null)
                 {
