@@ -123,7 +123,7 @@ namespace ZaltaRio.FP.Best
                     artN.JmBest,
                     "1",
                     "0",
-                    artN.Zaliha.ToString("0.000"));
+                    artN.Zaliha.ToString("0.000", CultureInfo.InvariantCulture));
                 if (_baza != null) _baza.WriteXml(IME_FAJLART);
             }
             return true;
@@ -150,7 +150,7 @@ namespace ZaltaRio.FP.Best
                             art.JmBest,
                             "1",
                             "0",
-                            art.Zaliha.ToString("0.000"));
+                            art.Zaliha.ToString("0.000", CultureInfo.InvariantCulture));
                     }
                 }
                 if (_baza != null)
