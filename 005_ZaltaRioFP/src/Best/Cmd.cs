@@ -246,7 +246,7 @@ namespace ZaltaRio.FP.Best
                         @"Prethodna komanda štampaču nije izvršena, da bi nastavili sa radom neophodno je da se ova operacija izvrši. Da prekinem komandu?", @"Problem u komunikaciji sa kasom",
                         MessageBoxButtons.YesNo
                         );
-                if (d == DialogResult.Cancel)
+                if (d == DialogResult.Yes)
                 {
                     return false;
                 }
@@ -262,7 +262,7 @@ namespace ZaltaRio.FP.Best
                         @"Nije moguće nastaviti sa radom dok se ne otkaže prethodna komanda! Otkaži komandu?", @"Problem u komunikaciji sa kasom",
                         MessageBoxButtons.YesNo
                         );
-                if (d == DialogResult.Cancel)
+                if (d == DialogResult.No)
                 {
                     return false;
                 }
