@@ -66,7 +66,7 @@ namespace ZaltaRio.FP
         }
 
         /// <summary>
-        /// Pre-fills the box with defaultDeposit in the current culture's "n2" format. Returns the
+        /// Pre-fills the box with defaultDeposit in the current culture's "f2" format. Returns the
         /// amount on OK. On cancel it returns 0 and zeroes both amounts.
         /// </summary>
         public double DepozitPlus(decimal defaultDeposit=0)
@@ -75,7 +75,7 @@ namespace ZaltaRio.FP
             _Ulaz = (double)defaultDeposit;
             label1.Text = "Depozit";
             this.Text = "Unos Gotovine / Depozit";
-            txtIznos.Text = this._Ulaz.ToString("n2"); 
+            txtIznos.Text = this._Ulaz.ToString("f2"); 
             this.ShowDialog(); 
             if (this.DialogResult == System.Windows.Forms.DialogResult.OK)
             {
@@ -107,6 +107,7 @@ namespace ZaltaRio.FP
             this.ShowDialog();
             if (this.DialogResult == System.Windows.Forms.DialogResult.OK)
             {
+                Datum = chkDanas.Checked ? (DateTime?)null : dtDatum.Value;
                 return Izlaz;
             }
 
