@@ -359,10 +359,10 @@ namespace ZaltaRio.FP {
             log.Info("Z_REPORT start");
             if (cmd.Izvrsi(Cmd.KomandaHcp.Z_REPORT)) {
                     PareUDanu pdd = new PareUDanu();
-                    // The next closure number and the reset receipt counter are saved as soon as
-                    // Z_REPORT succeeds, whatever the journal steps return. Zakljucenje must hold
-                    // an integer string, or int.Parse throws.
-                    pdd.Zakljucenje = (int.Parse(pdd.Zakljucenje) + 1).ToString(CultureInfo.InvariantCulture);
+                    // A new day record with the next closure number and the receipt counter reset
+                    // is saved as soon as Z_REPORT succeeds, whatever the journal steps return.
+                    // The saved Zakljucenje must hold an integer string, or int.Parse throws.
+                    pdd.Zakljucenje = (int.Parse(PareUDanu.FromXml().Zakljucenje) + 1).ToString(CultureInfo.InvariantCulture);
                     pdd.Broj = 0;
                     pdd.ToXml();
                 log.Info("JURNAL_READ start");
@@ -463,12 +463,15 @@ namespace ZaltaRio.FP {
         /// <returns></returns>
         public Depozit IznosGotovine(double dIznos) {
             Depozit dep = new Depozit();
+            PareUDanu pareUDanu = PareUDanu.FromXml();
             double iznos = dIznos;
             if (iznos > 0) {
-                // Unlike the parameterless overload, this one does not lower the saved day
+                // Like the parameterless overload, this one lowers the saved day
                 // deposit.
                 if (new Cmd().Depozit(Cmd.KomandaHcp.CASH_OUT, iznos)) {
                     dep.Izlaz = iznos;
+                    pareUDanu.Depozit -= (decimal)iznos;
+                    pareUDanu.ToXml();
                 }
             }
             return dep;
@@ -795,14 +798,12 @@ namespace ZaltaRio.FP {
             int ncnt = 0;
             foreach(var article in artLista) {
                 // Articles with price 0 or less are skipped. Articles with stock 0 or less have
-                // Zaliha set to 1 in the caller's array and are also skipped in this pass, yet
-                // AddAll still stores them after a successful send.
+                // Zaliha set to 1 in the caller's array and are sent with that stock.
                 if(article.Cena <= 0.0) {
                     continue;
                 }
                 if(article.Zaliha <= 0) {
                     article.Zaliha = 1;
-                    continue;
                 }
 
                 string stopa = article.Vat;
@@ -1451,9 +1452,8 @@ namespace ZaltaRio.FP {
 
             Cmd cmd = new Cmd();
             if(cmd.PosaljiRcp(plongu)) {
-                // Pare_u_danu runs Z_STATE again and overwrites the day's money fields with the
-                // device totals. The amounts of this receipt are then added on top before saving.
-                PareUDanu padsa = Pare_u_danu();
+                // The saved totals are loaded, then the amounts of this receipt are added.
+                PareUDanu padsa = PareUDanu.FromXml();
                 padsa.Broj += 1;
                 padsa.Kes += (double)kasaBlokFP.Gotovina;
                 padsa.Cek += (double)kasaBlokFP.Racun;

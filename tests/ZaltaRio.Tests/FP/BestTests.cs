@@ -36,6 +36,7 @@ namespace ZaltaRio.Tests.FP
         {
             var kasa = new KasaBest();
             var prije = kasa.InfoOZakljucenju();
+            double kes = PareUDanu.FromXml().Kes;
             var blok = Blok(kasa, 50m);
             bool? greska = null;
             blok.ZavrsenRacun += (s, e) => greska = e;
@@ -50,6 +51,7 @@ namespace ZaltaRio.Tests.FP
             Assert.Equal(25.00, poslije.Porez.TaxA - prije.Porez.TaxA, 2);
             Assert.Equal(6.75, poslije.Porez.TaxB - prije.Porez.TaxB, 2);
             Assert.Equal(prije.Closure, poslije.Closure);
+            Assert.Equal(kes + 50, PareUDanu.FromXml().Kes, 2);
         }
 
         [Fact]
@@ -73,6 +75,9 @@ namespace ZaltaRio.Tests.FP
 
             Assert.Equal(0, kasa.X_Izvjestaj("2"));
             Assert.Equal(dan.Total, kasa.InfoOZakljucenju().Total, 2);
+            var pare = PareUDanu.FromXml();
+            pare.Zakljucenje = "41";
+            pare.ToXml();
 
             var z = kasa.Z_Izvjestaj();
             Assert.Equal(dan.Closure, z.Closure);
@@ -82,6 +87,8 @@ namespace ZaltaRio.Tests.FP
             Assert.Equal(int.Parse(dan.Closure) + 1, int.Parse(novi.Closure));
             Assert.Equal(0, novi.Total);
             Assert.Equal(0, novi.Gotovina);
+            Assert.Equal("42", PareUDanu.FromXml().Zakljucenje);
+            Assert.Equal(0, PareUDanu.FromXml().Kes);
         }
 
         [Fact]
@@ -95,6 +102,7 @@ namespace ZaltaRio.Tests.FP
             Assert.Equal(polog + 100, PareUDanu.FromXml().Depozit);
 
             Assert.Equal(30, kasa.IznosGotovine(30).Izlaz, 2);
+            Assert.Equal(polog + 70, PareUDanu.FromXml().Depozit);
             Assert.Equal(0, kasa.IznosGotovine(1000000).Izlaz);
         }
 
@@ -106,8 +114,9 @@ namespace ZaltaRio.Tests.FP
             {
                 new Artikal { Sifra = 9201, Naziv = "Sok od jabuke", Stopa = "B", Cena = 1.80, Zaliha = 12, JM = "kom" },
                 new Artikal { Sifra = 9202, Naziv = "Kafa", Stopa = "A", Cena = 0, Zaliha = 5, JM = "kom" },
+                new Artikal { Sifra = 9203, Naziv = "Kesa", Stopa = "A", Cena = 0.10, Zaliha = 0, JM = "kom" },
             };
-            Assert.Equal(1, kasa.ArtikalDefin(artikli));
+            Assert.Equal(2, kasa.ArtikalDefin(artikli));
 
             ArtikliXml.Reset();
             File.Delete(KasaBest.FROMFP + "articles.xml");
@@ -117,6 +126,7 @@ namespace ZaltaRio.Tests.FP
             Assert.Equal(1.80, a.Cena, 2);
             Assert.Equal("B", a.Stopa);
             Assert.Null(kasa.OArtiklu("9202"));
+            Assert.Equal(0.10, kasa.OArtiklu("9203").Cena, 2);
         }
 
         [Fact]
