@@ -289,9 +289,9 @@ namespace ZaltaRio.FP
 			if (ra)
 			{
 				var pd = new PareUDanu();
-				// After a successful Z report, the stored closure number is raised by one and the
-				// receipt count is reset to 0. For example, a stored "41" becomes "42".
-				pd.Zakljucenje = (int.Parse(pd.Zakljucenje) + 1).ToString(CultureInfo.InvariantCulture);
+				// After a successful Z report, a new day record takes the stored closure number
+				// raised by one and a receipt count of 0. For example, a stored "41" becomes "42".
+				pd.Zakljucenje = (int.Parse(PareUDanu.FromXml().Zakljucenje) + 1).ToString(CultureInfo.InvariantCulture);
 				pd.Broj = 0;
 				pd.ToXml();
 				log.Info("JURNAL_READ start");
@@ -388,17 +388,20 @@ namespace ZaltaRio.FP
 		}
 
 		/// <summary>
-		/// This overload does not update the stored day's deposit.
+		/// Like the parameterless overload, this one lowers the stored day's deposit.
 		/// </summary>
 		public Depozit IznosGotovine(double dIznos)
 		{
 			var stanje = new Depozit();
+			var pd = PareUDanu.FromXml();
 
 			double iznos = dIznos;
 
 			if (iznos > 0 && GetCmd().Depozit(KomandaHcp.CASH_OUT, iznos))
 			{
 				stanje.Izlaz = iznos;
+				pd.Depozit -= (decimal)iznos;
+				pd.ToXml();
 			}
 			return stanje;
 		}
@@ -631,7 +634,7 @@ namespace ZaltaRio.FP
 		/// <summary>
 		/// Sends all valid articles in one PLU batch and returns how many were accepted, or 0 if
 		/// the send fails. Articles with a price of 0 or less are skipped. Articles with stock of 0
-		/// or less are set to 1 but still skipped in this call.
+		/// or less are sent with a stock of 1.
 		/// </summary>
 		public int ArtikalDefin(Artikal[] artLista)
 		{
@@ -639,7 +642,7 @@ namespace ZaltaRio.FP
 			var dobro = 0;
 			foreach (var a in artLista)
 			{
-				if (a.Cena <= 0) continue; if (a.Zaliha <= 0) { a.Zaliha = 1; continue; }
+				if (a.Cena <= 0) continue; if (a.Zaliha <= 0) { a.Zaliha = 1; }
 				var stopa = a.Vat;
 				var naziv = NazivKasa(a.Naziv).TrimEnd();
 				// The code is looked up so a repeated code in the list updates the earlier row
@@ -863,7 +866,7 @@ namespace ZaltaRio.FP
 			if (_zakljucenje > 0)
 				pd.Zakljucenje = _zakljucenje.ToString(CultureInfo.InvariantCulture);
 			
-			if (z != null)
+			if (z != null && !string.IsNullOrEmpty(z.Closure))
 			{
 				pd.Zakljucenje = z.Closure;
 				pd.Kes = z.Gotovina;
@@ -1165,10 +1168,9 @@ namespace ZaltaRio.FP
 			var r = GetCmd().PosaljiRcp(rcp);
 			if (r)
 			{
-				// Pare_u_danu first refreshes the totals from the device state, then this
-				// receipt's payments are added. Racun adds to Cek, Kartica to Kredit, and Kredit
-				// to Debit.
-				var pd = Pare_u_danu();
+				// The stored totals are loaded, then this receipt's payments are added.
+				// Racun adds to Cek, Kartica to Kredit, and Kredit to Debit.
+				var pd = PareUDanu.FromXml();
 				pd.Broj = pd.Broj + 1;
 				pd.Kes = pd.Kes + (double)kasaBlokFP.Gotovina;
 				pd.Cek = pd.Cek + (double)kasaBlokFP.Racun;

@@ -25,14 +25,15 @@ namespace ZaltaRio.Tests.FP
         public void Receipt_is_accepted_and_counted_in_the_local_day()
         {
             var kasa = new KasaTest();
-            int broj = PareUDanu.FromXml().Broj;
+            var prije = PareUDanu.FromXml();
+            int broj = prije.Broj;
             var blok = BestTests.Blok(kasa, 40m);
 
             Assert.True(kasa.ZatvoriRacunSaPlacanjem(blok.Total, blok));
 
             var pare = PareUDanu.FromXml();
             Assert.Equal(broj + 1, pare.Broj);
-            Assert.Equal(40, pare.Kes, 2);
+            Assert.Equal(prije.Kes + 40, pare.Kes, 2);
             Assert.Equal(pare.BrojSledecegRacuna, new KasaTest().ZadnjiDokument());
 
             // The same article at 1.10 and 1.20 would be merged into another amount (5.50 for 5.80): refused, not counted.
@@ -54,6 +55,10 @@ namespace ZaltaRio.Tests.FP
             string poruka = null;
             kasa.Poruka += p => poruka = p;
 
+            var pare = PareUDanu.FromXml();
+            pare.Zakljucenje = "41";
+            pare.ToXml();
+
             Assert.Equal(0, kasa.X_Izvjestaj("2"));
             var z = kasa.Z_Izvjestaj();
 
@@ -61,17 +66,19 @@ namespace ZaltaRio.Tests.FP
             Assert.Equal(0, z.Total);
             Assert.Equal("Ne postoji dnevni izveštaj", poruka);
             Assert.Equal("0000", PareUDanu.FromXml().BrojSledecegRacuna);
+            Assert.Equal("42", PareUDanu.FromXml().Zakljucenje);
+            Assert.Equal(0, PareUDanu.FromXml().Kes);
         }
 
         [Fact]
-        public void Cash_in_adds_to_the_local_deposit_and_cash_out_is_only_reported()
+        public void Cash_in_adds_to_the_local_deposit_and_cash_out_takes_from_it()
         {
             var kasa = new KasaTest();
             decimal polog = PareUDanu.FromXml().Depozit;
 
             Assert.Equal((double)polog + 50, kasa.UnosGotovine(50).CashIn, 2);
             Assert.Equal(20, kasa.IznosGotovine(20).Izlaz, 2);
-            Assert.Equal(polog + 50, PareUDanu.FromXml().Depozit);
+            Assert.Equal(polog + 30, PareUDanu.FromXml().Depozit);
         }
 
         [Fact]
@@ -84,7 +91,7 @@ namespace ZaltaRio.Tests.FP
                 new Artikal { Sifra = 9302, Naziv = "Kesa", Stopa = "A", Cena = 0.10, Zaliha = 0, JM = "kom" },
             };
 
-            Assert.Equal(1, kasa.ArtikalDefin(artikli));
+            Assert.Equal(2, kasa.ArtikalDefin(artikli));
             Assert.Equal(0.90, kasa.OArtiklu("9301").Cena, 2);
             Assert.Equal(2, kasa.ArtikliBrojDefinisanih().BrojArt);
         }
