@@ -276,7 +276,8 @@ namespace ZaltaRio.FP.Pos.FiscalPrinters
 		#region Nivo2 metode
 		/// <summary>
 		/// Writes the item first so its record and price exist on the device, and ignores write
-		/// errors; the price passed in is used only for that write. The quantity is in thousandths
+		/// errors unless the stored price still differs; the price passed in is used only for that
+		/// write. The quantity is in thousandths
 		/// and the sign is dropped, so -1500 sells 1.500.
 		/// </summary>
 		public override int Sell(string Name, int Price, int Plu, string Barcode, int Vat, int Quantity)
@@ -285,7 +286,16 @@ namespace ZaltaRio.FP.Pos.FiscalPrinters
 			{
 				WritePlu(Plu, Name, Barcode, Price, Vat);
 			}
-			catch { }
+			catch
+			{
+				string _storedName;
+				decimal _storedPrice;
+				decimal _storedCount;
+				int _storedVat;
+				if (ReadPlu(Plu.ToString(), out _storedName, out _storedPrice, out _storedCount, out _storedVat) == 0
+					&& _storedPrice != decimal.Round((decimal)Price / 100, 2))
+					throw;
+			}
 			decimal price = decimal.Round((decimal)Price / 100, 2);
 			decimal count = decimal.Round((decimal)Quantity / 1000, 3);
 			string[] ans = _driver.SendAndReceive(58, "S+" + Plu + "*" + Math.Abs(count).ToString(Pos.Define.Digits.Neutral));
