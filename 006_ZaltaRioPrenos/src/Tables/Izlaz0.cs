@@ -560,9 +560,12 @@ namespace ZaltaRio.Prenos.Tables
 			get { return nacinOtpreme; }
 			set 
 			{
-				// Unlike the other string setters in this class, there is no null guard, so
-				// assigning null throws NullReferenceException.
-				string newValue = value.Trim();
+				// Null is accepted and stored as null; any other value is trimmed first.
+				string newValue = null;
+				if (value != null)
+				{
+					newValue = value.Trim();
+				}
 				
 				if (newValue != nacinOtpreme)
 				{
