@@ -139,7 +139,7 @@ namespace ZaltaRio.DataAccess
             {
                 PaymentFiskMethodType fiskMethod = (PaymentFiskMethodType)i;
 
-                DataModel.PaymentReport paymrntReport = new DataModel.PaymentReport()
+                DataModel.PaymentReport paymentReport = new DataModel.PaymentReport()
                 {
                     Amount = 0,
                     Payment = fiskMethod.ToString(),
@@ -148,95 +148,95 @@ namespace ZaltaRio.DataAccess
 
                 if (fiskMethod == PaymentFiskMethodType.Gotovina)
                 {
-                    paymrntReport.Payment = "Gotovina (" + paymrntReport.Payment + ")";
+                    paymentReport.Payment = "Gotovina (" + paymentReport.Payment + ")";
 
                     // The lookup matches paymentCount rows by PlacanjeToPaymentType value, so each
                     // PlacanjeKasa maps onto at most one fiscal method. The first match wins if
                     // two map to the same value.
                     var paytn = paymentCount.FirstOrDefault(x => x.PaymentInt == (int)PaymentFiskMethodType.Gotovina);
-                    paymrntReport.Cash = true;
+                    paymentReport.Cash = true;
                     if (paytn != null)
-                        paymrntReport.Amount = paytn.Amount;
+                        paymentReport.Amount = paytn.Amount;
                 }
 
                 if (fiskMethod == PaymentFiskMethodType.KarticaDebit)
                 {
-                    paymrntReport.Cash = true;
-                    paymrntReport.Payment = "Kartica (" + paymrntReport.Payment + ")";
+                    paymentReport.Cash = true;
+                    paymentReport.Payment = "Kartica (" + paymentReport.Payment + ")";
 
                     var paytn = paymentCount.FirstOrDefault(x => x.PaymentInt == (int)PaymentFiskMethodType.KarticaDebit);
                     if (paytn != null)
-                        paymrntReport.Amount = paytn.Amount;
+                        paymentReport.Amount = paytn.Amount;
                 }
 
                 if (fiskMethod == PaymentFiskMethodType.OstalaGotovina)
                 {
-                    paymrntReport.Cash = true;
-                    paymrntReport.Payment = "Ostala gotovina (" + paymrntReport.Payment + ")";
+                    paymentReport.Cash = true;
+                    paymentReport.Payment = "Ostala gotovina (" + paymentReport.Payment + ")";
                 }
 
                 if (fiskMethod == PaymentFiskMethodType.BiznisKarta)
                 {
-                    paymrntReport.Cash = false;
-                    paymrntReport.Payment = "Biznis k. (" + paymrntReport.Payment + ")";
+                    paymentReport.Cash = false;
+                    paymentReport.Payment = "Biznis k. (" + paymentReport.Payment + ")";
                 }
 
                 if (fiskMethod == PaymentFiskMethodType.Faktura)
                 {
-                    paymrntReport.Payment = "Faktura (" + paymrntReport.Payment + ")";
+                    paymentReport.Payment = "Faktura (" + paymentReport.Payment + ")";
 
                     var paytn = paymentCount.FirstOrDefault(x => x.PaymentInt == (int)PaymentFiskMethodType.Faktura);
                     if (paytn != null)
-                        paymrntReport.Amount = paytn.Amount;
+                        paymentReport.Amount = paytn.Amount;
                 }
 
                 if (fiskMethod == PaymentFiskMethodType.Porudzbina)
                 {
-                    paymrntReport.Payment = "Porudzba (" + paymrntReport.Payment + ")";
+                    paymentReport.Payment = "Porudzba (" + paymentReport.Payment + ")";
 
                     var paytn = paymentCount.FirstOrDefault(x => x.PaymentInt == (int)PaymentFiskMethodType.Porudzbina);
                     if (paytn != null)
-                        paymrntReport.Amount = paytn.Amount;
+                        paymentReport.Amount = paytn.Amount;
                 }
 
                 if (fiskMethod == PaymentFiskMethodType.Kredit)
                 {
-                    paymrntReport.Payment = "Kredit (" + paymrntReport.Payment + ")";
+                    paymentReport.Payment = "Kredit (" + paymentReport.Payment + ")";
 
                     var paytn = paymentCount.FirstOrDefault(x => x.PaymentInt == (int)PaymentFiskMethodType.Kredit);
                     if (paytn != null)
-                        paymrntReport.Amount = paytn.Amount;
+                        paymentReport.Amount = paytn.Amount;
                 }
 
                 if (fiskMethod == PaymentFiskMethodType.Avans)
                 {
-                    paymrntReport.Cash = false;
-                    paymrntReport.Payment = "Avans (" + paymrntReport.Payment + ")";
+                    paymentReport.Cash = false;
+                    paymentReport.Payment = "Avans (" + paymentReport.Payment + ")";
                 }
 
                 if (fiskMethod == PaymentFiskMethodType.Bon)
                 {
-                    paymrntReport.Cash = false;
-                    paymrntReport.Payment = "Vaucer (" + paymrntReport.Payment + ")";
+                    paymentReport.Cash = false;
+                    paymentReport.Payment = "Vaucer (" + paymentReport.Payment + ")";
                 }
 
                 if (fiskMethod == PaymentFiskMethodType.Faktoring)
                 {
-                    paymrntReport.Cash = false;
-                    paymrntReport.Payment = "Faktoring (" + paymrntReport.Payment + ")";
+                    paymentReport.Cash = false;
+                    paymentReport.Payment = "Faktoring (" + paymentReport.Payment + ")";
                 }
 
                 if (fiskMethod == PaymentFiskMethodType.Drugo)
                 {
-                    paymrntReport.Cash = false;
-                    paymrntReport.Payment = "Ostalo (" + paymrntReport.Payment + ")";
+                    paymentReport.Cash = false;
+                    paymentReport.Payment = "Ostalo (" + paymentReport.Payment + ")";
                 }
 
                 // Methods with a zero amount are left off the report. This includes every method
                 // with no lookup above, which therefore always stays at 0.
-                if (paymrntReport.Amount != 0)
+                if (paymentReport.Amount != 0)
                 {
-                    payment.Add(paymrntReport);
+                    payment.Add(paymentReport);
                 }
             }
 

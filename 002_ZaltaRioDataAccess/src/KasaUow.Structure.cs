@@ -119,17 +119,17 @@ namespace ZaltaRio.DataAccess
 
                     // The payment type names are rewritten together with this procedure version.
                     // They run only in the same refresh, not on every start.
-                    var urplvrpl = @"UPDATE Placanje set VrstaPlacanja = 'Biznis Kartica' where Placanje = 4";
-                    dbc.Execute(urplvrpl);
+                    var sqlVrstaPlacanja = @"UPDATE Placanje set VrstaPlacanja = 'Biznis Kartica' where Placanje = 4";
+                    dbc.Execute(sqlVrstaPlacanja);
 
-                    urplvrpl = @"UPDATE Placanje set VrstaPlacanja = 'Kartica' where Placanje = 3";
-                    dbc.Execute(urplvrpl);
+                    sqlVrstaPlacanja = @"UPDATE Placanje set VrstaPlacanja = 'Kartica' where Placanje = 3";
+                    dbc.Execute(sqlVrstaPlacanja);
 
-                    urplvrpl = @"UPDATE Placanje set VrstaPlacanja = 'Račun' where Placanje = 1";
-                    dbc.Execute(urplvrpl);
+                    sqlVrstaPlacanja = @"UPDATE Placanje set VrstaPlacanja = 'Račun' where Placanje = 1";
+                    dbc.Execute(sqlVrstaPlacanja);
 
-                    urplvrpl = @"UPDATE Placanje set VrstaPlacanja = 'Gotovina' where Placanje = 2";
-                    dbc.Execute(urplvrpl);
+                    sqlVrstaPlacanja = @"UPDATE Placanje set VrstaPlacanja = 'Gotovina' where Placanje = 2";
+                    dbc.Execute(sqlVrstaPlacanja);
 
                 }
 

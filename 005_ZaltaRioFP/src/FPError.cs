@@ -52,7 +52,7 @@ namespace ZaltaRio.FP
 
         public override string ToString()
         {
-            string grska = base.ToString();
+            string greska = base.ToString();
             StringBuilder sb = new StringBuilder();
             // Command code 0 means no command. Only the last constructor sets one, so only those
             // errors get the "FP Greška Cmd:" prefix.
@@ -62,7 +62,7 @@ namespace ZaltaRio.FP
                 sb.Append(KodKomande.ToString());
                 sb.Append(": ");
             }
-            sb.Append(grska);
+            sb.Append(greska);
             return  sb.ToString(); 
         }
     }

@@ -917,8 +917,8 @@ namespace ZaltaRio.FP {
         #region "Fisk.Info"
 
         public ZadnjiDnevni ZadnjiDnevniIzvestaj() {
-            DnevniIzvestaj dsg = InfoOZakljucenju();
-            return new ZadnjiDnevni { Closure = dsg.Closure, Datum = dsg.Datum, Porez = dsg.Porez, Total = dsg.Total };
+            DnevniIzvestaj izvestaj = InfoOZakljucenju();
+            return new ZadnjiDnevni { Closure = izvestaj.Closure, Datum = izvestaj.Datum, Porez = izvestaj.Porez, Total = izvestaj.Total };
         }
 
         // Daje informacije o prodaji po poreskim stopama od prethodnog dnevnog izvestaja
@@ -1057,7 +1057,7 @@ namespace ZaltaRio.FP {
 
         // Daje info o prometu po kasirima
         public PareUDanu Pare_u_danu() {
-            DnevniIzvestaj dsg = InfoOZakljucenju();
+            DnevniIzvestaj izvestaj = InfoOZakljucenju();
             PareUDanu pareUDanu = PareUDanu.FromXml();
             // This closure number is immediately overwritten whenever InfoOZakljucenju returns a
             // report. Since that method always returns a non-null object, the fields below are
@@ -1065,12 +1065,12 @@ namespace ZaltaRio.FP {
             if(_zakljucenje > 0) {
                 pareUDanu.Zakljucenje = _zakljucenje.ToString(CultureInfo.InvariantCulture);
             }
-            if(dsg != null) {
-                pareUDanu.Zakljucenje = dsg.Closure;
-                pareUDanu.Kes = dsg.Gotovina;
-                pareUDanu.Cek = dsg.Cek;
-                pareUDanu.Kredit = dsg.Kartice;
-                pareUDanu.Debit = dsg.Kredit;
+            if(izvestaj != null) {
+                pareUDanu.Zakljucenje = izvestaj.Closure;
+                pareUDanu.Kes = izvestaj.Gotovina;
+                pareUDanu.Cek = izvestaj.Cek;
+                pareUDanu.Kredit = izvestaj.Kartice;
+                pareUDanu.Debit = izvestaj.Kredit;
             }
             pareUDanu.ToXml();
             return pareUDanu;
@@ -1109,13 +1109,13 @@ namespace ZaltaRio.FP {
             DnevniIzvestaj izvestaj = new DnevniIzvestaj();
             Cmd cmd = new Cmd();
             if(cmd.Izvrsi(Cmd.KomandaHcp.Z_STATE)) {
-                ZStates zwr = new ZStates();
-                zwr.ReadXml(FROMFP + "z_state.xml");
-                if(zwr.Z_STATE.Rows.Count == 0) {
+                ZStates stats = new ZStates();
+                stats.ReadXml(FROMFP + "z_state.xml");
+                if(stats.Z_STATE.Rows.Count == 0) {
                     OnPoruka("Ne postoji dnevni izveštaj");
                     return izvestaj;
                 }
-                izvestaj.Closure = zwr.Z_STATE[0].NO;
+                izvestaj.Closure = stats.Z_STATE[0].NO;
                 // short.Parse throws on a non-numeric or out-of-range NO, and the exception
                 // reaches the caller. The parsed value becomes the cached closure number that
                 // GetZakljucenje and Pare_u_danu use.
@@ -1124,7 +1124,7 @@ namespace ZaltaRio.FP {
                 // PAY rows are matched to payment kinds by position only: row 0 is cash, 1 card, 2
                 // cheque, 3 transfer, 4 credit. A sixth or later row gets an enum value with no
                 // case and is ignored.
-                foreach(ZStates.PAYRow r in zwr.PAY) {
+                foreach(ZStates.PAYRow r in stats.PAY) {
                     PlacanjeEnum placanje = (PlacanjeEnum)index;
                     // Amounts come in hundredths, so an AMOUNT of "12345" becomes 123.45. A
                     // non-numeric amount becomes 0 through StrToDouble.
@@ -1155,7 +1155,7 @@ namespace ZaltaRio.FP {
                 // TAX rows are also positional, from TaxA upward. Total adds up every row,
                 // including a sixth (TaxF) and any later row that has no switch case, so Total can
                 // be larger than the sum of the TaxA–TaxE fields.
-                foreach(ZStates.TAXRow r in zwr.TAX) {
+                foreach(ZStates.TAXRow r in stats.TAX) {
                     TarifePorezaBestEnum tarifePorezaBest = (TarifePorezaBestEnum)index;
                     double iznos = StrToDouble(r.AMOUNT) / 100;
                     izvestaj.Total += iznos;
@@ -1179,7 +1179,7 @@ namespace ZaltaRio.FP {
                
                     index++;
                 }
-                foreach(ZStates.NTAXRow r in zwr.NTAX) {
+                foreach(ZStates.NTAXRow r in stats.NTAX) {
                 }
             }
             return izvestaj;
@@ -1406,8 +1406,8 @@ namespace ZaltaRio.FP {
                                                           }).ToArray();
                 ArtikalDefin(arts);
             }
-            RECEIPT plongu = new RECEIPT();
-            var stek = plongu.DATA;
+            RECEIPT rcp = new RECEIPT();
+            var stek = rcp.DATA;
             foreach(StavkaFP a in kasaBlokFP.Stavke) {
                 // Only positive, non-cancelled quantities go onto the receipt. Cancelled and zero
                 // or negative lines are left out entirely.
@@ -1451,18 +1451,18 @@ namespace ZaltaRio.FP {
             }
 
             Cmd cmd = new Cmd();
-            if(cmd.PosaljiRcp(plongu)) {
+            if(cmd.PosaljiRcp(rcp)) {
                 // The saved totals are loaded, then the amounts of this receipt are added.
-                PareUDanu padsa = PareUDanu.FromXml();
-                padsa.Broj += 1;
-                padsa.Kes += (double)kasaBlokFP.Gotovina;
-                padsa.Cek += (double)kasaBlokFP.Racun;
+                PareUDanu pareUDanu = PareUDanu.FromXml();
+                pareUDanu.Broj += 1;
+                pareUDanu.Kes += (double)kasaBlokFP.Gotovina;
+                pareUDanu.Cek += (double)kasaBlokFP.Racun;
                 // The card amount is added into Kredit and the credit amount into Debit. This
                 // matches the field mapping in Pare_u_danu, where Kartice goes to Kredit and
                 // Kredit goes to Debit.
-                padsa.Kredit += (double)kasaBlokFP.Kartica;
-                padsa.Debit += (double)kasaBlokFP.Kredit;
-                padsa.ToXml();
+                pareUDanu.Kredit += (double)kasaBlokFP.Kartica;
+                pareUDanu.Debit += (double)kasaBlokFP.Kredit;
+                pareUDanu.ToXml();
                 return true;
             }
             return false;

@@ -630,14 +630,14 @@ namespace ZaltaRio.Prenos
                 izlaz0Lokal.Operater = 0;
                 izlaz0Lokal.Smena = 0;
                 izlaz0Lokal.SysDatum = System.DateTime.Now;
-                int jjj = 0;
+                int redBroj = 0;
                 foreach (var art in artikli)
                 {
 
                     var izlazLocal = new ZaltaRio.Prenos.Data.Izlaz();
-                    jjj++;
+                    redBroj++;
                     izlazLocal.Broj = broj_max;
-                    izlazLocal.RedBroj = jjj;
+                    izlazLocal.RedBroj = redBroj;
                     izlazLocal.Sifra = art.Sifra;
                     izlazLocal.Kolicina = art.Kolicina;
                     izlazLocal.Cena = art.Cena;
