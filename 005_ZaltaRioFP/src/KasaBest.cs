@@ -1434,20 +1434,20 @@ namespace ZaltaRio.FP {
             // when reading PAY rows.
             if(kasaBlokFP.Gotovina != 0) {
                 stek.AddDATARow(null, null, null, null, null, null,
-                    String.Format(kasaBlokFP.Gotovina.ToString("0.00", CultureInfo.InvariantCulture)), null, null, null, ((int)PlacanjeEnum.Gotovina).ToString(CultureInfo.InvariantCulture));
+                    kasaBlokFP.Gotovina.ToString("0.00", CultureInfo.InvariantCulture), null, null, null, ((int)PlacanjeEnum.Gotovina).ToString(CultureInfo.InvariantCulture));
             }
             if(kasaBlokFP.Kartica != 0) {
                 stek.AddDATARow(null, null, null, null, null, null,
-                    String.Format(kasaBlokFP.Kartica.ToString("0.00", CultureInfo.InvariantCulture)), null, null, null, ((int)PlacanjeEnum.Kartica).ToString(CultureInfo.InvariantCulture));
+                    kasaBlokFP.Kartica.ToString("0.00", CultureInfo.InvariantCulture), null, null, null, ((int)PlacanjeEnum.Kartica).ToString(CultureInfo.InvariantCulture));
             }
             // The Racun amount is sent as a transfer payment (Virman).
             if(kasaBlokFP.Racun != 0) {
                 stek.AddDATARow(null, null, null, null, null, null,
-                    String.Format(kasaBlokFP.Racun.ToString("0.00", CultureInfo.InvariantCulture)), null, null, null, ((int)PlacanjeEnum.Virman).ToString(CultureInfo.InvariantCulture));
+                    kasaBlokFP.Racun.ToString("0.00", CultureInfo.InvariantCulture), null, null, null, ((int)PlacanjeEnum.Virman).ToString(CultureInfo.InvariantCulture));
             }
             if(kasaBlokFP.Kredit != 0) {
                 stek.AddDATARow(null, null, null, null, null, null,
-                    String.Format(kasaBlokFP.Kredit.ToString("0.00", CultureInfo.InvariantCulture)), null, null, null, ((int)PlacanjeEnum.Kredit).ToString(CultureInfo.InvariantCulture));
+                    kasaBlokFP.Kredit.ToString("0.00", CultureInfo.InvariantCulture), null, null, null, ((int)PlacanjeEnum.Kredit).ToString(CultureInfo.InvariantCulture));
             }
 
             Cmd cmd = new Cmd();

@@ -1144,26 +1144,26 @@ namespace ZaltaRio.FP
 			if (kasaBlokFP.Gotovina != 0)
 			{
 				dt.AddDATARow(null, null, null, null, null, null, 
-					string.Format(kasaBlokFP.Gotovina.ToString("0.00", CultureInfo.InvariantCulture)), 
-					 null, null, null, 0.ToString("0", CultureInfo.InvariantCulture));
+					kasaBlokFP.Gotovina.ToString("0.00", CultureInfo.InvariantCulture), 
+					 null, null, null, ((int)PlacanjeEnum.Gotovina).ToString(CultureInfo.InvariantCulture));
 			}
 			if (kasaBlokFP.Kartica != 0)
 			{
 				dt.AddDATARow(null, null, null, null, null, null,
-					string.Format(kasaBlokFP.Kartica.ToString("0.00", CultureInfo.InvariantCulture)),
-					null, null, null, 1.ToString("0", CultureInfo.InvariantCulture));
+					kasaBlokFP.Kartica.ToString("0.00", CultureInfo.InvariantCulture),
+					null, null, null, ((int)PlacanjeEnum.Kartica).ToString(CultureInfo.InvariantCulture));
 			}
 			if (kasaBlokFP.Racun != 0)
 			{
 				dt.AddDATARow(null, null, null, null, null, null,
-					string.Format(kasaBlokFP.Racun.ToString("0.00", CultureInfo.InvariantCulture)),
-					null, null, null, 3.ToString("0", CultureInfo.InvariantCulture));
+					kasaBlokFP.Racun.ToString("0.00", CultureInfo.InvariantCulture),
+					null, null, null, ((int)PlacanjeEnum.Virman).ToString(CultureInfo.InvariantCulture));
 			}
 			if (kasaBlokFP.Kredit != 0)
 			{
 				dt.AddDATARow(null, null, null, null, null, null,
-					string.Format(kasaBlokFP.Kredit.ToString("0.00", CultureInfo.InvariantCulture)),
-					null, null, null, 4.ToString("0", CultureInfo.InvariantCulture));
+					kasaBlokFP.Kredit.ToString("0.00", CultureInfo.InvariantCulture),
+					null, null, null, ((int)PlacanjeEnum.Kredit).ToString(CultureInfo.InvariantCulture));
 			}
 			var r = GetCmd().PosaljiRcp(rcp);
 			if (r)
