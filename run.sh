@@ -67,11 +67,11 @@ case "${1:-test}" in
         export HCP_DIR="$RUN"  # stubs/Hcp watches the register's working folder
         services start
         # a few articles for the register, once (plain SQL, into the database behind the SQL Server stand-in)
-        mariadb --no-defaults -h127.0.0.1 -P3307 -uroot KasaDb < 003_ZaltaRio/sql/Artikli.sql
+        mariadb --no-defaults -h127.0.0.1 -P3307 -uroot KasaDb < ZaltaRio/sql/Artikli.sql
         # ... and the same articles programmed on the fiscal printer (its PLU = the article's), as a shop sets
         # up its printer, through 005's driver (Kasa.ArtikalDefin)
         defin=$(mariadb --no-defaults -h127.0.0.1 -P3307 -uroot KasaDb -N -e "SELECT CONCAT('k.ArtikalDefin(\"', Tarifa, '\", \"', COALESCE(PLU, Sifra), '\", \"', Cena, '\", \"', NazivArtikla, '\", \"', COALESCE(Zalihe, 0), '\");') FROM ArtikliFP WHERE Tarifa IS NOT NULL AND Cena IS NOT NULL AND NazivArtikla IS NOT NULL")
-        (cd "$RUN" && LD_PRELOAD="$RUN/ptyshim.so" csharp -r:"$ROOT/003_ZaltaRio/bin/Debug/ZaltaRio.FP.dll" -e "ZaltaRio.FP.Opcije.TipFp = ZaltaRio.FP.Opcije.TipFpEnum.Fp550; ZaltaRio.FP.Opcije.PortName = \"fp-pty\"; var k = new ZaltaRio.FP.Kasa(); k.SpremiPort(); $defin k.Dispose();" >"$RUN/fp-artikli.log" 2>&1)
+        (cd "$RUN" && LD_PRELOAD="$RUN/ptyshim.so" csharp -r:"$ROOT/ZaltaRio/bin/Debug/ZaltaRio.FP.dll" -e "ZaltaRio.FP.Opcije.TipFp = ZaltaRio.FP.Opcije.TipFpEnum.Fp550; ZaltaRio.FP.Opcije.PortName = \"fp-pty\"; var k = new ZaltaRio.FP.Kasa(); k.SpremiPort(); $defin k.Dispose();" >"$RUN/fp-artikli.log" 2>&1)
         echo "Stand-ins running; 'bash run.sh stop' stops them."
         # the register program, on the display (a virtual one on :77 when there is none)
         if [ -z "${DISPLAY:-}" ]; then
@@ -84,7 +84,7 @@ case "${1:-test}" in
         fi
         echo "ZaltaRio.exe on DISPLAY=$DISPLAY (working folder .run/)"
         export LD_PRELOAD="$RUN/ptyshim.so"  # lets Mono open the fiscal printer stand-in's pty (.run/fp-pty)
-        cd "$RUN" && mono "$ROOT/003_ZaltaRio/bin/Debug/ZaltaRio.exe" ;;
+        cd "$RUN" && mono "$ROOT/ZaltaRio/bin/Debug/ZaltaRio.exe" ;;
     stop)
         services stop ;;
     *)

@@ -1,5 +1,5 @@
 # Stand-in for the HCP "Best POS" device's PC program (PC-PRINTER mode), the program that KasaBest
-# (005_ZaltaRioFP) exchanges files with in c:\HCP\. It picks up what the driver
+# (ZaltaRio.FP) exchanges files with in c:\HCP\. It picks up what the driver
 # puts in TO_FP once TO_FP\CMD.OK appears: command files CMD_*.XML, article uploads PLU_*.XML and
 # whole receipts RCP_*.XML. For each it writes its data files and FROM_FP\<name>.OK or .ERR first,
 # removes the file, and only then deletes TO_FP\CMD.OK (the driver's pickup signal). It keeps the

@@ -18,7 +18,7 @@ wait_port() {
 # KasaDb from 002's schema and then its procedure scripts.
 load_kasadb() {
     local f
-    for f in "$ROOT/002_ZaltaRioDataAccess/sql/KasaDb.sql" "$ROOT"/002_ZaltaRioDataAccess/sql/pos*.sql; do
+    for f in "$ROOT/ZaltaRio.DataAccess/sql/KasaDb.sql" "$ROOT"/ZaltaRio.DataAccess/sql/pos*.sql; do
         /usr/bin/python3 "$HERE/tdsserver.py" load KasaDb "$f"
     done
 }
