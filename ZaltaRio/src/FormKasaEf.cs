@@ -78,6 +78,11 @@ namespace ZaltaRio
 			if (RedKasaFp == null)
 			{
 				NoviRacun();
+				if (RedKasaFp == null)
+				{
+					_zabraniUnos = false;
+					return;
+				}
 			}
 
 			// ovo je zamjena robe
@@ -466,7 +471,11 @@ namespace ZaltaRio
 			{
 				ViewModel.KasaFpStavkaViewModel redStavka = (ViewModel.KasaFpStavkaViewModel)dvStavke[dvStavke.Position];
 
-				// On a copy receipt the quantity is lowered once here, without the floor.
+				if (redStavka.Kolicina <= iMinus) return;
+
+				if (redStavka.Storno.GetValueOrDefault(false)) return;
+
+				// On a copy receipt the quantity is lowered once here, with the same floor.
 				if (RedKasaFp.InvoiceFiskType == InvoiceFiskType.Kopija)
 				{
 					redStavka.Kolicina--;
@@ -475,10 +484,6 @@ namespace ZaltaRio
 					ZbirRacuna();
 					return;
 				}
-
-				if (redStavka.Kolicina <= iMinus) return;
-
-				if (redStavka.Storno.GetValueOrDefault(false)) return;
 
 				redStavka.Kolicina--;
 				KasaFpSt sta = ViewModel.KasaFpStavkaViewModel.ToKasaFpSt(redStavka);

@@ -66,6 +66,9 @@ namespace ZaltaRio.Tests.Register
                 k.Taster(k.Forma, Keys.Add);
                 k.Taster(k.Forma, Keys.Subtract);
                 Assert.Equal(2m, Kasir.UBazi(k.Racun.Broj).Single().Kolicina);
+                k.Taster(k.Forma, Keys.Subtract);
+                k.Taster(k.Forma, Keys.Subtract);
+                Assert.Equal(1m, Kasir.UBazi(k.Racun.Broj).Single().Kolicina);
             });
         }
 
@@ -99,6 +102,17 @@ namespace ZaltaRio.Tests.Register
                 Assert.Empty(Kasir.UBazi(broj));
                 Assert.Equal(0, k.Stavke.Rows.Count);
                 Assert.Equal("0.00", k.Tekst("lblTotal"));
+
+                // With a document number filter no new receipt is opened after a void: a scan is refused, and taken once the filter is gone.
+                k.Forma.BrojFilter = 1;
+                k.Prodaj("9001");
+                k.Klik("cmdStorno");
+                k.Prodaj("9001");
+                Assert.Equal(2, k.Poruke.Count(p => p.Contains("Nije dozvoljeno otvaranje novog računa")));
+                Assert.Null(k.Racun);
+                k.Forma.BrojFilter = 0;
+                k.Prodaj("9001");
+                Assert.Equal(1, k.Stavke.Rows.Count);
             });
         }
 
