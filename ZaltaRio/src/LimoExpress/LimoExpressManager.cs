@@ -171,9 +171,9 @@ namespace ZaltaRio.LimoExpress
                 if (_kasaUow.Partneris.FirstOrDefault(x => x.Pib == k.CompanyId) != null)
                     continue;
                 string sif = "L001";
-                // Ordering is by string, so L1000 sorts before L999; after L999 the next code
-                // found is L1001, not L1000. Parsing fails if any "L" code has a non-numeric tail.
-                Partneri p = _kasaUow.Partneris.Where(x => x.Partner.StartsWith("L")).OrderBy(x => x.Partner).ToArray().LastOrDefault();
+                // Ordering is by length, then by string, so L999 sorts before L1000 and the next
+                // code after L999 is L1000. Parsing fails if any "L" code has a non-numeric tail.
+                Partneri p = _kasaUow.Partneris.Where(x => x.Partner.StartsWith("L")).OrderBy(x => x.Partner.Length).ThenBy(x => x.Partner).ToArray().LastOrDefault();
                 if (p != null)
                 {
                     sif = "L" + (int.Parse(p.Partner.Substring(1)) + 1).ToString("D3");
@@ -340,6 +340,9 @@ namespace ZaltaRio.LimoExpress
                 lstavke.Add(stavka);
                 iznos += r.Iznos;
             }
+            // With every booking refused there is no receipt to save.
+            if (lstavke.Count == 0)
+                return null;
             // The description names the accepted bookings only.
             string opisGlava = null;
             if (racuniLimo.Count > 1)

@@ -26,7 +26,7 @@ namespace ZaltaRio.Tests.Limo
                 Ekran.Sql("DELETE FROM Rezervacije WHERE Broj IN (SELECT Broj FROM KasaFP WHERE ExterniDokument = @b)", ("@b", b));
                 Ekran.Sql("DELETE FROM KasaFP WHERE ExterniDokument = @b", ("@b", b));
             }
-            Ekran.Sql("DELETE FROM Partneri WHERE Partner LIKE 'L%' AND (Pib IN ('02711111', '02722222') OR Pib = '')");
+            Ekran.Sql("DELETE FROM Partneri WHERE Partner LIKE 'L%' AND (Pib IN ('02711111', '02722222', '02799999') OR Pib = '')");
         }
 
         static LimoManager Menadzer() => new LimoManager(Kljuc, new KasaUow());
@@ -52,6 +52,8 @@ namespace ZaltaRio.Tests.Limo
         [Fact]
         public async Task S7_ClientsAreImportedAsPartnersOnce()
         {
+            // The codes have reached L999: the new ones go on from L1000, each once.
+            Ekran.Sql("INSERT INTO Partneri (Partner, NazivFirme, Pib, Bonitet) VALUES ('L999', 'Raniji klijent', '02799999', 1)");
             await Menadzer().GetClientsAsync("");
             await Menadzer().GetClientsAsync("");
 
@@ -59,6 +61,7 @@ namespace ZaltaRio.Tests.Limo
             var uvezeni = uow.Partneris.Where(p => p.Partner.StartsWith("L")).ToList()
                 .Where(p => p.Pib == "" || p.Pib == "02711111" || p.Pib == "02722222").ToList();
             Assert.Equal(new[] { "", "02711111", "02722222" }, uvezeni.Select(p => p.Pib).OrderBy(p => p));
+            Assert.Equal(new[] { "L1000", "L1001", "L1002" }, uvezeni.Select(p => p.Partner).OrderBy(p => p));
             var hotel = uvezeni.Single(p => p.Pib == "02711111");
             Assert.Equal("Podgorica", hotel.Mesto);
             Assert.Equal("Bulevar Svetog Petra Cetinjsko", hotel.Ulica);
@@ -90,6 +93,14 @@ namespace ZaltaRio.Tests.Limo
             Assert.Equal(2, uow.KasaFpSts.Count(s => s.Broj == racun.Broj));
             Assert.Equal(new[] { "LE-2026-1001", "LE-2026-1002" },
                 uow.Rezervacije.Where(r => r.Broj == racun.Broj).Select(r => r.RezervacijaBroj).OrderBy(x => x).ToArray());
+
+            // A booking of amount 0 alone makes no receipt.
+            var nula = izabrane.Single(r => r.RezervacijaId == B2);
+            nula.Selektovan = true;
+            nula.Iznos = 0;
+            Ekran.Radi(() => new Form(), f => f.ShowDialog(), f => racun = m.CreateKasaFpFromBooking(new List<RacunLimo> { nula }), poruke);
+            Assert.Null(racun);
+            Assert.False(new KasaUow().KasaFps.Any(k => k.ExterniDokument == nula.RezervacijaId));
         }
     }
 }
