@@ -949,7 +949,7 @@ namespace ZaltaRio.FP
         }
         public bool IsPaperOut()
         {
-            return StatusPapira;
+            return NemaPapira;
         }
         public bool IsMaloPapira()
         {
@@ -1452,7 +1452,7 @@ namespace ZaltaRio.FP
                     iZaPopust=0;
                     decimal.TryParse( sPopust, out iZaPopust );
                     if (iZaPopust != 0)
-                        sOdgovor= KomandaFP( KodFp550.MedjuZbir, sPrikazi + "," + double.Parse(sPopust).ToString("0.00")  );
+                        sOdgovor= KomandaFP( KodFp550.MedjuZbir, sPrikazi + "," + DldStr.FormatZaFP(double.Parse(sPopust))  );
                     else
                         sOdgovor = KomandaFP(KodFp550.MedjuZbir, sPrikazi);
                     return new SubTotal( sOdgovor.Split( new char[] { ',' } ) );
@@ -1849,6 +1849,8 @@ namespace ZaltaRio.FP
             {
                 komanda = "N";
                 Alfa = KomandaFP(KodFp550.Jurnal, komanda);
+                // No answer or an error answer ends the reading.
+                if (Alfa == "" || Alfa == StatusLos || Alfa.StartsWith("GRESKA")) break;
                 if (Alfa != "F")
                 {
                     if (Alfa.StartsWith("*"))
@@ -2832,7 +2834,7 @@ namespace ZaltaRio.FP
                     {
                         ProdajUzPrikaz=-1;
                     }
-                    else if( !string.IsNullOrEmpty( odgovor ) | odgovor.StartsWith("GRESKA"))
+                    else if( odgovor.StartsWith("GRESKA"))
                     {
                         ProdajUzPrikaz=-2;
                     }

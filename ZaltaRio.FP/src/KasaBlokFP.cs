@@ -449,7 +449,6 @@ namespace ZaltaRio.FP
                     errPoruka = "Otklonite grešku sa fiskalnim štampačem. Izaberite moguću opciju";
                     if (!ResiGresku(errPoruka))
                     {
-                        OnZavrsenRacun(true);
                         return;
                     }
                     subTotal = _kasa1.MedjuZbir("11", "0");
@@ -474,11 +473,10 @@ namespace ZaltaRio.FP
                 }
                 if ((fpErr != null) || status.Otvoren.StartsWith("GRESKAO"))
                 {
-                    MsgBox.Greska("FP vraća grešku, Zaključivanje ovog računa nije moguće. Greška: " + fpErr.Description);
+                    MsgBox.Greska("FP vraća grešku, Zaključivanje ovog računa nije moguće. Greška: " + fpErr?.Description);
                     if (!ResiGresku("Ako ne ispravite grešku račun će biti storniran. \n\rDa li ste otklonili problem na fiskalnom štampaču (nastavi sa zaključivanjem)"))
                     {
 
-                        OnZavrsenRacun(true);
                         return;
                     }
                 }
@@ -646,7 +644,6 @@ namespace ZaltaRio.FP
                     errPoruka = "Otklonite grešku sa fiskalnim štampačem. Izaberite moguću opciju";
                     if (!ResiGresku(errPoruka))
                     {
-                        OnZavrsenRacun(true);
                         return;
                     }
                     subTotal = _kasa1.MedjuZbir("11", "0");
@@ -656,11 +653,10 @@ namespace ZaltaRio.FP
                 TekuciIsecak fisk = _kasa1.TekuciBon();
                 if ((fpErr != null) || status.Otvoren.StartsWith("GRESKAO"))
                 {
-                    MsgBox.Greska("FP vraća grešku, Zaključivanje ovog računa nije moguće. Greška: " + fpErr.Description);
+                    MsgBox.Greska("FP vraća grešku, Zaključivanje ovog računa nije moguće. Greška: " + fpErr?.Description);
                     if (!ResiGresku("Ako ne ispravite grešku račun će biti storniran. \n\rDa li ste otklonili problem na fiskalnom štampaču (nastavi sa zaključivanjem)"))
                     {
 
-                        OnZavrsenRacun(true);
                         return;
                     }
                 }
@@ -741,7 +737,7 @@ namespace ZaltaRio.FP
 
                     _iznosPdv = _iznosPoreza;
                     this._placanjeFP = placanje;
-                    OnZavrsenRacun(true);
+                    OnZavrsenRacun(false);
                 }
             }
             catch (Exception ex)
@@ -1101,8 +1097,8 @@ namespace ZaltaRio.FP
                 {
                     int sif = grupisan[i].Sifra;
                     decimal kol = grupisan[i].Kol;
-                    // The first line with the code is used even if it is voided.
-                    StavkaFP pStavka = Stavke.First(s => s.Sifra == sif);
+                    // The first line with the code that is not voided holds the sum.
+                    StavkaFP pStavka = Stavke.First(s => s.Sifra == sif && !s.Storno);
                     pStavka.Kolicina = kol;
                     Stavke.RemoveAll(p => p.Sifra == sif && p.Kolicina != kol);
                 }

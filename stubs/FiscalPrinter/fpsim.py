@@ -8,7 +8,8 @@ closing numbers, cash in/out, articles, tax rates, operators, clock, fiscal memo
 file and computes every reply from it.
 
 A test may make it misbehave for the next frame by writing one word to the control file:
-  silent (no answer), nak (a NAK instead of the answer), syntax (a syntax-error status, nothing done).
+  silent (no answer), nak (a NAK instead of the answer), syntax (a syntax-error status, nothing done);
+  or for every frame until the test removes the file: dead (no answer).
 
 usage: fpsim.py PTY STATE.json CONTROL
 """
@@ -628,7 +629,8 @@ def control():
     try:
         with open(CONTROL) as f:
             word = f.read().strip()
-        os.remove(CONTROL)
+        if word != "dead":
+            os.remove(CONTROL)
         return word
     except OSError:
         return ""
@@ -663,7 +665,7 @@ def main():
                 os.write(fd, bytes([NAK]))
                 continue
             word = control()
-            if word == "silent":
+            if word in ("silent", "dead"):
                 continue
             if word == "nak":
                 os.write(fd, bytes([NAK]))

@@ -541,8 +541,8 @@ namespace ZaltaRio.FP.Best
                     }
                 }
 
-                // For lists over 100 rows this loop has no try limit and ends only when .OK or
-                // .ERR appears. It then waits a further 3 s.
+                // For lists over 100 rows this loop polls every 500 ms for .OK and stops on .ERR or
+                // after 21 tries, about 10.5 s. It then waits a further 3 s.
                 if (plu.DATA.Count > 100)
                 {
                     int br = 0;
@@ -550,7 +550,7 @@ namespace ZaltaRio.FP.Best
                     {
                         br++;
                         Thread.Sleep(500);
-                        if (File.Exists(@"c:\HCP\FROM_FP\" + ime.Replace(".XML", ".ERR")))
+                        if (File.Exists(@"c:\HCP\FROM_FP\" + ime.Replace(".XML", ".ERR")) || br > 20)
                         {
                             break;
                         }

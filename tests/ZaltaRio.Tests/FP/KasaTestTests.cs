@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 using ZaltaRio.FP;
 using ZaltaRio.FP.Best;
@@ -46,6 +47,16 @@ namespace ZaltaRio.Tests.FP
             Assert.Equal((5.80, 0.40), (grupe.TaxG, grupe.TaxH));
             Assert.False(kasa.ZatvoriRacunSaPlacanjem(dupli.Total, dupli));
             Assert.Equal(broj + 1, PareUDanu.FromXml().Broj);
+
+            // A voided line ahead of two lines of the same article: the lines sold are merged into one, the void is dropped.
+            var storno = new KasaBlokFP { Kasa1 = kasa, Gotovina = 6m, UkupnoPlaceno = 5.5 };
+            storno.Stavke.Add(new StavkaFP(1, 1, 9101, 1m, 1.10m, 0m, "G", "Hleb bijeli", 9101, 0m, true, "kom"));
+            storno.Stavke.Add(new StavkaFP(1, 2, 9101, -1m, 1.10m, 0m, "G", "Hleb bijeli", 9101, 0m, true, "kom"));
+            storno.Stavke.Add(new StavkaFP(1, 3, 9101, 2m, 1.10m, 0m, "G", "Hleb bijeli", 9101, 0m, false, "kom"));
+            storno.Stavke.Add(new StavkaFP(1, 4, 9101, 3m, 1.10m, 0m, "G", "Hleb bijeli", 9101, 0m, false, "kom"));
+            storno.Zbir();
+            Assert.True(kasa.ZatvoriRacunSaPlacanjem(storno.Total, storno));
+            Assert.Equal((false, 5m), (storno.Stavke.Single().Storno, storno.Stavke.Single().Kolicina));
         }
 
         [Fact]

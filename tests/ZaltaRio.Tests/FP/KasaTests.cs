@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using Xunit;
 using ZaltaRio.FP;
 using ZaltaRio.FP.FP1000;
@@ -72,6 +76,52 @@ namespace ZaltaRio.Tests.FP
             Assert.Equal(3.00, bon.TaxA, 2);
             Assert.Equal(2.00, bon.TaxB, 2);
             Assert.Equal("0", kasa.Status_fisk_transakcije().Otvoren);
+            Assert.False(kasa.IsPaperOut());
+        }
+
+        [Fact]
+        public void F1_ReceiptLeftOpenIsClosed()
+        {
+            Assert.True(kasa.OtvoriRacun("1", "0000", "1") > 0);
+            Assert.Equal(0, kasa.ProdajUzPrikaz(1, 2, 0, 0));
+            var blok = new KasaBlokFP { Kasa1 = kasa, Total = 3, Gotovina = 3m, UkupnoPlaceno = 3 };
+            bool? greska = null;
+            blok.ZavrsenRacun += (s, g) => greska = g;
+
+            blok.ZatvoriOtvoreniFiskalniRacun();
+
+            Assert.False(greska ?? true);
+            Assert.Equal("0", kasa.Status_fisk_transakcije().Otvoren);
+        }
+
+        [Fact]
+        public void F1_PrinterFaultAtTheSubtotalLeftByTheCashierEndsTheReceiptOnce()
+        {
+            Assert.True(kasa.OtvoriRacun("1", "0000", "1") > 0);
+            Assert.Equal(0, kasa.ProdajUzPrikaz(1, 1, 0, 0));
+            var blok = new KasaBlokFP { Kasa1 = kasa, Total = 1.5, Gotovina = 1.5m, UkupnoPlaceno = 1.5 };
+            var kraj = new List<bool>();
+            blok.ZavrsenRacun += (s, g) => kraj.Add(g);
+            Pokvari("silent");
+
+            // The cashier answers each message with its last button: Izlaz.
+            Exception greska = null;
+            var nit = new Thread(() =>
+            {
+                var odgovor = new System.Windows.Forms.Timer { Interval = 100 };
+                odgovor.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => ((Button)f.CancelButton).PerformClick());
+                odgovor.Start();
+                try { typeof(KasaBlokFP).GetMethod("ZatvoriFiskalniRacun", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(blok, null); }
+                catch (Exception e) { greska = e; }
+                finally { odgovor.Dispose(); }
+            });
+            nit.SetApartmentState(ApartmentState.STA);
+            nit.Start();
+            nit.Join();
+
+            Assert.Null(greska);
+            Assert.Equal(new[] { true }, kraj);
+            kasa.StornoRacuna();
         }
 
         [Fact]
@@ -81,6 +131,8 @@ namespace ZaltaRio.Tests.FP
             Assert.True(kasa.OtvoriRacun("1", "0000", "1") > 0);
             Assert.Equal(0, kasa.ProdajUzPrikaz(1, 3, 0, 0));
             Assert.Equal(4.50, kasa.Status_fisk_transakcije().Amount, 2);
+            // A discount of 12,5 % as this culture writes it: 4.50 less 0.56.
+            Assert.Equal(3.94, kasa.MedjuZbir("11", "12,5").Total, 2);
 
             kasa.StornoRacuna();
 
@@ -113,6 +165,17 @@ namespace ZaltaRio.Tests.FP
             string izvestaj = kasa.JurnalRead(jurnal.Komanda);
             Assert.Contains("PERIODICNI IZVESTAJ", izvestaj);
             Assert.Contains("Z " + z.Closure, izvestaj);
+
+            // A printer that stops answering ends the reading.
+            Pokvari("dead");
+            try
+            {
+                Assert.True(Task.Run(() => kasa.JurnalRead(jurnal.Komanda)).Wait(60000));
+            }
+            finally
+            {
+                File.Delete(Environment.GetEnvironmentVariable("FP_PORT") + ".ctl");
+            }
         }
 
         [Fact]
