@@ -314,20 +314,21 @@ namespace ZaltaRio.Prenos
 
             try
             {
-                // Each payment total produces documents according to its type: 211 per receipt,
-                // 212 one cash document, 213 and 214 per card or credit group. Other payment types
-                // create nothing.
-                foreach (var plac in _rekapPlacanja)
+                // Each payment kind, its totals added over payment types and fiscal invoice types,
+                // produces documents according to its type: 211 per receipt, 212 one cash
+                // document, 213 and 214 one card or credit document. Other payment types create
+                // nothing.
+                foreach (var plac in _rekapPlacanja.GroupBy(r => r.Placanje).Select(g => new RekapitulacijaPlacanja { Placanje = g.Key, Objekat = g.First().Objekat, Svega = g.Sum(r => r.Svega), Avans = g.Sum(r => r.Avans) }))
                 {
-                    // Groups by partner as well as payment type, which gives one card or credit
-                    // document per partner and type.
-                    var placanjaKasaList = _rekDanKaseLista.Where(f => f.Placanje == plac.Placanje).GroupBy(f => new { f.Placanje, f.Partner, f.VrstaPlacanja, f.Objekat })
+                    // One group per payment kind, which gives one card or credit document for the
+                    // day's items of that kind.
+                    var placanjaKasaList = _rekDanKaseLista.Where(f => f.Placanje == plac.Placanje).GroupBy(f => new { f.Placanje, f.Objekat })
                         .Where(myGroup => myGroup.Any())
                         .Select(group => new RekDanKase()
                     {
                         Placanje = group.Key.Placanje,
-                        VrstaPlacanja = group.Key.VrstaPlacanja,
-                        Partner = group.Key.Partner,
+                        VrstaPlacanja = group.First().VrstaPlacanja,
+                        Partner = group.First().Partner,
                         Objekat = group.Key.Objekat,
                         Svega = group.Sum(m => m.Svega),
                         IznosA = group.Sum(m => m.IznosA),
@@ -343,8 +344,8 @@ namespace ZaltaRio.Prenos
                     });
                     var artikliDan = new List<ArtikliIzlaz>();
                     Dld.Util.DldKonekcija.ConString = Opcije.Konekcija;
-                    // The items sold that day are loaded again for each payment total; the cash,
-                    // card and credit documents all get this full list.
+                    // The items sold that day are loaded for each payment kind; its cash, card or
+                    // credit document gets this full list.
                     foreach (DataRow rara in
                     Dld.Util.DldKonekcija.IzvrsiSQLKomanduGetTable("dbo.pos4_ArtikliDan", "@Datum", this.Datum, "@Placanje", plac.Placanje,
                     "@Objekat", plac.Objekat).Rows)
@@ -448,8 +449,6 @@ namespace ZaltaRio.Prenos
                         {
                             if (kasaRow.Placanje == (int)PlacanjeKasa.Kartica)
                             {
-                                // Every card group uses the same document name, so after the first
-                                // one the rest are skipped or replace it as duplicates.
                                 var dokName = dokument;
                                 KreirajRacunMp(promena, plac.Placanje,
                                     dokName, "0000", artikliDan.Select(a => a).ToList(), kasaRow.Kasa,

@@ -128,6 +128,35 @@ namespace ZaltaRio.Tests.Prenos
         }
 
         [Fact]
+        public void KrajDanaDajeJedanDokumentPoNacinuPlacanja()
+        {
+            using (var baza = new NovaBaza())
+            {
+                var uow = Pripremi(baza);
+                Prodaj(uow, 9, 2, true, "1", (1, 1m, 5m, 0m, "A", 21m));
+                Prodaj(uow, 10, 2, true, "2", (2, 1m, 2.1m, 0m, "B", 7m));
+                Prodaj(uow, 11, 3, true, "3", (2, 1m, 2.1m, 0m, "B", 7m));
+                Prodaj(uow, 12, 3, true, "4", (1, 1m, 5m, 0m, "A", 21m));
+                // A cash receipt of another fiscal invoice type, and a card receipt of a customer.
+                using (var c = new SqlConnection(baza.Konekcija))
+                    c.Execute("UPDATE KasaFP SET InvoiceFiskType = 4 WHERE Dokument = '2'; UPDATE KasaFP SET Partner = 'K001' WHERE Dokument = '4'");
+
+                var greske = new List<Exception>();
+                var kraj = Kraj(baza, greske);
+                kraj.NapuniTabele(false);
+                Assert.True(kraj.Zakljuci());
+                Assert.Empty(greske);
+                using (var c = new SqlConnection(baza.Konekcija))
+                {
+                    var dok = c.Query("SELECT Dokument, Iznos FROM Izlaz0 ORDER BY Promena").ToList();
+                    Assert.Equal(new[] { ("T4-0506-G", 7.10m), ("T4-0506-C", 7.10m) }, dok.Select(d => ((string)d.Dokument, (decimal)d.Iznos)));
+                    Assert.Equal(4m, c.ExecuteScalar<decimal>("SELECT SUM(Kolicina) FROM Izlaz"));
+                    Assert.Equal(new[] { 8m, 8m }, c.Query<decimal>("SELECT Zalihe FROM Stanje ORDER BY Sifra"));
+                }
+            }
+        }
+
+        [Fact]
         public void KrajDanaDajeRacunimaBrojIzaNenumerickogDokumenta()
         {
             using (var baza = new NovaBaza())
