@@ -255,6 +255,10 @@ namespace ZaltaRio.DataAccess
                 {
                     report.Payment = "Avans (" + report.Payment + ")";
                     report.Cash = false;
+                    var basic = basicreport.FirstOrDefault(x => x.PaymentInt == 6);
+
+                    if (basic != null)
+                        report.Amount = basic.Amount;
                 }
 
                 if (payType == PaymentFiskMethodType.Vaucer)

@@ -212,6 +212,10 @@ namespace ZaltaRio.DataAccess
                 {
                     paymentReport.Cash = false;
                     paymentReport.Payment = "Avans (" + paymentReport.Payment + ")";
+
+                    var paytn = paymentCount.FirstOrDefault(x => x.PaymentInt == (int)PaymentFiskMethodType.Avans);
+                    if (paytn != null)
+                        paymentReport.Amount = paytn.Amount;
                 }
 
                 if (fiskMethod == PaymentFiskMethodType.Bon)

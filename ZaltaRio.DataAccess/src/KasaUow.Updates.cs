@@ -313,7 +313,7 @@ namespace ZaltaRio.DataAccess
                 else
                 {
                     con.Execute("Update ArtikliFP set NazivArtikla = @Naziv, Barkod = @Barkod, Jm = @Jm, Cena = @Cena, Tarifa = @Tarifa" +
-                        " Where Sifra = @sifra", new { Naziv = item.NazivArtikla, item.Barkod, item.Jm, Cena = cena > 0 ? cena : item.Cena, Tarifa = t.TarifaA, item.Sifra }, transaction: trans);
+                        " Where Sifra = @sifra", new { Naziv = item.NazivArtikla.Length>50 ? item.NazivArtikla.Substring(0, 50) : item.NazivArtikla, item.Barkod, item.Jm, Cena = cena > 0 ? cena : item.Cena, Tarifa = t.TarifaA, item.Sifra }, transaction: trans);
                 }
                 trans.Commit();
                 // Read after Commit without the transaction, so it sees the row just written.

@@ -107,6 +107,12 @@ namespace ZaltaRio.Tests.DataAccess
             Assert.Equal("A", new KasaUow().ArtikalImport(502, 0).Tarifa);
             Assert.Equal(2, new KasaUow().ArtikliFpsList.Count(a => a.Sifra >= 501 && a.Sifra <= 502));
 
+            // A name longer than the register's 50 characters is cut to 50, on the first import and on the next.
+            string dug = new string('x', 60);
+            KasaDbFixture.Exec(_db.Name, "INSERT INTO Artikli (Sifra, Artikal, NazivArtikla, JM, Tarifa, Cena) VALUES (503, '503', '" + dug + "', 'kom', 'T21', 1.00)");
+            Assert.Equal(dug.Substring(0, 50), new KasaUow().ArtikalImport(503, 0).NazivArtikla);
+            Assert.Equal(1.50m, new KasaUow().ArtikalImport(503, 1.50m).Cena);
+
             // A partial update stores a new name, unit and tariff at the same price, also of an article without a barcode.
             new KasaUow().ArtikliFpUpdate(new List<ArtikliFp> { new ArtikliFp { Sifra = 502, NazivArtikla = "Sok", Jm = "l", Tarifa = "B", Cena = 1.00m } }, false);
             var sok = new KasaUow().ArtikliFpsList.Single(a => a.Sifra == 502);
@@ -205,6 +211,14 @@ namespace ZaltaRio.Tests.DataAccess
             Assert.Equal(47.00m, z.TotalSales);
             Assert.Equal(0m, z.TaxReport.Single().Total);
             Assert.Equal(34.90m, z.Payments.Single(p => p.PaymentInt == 0).Amount);
+
+            // A receipt paid by advance is listed under the advance in both reports.
+            var avans = Receipt("5", (31, 1, 10.70m));
+            avans.Gotovina = 0;
+            avans.Avans = avans.Iznos;
+            new KasaUow().InserOrUpdate(avans);
+            Assert.Equal(10.70m, new KasaUow().GetReportPeriod(DateTime.Today, DateTime.Today.AddDays(1), "01", "5").Payments.Single(p => p.PaymentInt == 6).Amount);
+            Assert.Equal(10.70m, new KasaUow().GetReportFromZakljucenja(DateTime.Today, DateTime.Today.AddDays(1), "01", "5").Payments.Single(p => p.PaymentInt == 6).Amount);
 
             // A day without receipts gives zero totals.
             var prazan = new KasaUow().GetReportPeriod(new DateTime(2026, 1, 4), new DateTime(2026, 1, 5), "01", "5");
