@@ -75,6 +75,16 @@ namespace ZaltaRio.Tests.Prenos
             return kraj;
         }
 
+        /// <summary>The end of day of store T4 on Dan fills its tables and closes the day without errors.</summary>
+        static void ZakljuciDan(NovaBaza baza)
+        {
+            var greske = new List<Exception>();
+            var kraj = Kraj(baza, greske);
+            kraj.NapuniTabele(false);
+            Assert.True(kraj.Zakljuci());
+            Assert.Empty(greske);
+        }
+
         [Fact]
         public void KrajDanaZakljucujeDanSaGotovinomIKarticom()
         {
@@ -141,11 +151,7 @@ namespace ZaltaRio.Tests.Prenos
                 using (var c = new SqlConnection(baza.Konekcija))
                     c.Execute("UPDATE KasaFP SET InvoiceFiskType = 4 WHERE Dokument = '2'; UPDATE KasaFP SET Partner = 'K001' WHERE Dokument = '4'");
 
-                var greske = new List<Exception>();
-                var kraj = Kraj(baza, greske);
-                kraj.NapuniTabele(false);
-                Assert.True(kraj.Zakljuci());
-                Assert.Empty(greske);
+                ZakljuciDan(baza);
                 using (var c = new SqlConnection(baza.Konekcija))
                 {
                     var dok = c.Query("SELECT Dokument, Iznos FROM Izlaz0 ORDER BY Promena").ToList();
@@ -168,11 +174,7 @@ namespace ZaltaRio.Tests.Prenos
                 Prodaj(uow, 9, 1, true, "1", (1, 1m, 5m, 0m, "A", 21m));
                 Prodaj(uow, 10, 1, true, "2", (2, 1m, 2.1m, 0m, "B", 7m));
 
-                var greske = new List<Exception>();
-                var kraj = Kraj(baza, greske);
-                kraj.NapuniTabele(false);
-                Assert.True(kraj.Zakljuci());
-                Assert.Empty(greske);
+                ZakljuciDan(baza);
                 // The highest "RN12345" has no numeric tail, so each invoice takes its receipt number after the prefix.
                 using (var c = new SqlConnection(baza.Konekcija))
                     Assert.Equal(new[] { "R000001", "R000002" }, c.Query<string>("SELECT Dokument FROM Izlaz0 WHERE Broj > 1 ORDER BY Dokument"));
